@@ -1,0 +1,23 @@
+using UnityEngine;
+using Jalbelio.Events;
+using Jalbelio.Events.StickyChannel;
+using Jalbelio.AdMob.Rewarded;
+using DreamTeam.Utils;
+
+public class AdMobRewarded : Banner
+{
+    public AdMobRewarded() : base() { }
+
+    public override bool CanShow(CrossPromo.MHBannerVersion.Orientation orientation)
+    {
+        // An expired slot returns false here, before its display condition is evaluated.
+        if (IsExpired())
+            return false;
+
+        bool isValid = condition.IsValid();
+        // The listener can only narrow isValid to false, never raise it to true, because it
+        // combines the value with &&.
+        EventBus.Instance.AddListener<ProviderRequestAsync<AdMobRewardedManager>>(this, e => isValid = isValid && e.instance.HasRewardedVideo());
+        return isValid;
+    }
+}

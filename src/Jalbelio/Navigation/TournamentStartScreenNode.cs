@@ -1,0 +1,48 @@
+using UnityEngine;
+using Jalbelio.Navigation;
+namespace Jalbelio.Navigation
+{
+    /// <summary>
+    /// Starts a new tournament on attach and shows the start modal.
+    /// </summary>
+    public class TournamentStartScreenNode : global::Jalbelio.Navigation.Node
+    {
+        AlraVex.BaseTournamentManager tm;
+
+        public TournamentStartScreenNode()
+        {
+            Jalbelio.Events.EventBus.Instance.AddListener<Jalbelio.Events.StickyChannel.ProviderRequestAsync<AlraVex.BaseTournamentManager>>(this, (ev) => tm = ev.instance);
+            hasModal = true;
+        }
+
+        public override bool IsValid(System.Object args)
+        {
+            // Offered only while no tournament is running.
+            return !tm.IsTournamentStarted();
+        }
+
+        public override void Attach(MHScreen screen, System.Object args)
+        {
+            if(tm == null)
+            {
+                UnityEngine.Debug.LogError("TournamentMetaScreenNode does not have tournamentManager");
+            }
+            else
+            {
+                tm.StartNewTournament();
+            }
+
+            // The modal is attached even when no tournament could be started.
+            AttachModalWithCallback(GetResourceSlug("DummyTournamentStart") , screen);    
+        }
+
+        public override void Deattach(MHScreen screen, System.Object args)
+        {
+        }
+
+        public override string GetFeatureSlug()
+        {
+            return "TreeModal";
+        }
+    }
+}
