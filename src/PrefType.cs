@@ -1,0 +1,5 @@
+public enum PrefType
+{
+	BOOL,
+	INT
+}
