@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Jalbelio.Currencies;
 using Jalbelio.Base;
-using Jalbelio.Audio;
 
 /// <summary>
 /// Extras button: it opens the coin shop and shows the free-coins ribbon while the daily reward can

@@ -7,6 +7,7 @@ using UnityEngine;
 
 using Soomla;
 using Jalbelio.Base;
+using Jalbelio.Utils;
 using DRADAFEN;
 
 /// <summary>

@@ -157,10 +157,10 @@ public class SoomlaInitializer : MHModel
 	}
 
 	private void OnMarketItemsRefreshFinished(List<MarketItem> marketItemList) {
-		Jalbelio.Logger.Info("OnMarketItemsRefreshFinished itemList count " + marketItemList.Count);
+		Logger.Info("OnMarketItemsRefreshFinished itemList count " + marketItemList.Count);
 
 		foreach (MarketItem m in marketItemList) {
-			Jalbelio.Logger.Info ("MarketItem " + m.toJSONObject ());
+			Logger.Info ("MarketItem " + m.toJSONObject ());
 			layer.onIAPItemLoaded (m);
 		}
 
@@ -169,26 +169,26 @@ public class SoomlaInitializer : MHModel
 	}
 
 	private void OnIabServiceStarted() {
-		Jalbelio.Logger.Info ("OnIabServiceStarted");
+		Logger.Info ("OnIabServiceStarted");
 	}
 
 	private void OnMarketItemsRefreshFailed(string error) {
-		Jalbelio.Logger.Error("OnMarketItemsRefreshFailed e= " + error);
+		Logger.Error("OnMarketItemsRefreshFailed e= " + error);
 	}
 
 	private void OnBillingNotSupported() {
-		Jalbelio.Logger.Error ("OnBillingNotSupported");
+		Logger.Error ("OnBillingNotSupported");
 		// These store-wide errors have no item, so a null item id is passed.
 		layer.onPurchaseFinishedAndValidated(null, PurchaseResult.failed, null );
 	}
 
 	private void OnUnexpectedStoreError(int errorCode) {
-		Jalbelio.Logger.Error ("OnUnexpectedStoreError Code " + errorCode.ToString ());
+		Logger.Error ("OnUnexpectedStoreError Code " + errorCode.ToString ());
 		layer.onPurchaseFinishedAndValidated(null, PurchaseResult.failed, null );
 	}
 
 	private void OnIabServiceStopped() {
-		Jalbelio.Logger.Error ("OnIabServiceStopped");
+		Logger.Error ("OnIabServiceStopped");
 		layer.onPurchaseFinishedAndValidated(null, PurchaseResult.failed, null );
 	}
 

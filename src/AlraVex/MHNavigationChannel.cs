@@ -9,12 +9,6 @@ using Jalbelio.Base;
 
 
 using AlraVex;
-using AlraVex.Models.States;
-using AlraVex.Providers;
-using AlraVex.UI;
-using AlraVex.UI.TournamentTree;
-using AlraVex.Models;
-using AlraVex.Providers.Interfaces;
 
 
 namespace AlraVex {
@@ -270,6 +264,7 @@ namespace AlraVex {
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.PracticeGameScreen).Name, new PracticeGameNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.AfterPracticeScreen).Name, new AfterPracticeNode()));
 			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.SplashScreenLoaderScreen).Name, new SplashScreenLoaderNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(CrossPromo.XPromoInterstitialScreen).Name, new CrossPromo.XPromoInterstitialNode()));
 			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.FourKingsAnimationScreen).Name, new FourKingsAnimationNode()));
 			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuestsScreen).Name, new QuestsNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.DebugModalScreen).Name, new DebugModalNode() ));

@@ -7,7 +7,6 @@ using GooglePlayGames.BasicApi.Quests;
 using UnityEngine;
 using System.Text;
 using SimpleJSON;
-using Jalbelio.Purchasing;
 using System.Collections.Generic;
 
 namespace AlraVex

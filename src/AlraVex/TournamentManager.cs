@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Jalbelio.Events;
 using Jalbelio.Notifications;
+using Jalbelio.Utils;
 
 namespace AlraVex
 {

@@ -1,5 +1,5 @@
 using Jalbelio.Navigation;
-using Jalbelio.Navigation.Manager;
+using static Jalbelio.Navigation.Manager;
 
 namespace CrossPromo
 {

@@ -6,11 +6,11 @@ using Jalbelio.Base;
 using Jalbelio.Events;
 using Jalbelio.Currencies;
 using Jalbelio.SplitTests;
-using Jalbelio.SplitTests.SplitTestChannel;
+using static Jalbelio.SplitTests.SplitTestChannel;
 using Jalbelio.Analytics;
 using Soomla;
 using Soomla.Store;
-using Jalbelio.Events.StickyChannel;
+using static Jalbelio.Events.StickyChannel;
 
 namespace DRADAFEN
 {

@@ -215,15 +215,25 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
+		/// <summary>OnDestroy for the whole tree first, while its components can still be found; then it is gone.</summary>
 		static void DestroyTree(GameObject go)
 		{
-			foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
-			foreach (Component c in go.components.ToArray())
+			List<GameObject> tree = new List<GameObject>();
+			Collect(go, tree);
+			foreach (GameObject g in tree)
+				foreach (Component c in g.components.ToArray())
+					if (c is MonoBehaviour m && m.awoken) { Forget(m); Call(m, "OnDestroy"); }
+			foreach (GameObject g in tree)
 			{
-				if (c is MonoBehaviour m && m.awoken) { Forget(m); Call(m, "OnDestroy"); }
-				c.destroyed = true;
+				foreach (Component c in g.components) c.destroyed = true;
+				g.destroyed = true;
 			}
-			go.destroyed = true;
+		}
+
+		static void Collect(GameObject go, List<GameObject> tree)
+		{
+			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, tree);
+			tree.Add(go);
 		}
 
 		static void Forget(MonoBehaviour m)

@@ -5,7 +5,7 @@ namespace Jalbelio.Events
 {
 	/// <summary>
 	/// Typed event bus. Instance is the global bus; BusFactory makes the per-board and
-	/// per-controller buses. Events nested in StickyChannel are sticky: the bus keeps the last one of
+	/// per-controller buses. An owner adding the same listener again keeps one. Events nested in StickyChannel are sticky: the bus keeps the last one of
 	/// each exact type and hands it to a listener added later, before AddListener returns.
 	/// </summary>
 	public class EventBus : IEventBus
@@ -63,7 +63,10 @@ namespace Jalbelio.Events
 				list = new List<Listener>();
 				listeners[typeof(T)] = list;
 			}
-			list.Add(new Listener { owner = owner, callback = listener });
+			if (!list.Exists(l => l.owner == owner && Equals(l.callback, listener)))
+			{
+				list.Add(new Listener { owner = owner, callback = listener });
+			}
 
 			object sticky;
 			if (stickyEvents.TryGetValue(typeof(T), out sticky))

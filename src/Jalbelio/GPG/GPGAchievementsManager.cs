@@ -8,7 +8,7 @@ using Jalbelio.Events;
 using Jalbelio.MHResources;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using Jalbelio.Events.StickyChannel;
+using static Jalbelio.Events.StickyChannel;
 
 namespace Jalbelio.GPG{
 

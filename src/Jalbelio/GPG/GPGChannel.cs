@@ -1,6 +1,5 @@
 #region Using Directives
 using GooglePlayGames.BasicApi.Quests;
-using GooglePlayGames.BasicApi.SavedGame;
 using System.Collections.Generic;
 using GooglePlayGames;
 

@@ -1,6 +1,5 @@
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.Events;
-using GooglePlayGames.BasicApi.Multiplayer;
 using Jalbelio;
 using Jalbelio.Base;
 using Jalbelio.Events;
@@ -8,7 +7,6 @@ using Jalbelio.Navigation;
 using AlraVex;
 using System;
 using UnityEngine;
-using UnityEngine.Networking;
 using GooglePlayGames;
 
 namespace Jalbelio.GPG

@@ -1,16 +1,9 @@
 using System.Collections.Generic;
 using Jalbelio.Events;
-using Jalbelio.Descriptors;
 using Jalbelio.MHResources;
 using Jalbelio.Navigation;
 using Jalbelio.VersusSolitaire;
-using Jalbelio.Loading;
-using Jalbelio.Transitions;
 using Jalbelio.Modals;
-using Jalbelio.Modals.ModalChannel;
-using Jalbelio.Ribbons;
-using Jalbelio.Views;
-using FGeneratorCore.UI.Common;
 using AlraVex;
 
 namespace Jalbelio.Navigation

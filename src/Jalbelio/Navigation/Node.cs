@@ -45,8 +45,12 @@ namespace Jalbelio.Navigation
 			return true;
 		}
 
+		/// <summary>
+		/// Attaches the feature's "Modal" resource as this screen's modal.
+		/// </summary>
 		public virtual void Attach(MHScreen screen, object args)
 		{
+			AttachModalWithCallback(GetResourceSlug("Modal"), screen);
 		}
 
 		public virtual void Deattach(MHScreen screen, object args)

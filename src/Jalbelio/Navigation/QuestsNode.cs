@@ -1,5 +1,4 @@
 using UnityEngine;
-using Jalbelio.Navigation.NodeChannel;
 using Jalbelio.Events;
 using Jalbelio.GPG;
 using Jalbelio.MHResources;

@@ -1,15 +1,8 @@
 using UnityEngine;
 using Jalbelio.Modals;
 using Jalbelio.Events;
-using Jalbelio.Services.Notifications;
-using Jalbelio.Events.NotificationChannel;
-using Jalbelio.Navigation.NavigationChannel;
-using Jalbelio.Shop;
-using Jalbelio.Constants;
-using Jalbelio.Context;
-using Jalbelio.Breakpoint;
+using static Jalbelio.Navigation.NavigationChannel;
 using Jalbelio.Currencies;
-using Jalbelio.AccountLevel.Events;
 
 namespace Jalbelio.Quests {
 	/// <summary>

@@ -14,7 +14,6 @@ namespace Jalbelio.Quests
 
 	using GooglePlayGames.BasicApi.Quests;
 	using Jalbelio.GPG;
-	using Jalbelio.MHUI;
 
 	/// <summary>
 	/// Shows up to three online quests and replaces the list with the "NoQuestsAvailable" notice

@@ -1,11 +1,9 @@
 using DG.Tweening;
 using Jalbelio.Base;
 using Jalbelio.Currencies;
-using Jalbelio.Currencies.CurrenciesChannel;
+using static Jalbelio.Currencies.CurrenciesChannel;
 using Jalbelio.Events;
 using Jalbelio.Navigation;
-using Jalbelio.Tweening;
-using Jalbelio.Views;
 using AlraVex;
 using System.Collections;
 using System.Collections.Generic;

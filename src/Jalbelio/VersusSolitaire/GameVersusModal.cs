@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using AlraVex;
-using Jalbelio.SolitaireEffects;
-using Jalbelio.Descriptors;
 using Jalbelio.Events;
 using DG.Tweening;
 

@@ -3,7 +3,6 @@ using Jalbelio.Analytics;
 using Jalbelio.Base;
 using Jalbelio.Events;
 using Jalbelio.Navigation;
-using Jalbelio.Tweening;
 using Jalbelio.Utils;
 using UnityEngine;
 using UnityEngine.UI;

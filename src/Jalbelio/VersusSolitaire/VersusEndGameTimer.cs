@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Jalbelio.Base;
 using Jalbelio.Events;
-using Jalbelio.Tweening;
 using Jalbelio.Timers;
 using AlraVex;
 using System.Collections.Generic;

@@ -1,18 +1,10 @@
 using Jalbelio.Events;
-using Jalbelio.Descriptors;
 using Jalbelio.MHResources;
 using Jalbelio.Navigation;
-using Jalbelio.Loading;
-using Jalbelio.Transitions;
 using Jalbelio.Modals;
-using Jalbelio.Modals.ModalChannel;
-using Jalbelio.Ribbons;
-using Jalbelio.Views;
-using FGeneratorCore.UI.Common;
 using System.Collections.Generic;
 using UnityEngine;
 using AlraVex;
-using UnityEngine.SceneManagement;
 
 namespace Jalbelio.VersusSolitaire
 {

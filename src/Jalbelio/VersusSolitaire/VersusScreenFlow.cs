@@ -154,6 +154,7 @@ namespace Jalbelio.VersusSolitaire
             bus.Publish<StickyChannel.RegisterNode>(new StickyChannel.RegisterNode(typeof(AlraVex.MHNavigationChannel.ApplicationStartMetaScreen).Name));
             bus.Publish<StickyChannel.RegisterNode>(new StickyChannel.RegisterNode(typeof(VersusNavigationChannel.ApplicationRootScreen).Name, new ApplicationRootVersus()));
             bus.Publish<StickyChannel.RegisterNode>(new StickyChannel.RegisterNode(typeof(AlraVex.MHNavigationChannel.SplashScreenLoaderScreen).Name, new Jalbelio.Navigation.SplashScreenLoaderNode()));
+            bus.Publish<StickyChannel.RegisterNode>(new StickyChannel.RegisterNode(typeof(CrossPromo.XPromoInterstitialScreen).Name, new XPromoInterstitialNode()));
             bus.Publish<StickyChannel.RegisterNode>(new StickyChannel.RegisterNode(typeof(VersusNavigationChannel.MainMenuScreen).Name, new Jalbelio.Navigation.VersusMainMenuNode()));
             // PreGameRibbonScreen is not in screenFlow. It is opened directly, and
             // VersusStartGameNode serves it.

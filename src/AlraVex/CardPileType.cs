@@ -1,0 +1,13 @@
+namespace AlraVex
+{
+    /// <summary>
+    /// The kinds of pile on a Klondike board.
+    /// </summary>
+    public enum CardPileType
+    {
+        Tableau,
+        Foundation,
+        Stock,
+        Waste
+    }
+}

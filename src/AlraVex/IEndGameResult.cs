@@ -1,0 +1,10 @@
+namespace AlraVex
+{
+    /// <summary>
+    /// The outcome of a finished (or paused) game.
+    /// </summary>
+    public interface IEndGameResult
+    {
+        ResultType GetResult();
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace AlraVex
+{
+    /// <summary>
+    /// A practice match: one round, one match, one deal.
+    /// </summary>
+    public class PracticeGameModel : ITournament
+    {
+        protected List<Player> players;
+        protected ShuffleModel shuffleModel;
+        protected PlayerMatch practiceMatch;
+
+        public PracticeGameModel(List<Player> players, ShuffleModel shuffleModel)
+        {
+            this.players = players;
+            this.shuffleModel = shuffleModel;
+        }
+
+        public void SetTournamentPlayerMatches(PlayerMatch match)
+        {
+            practiceMatch = match;
+        }
+
+        public PlayerMatch GetPracticeMatch()
+        {
+            return practiceMatch;
+        }
+
+        public int GetRoundNumber()
+        {
+            return 1;
+        }
+
+        public TournamentType GetTournamentType()
+        {
+            return TournamentType.Practice;
+        }
+    }
+}

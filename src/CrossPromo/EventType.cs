@@ -1,0 +1,13 @@
+namespace CrossPromo
+{
+    /// <summary>
+    /// What happened to a banner, as XPromoChannel.LogEvent reports it.
+    /// </summary>
+    public enum EventType
+    {
+        VIEW,
+        CLOSE,
+        CLICK,
+        INSTALL
+    }
+}

@@ -1,0 +1,9 @@
+namespace CrossPromo
+{
+    /// <summary>
+    /// What IBannerAttacher.Setup is handed to call back into; nothing in the game calls into it yet.
+    /// </summary>
+    public class FenteRiaPromoCallback
+    {
+    }
+}

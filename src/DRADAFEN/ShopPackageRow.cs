@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Jalbelio.Events;
+
+namespace DRADAFEN
+{
+	/// <summary>
+	/// One package of the shop: its quantity, name and price, and a buy button that starts its purchase.
+	/// </summary>
+	public class ShopPackageRow : MonoBehaviour
+	{
+		public Text quantityText;
+		public Text nameText;
+		public Text priceText;
+		public Button buyButton;
+
+		protected CurrencyPackage package;
+
+		public void Show( CurrencyPackage package )
+		{
+			this.package = package;
+			quantityText.text = package.GetFirstProduct().GetQuantity().ToString();
+			nameText.text = package.name;
+			priceText.text = package.displayPrice;
+			buyButton.onClick.AddListener( Buy );
+		}
+
+		protected void Buy()
+		{
+			EventBus.Instance.Publish( new IAPChannel.PurchaseStart( package ) );
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using Jalbelio.Events;
+using Jalbelio.Framework.Modules;
+using Soomla.Store;
+using DRADAFEN;
+
+/// <summary>
+/// In-app purchases. Its values name what the build's store sells: product_providers the built-in
+/// package sets, coin_packages the skus of the coin packages, currencies the item ids of the store's
+/// currencies (all comma-separated). At start it makes the PurchaseManager and starts the store.
+/// </summary>
+[System.Serializable]
+public class IAPMHModule : MHModule
+{
+	public MHModuleProperty product_providers = new MHModuleProperty("product_providers", "");
+	public MHModuleProperty coin_packages = new MHModuleProperty("coin_packages", "");
+	public MHModuleProperty currencies = new MHModuleProperty("currencies", "magic");
+
+	protected PurchaseManager purchaseManager;
+
+	public override void AtStartApp()
+	{
+		purchaseManager = new PurchaseManager();
+		IAPLayer.Instance.Init(() => EventBus.Instance.Publish(new IAPChannel.InitReady()));
+	}
+
+	public IEnumerable<IProductProvider> GetProductProviders()
+	{
+		List<IProductProvider> providers = new List<IProductProvider>();
+		foreach (string name in Split(product_providers.AsString))
+		{
+			switch (name)
+			{
+			case "DefaultMagicTowerPackages":
+				providers.Add(DefaultMagicTowerPackages.Instance);
+				break;
+			case "DefaultPiggyBankPackages":
+				providers.Add(DefaultPiggyBankPackages.Instance);
+				break;
+			default:
+				throw new System.ArgumentException("IAPMHModule: no product provider " + name);
+			}
+		}
+		string[] coinSkus = Split(coin_packages.AsString);
+		if (coinSkus.Length > 0)
+		{
+			providers.Add(new CoinPackages(coinSkus));
+		}
+		return providers;
+	}
+
+	public IEnumerable<VirtualCurrency> GetVirtualCurrencies()
+	{
+		VirtualCurrency[] known = new VirtualCurrency[] {
+			SoomlaCurrencyAssets.SoomlaMagicCurrency,
+			SoomlaCurrencyAssets.SoomlaCoinCurrency,
+			SoomlaCurrencyAssets.SoomlaDiamondCurrency,
+			SoomlaCurrencyAssets.SoomlaPiggyBankCurrency
+		};
+		List<VirtualCurrency> result = new List<VirtualCurrency>();
+		foreach (string itemId in Split(currencies.AsString))
+		{
+			VirtualCurrency currency = System.Array.Find(known, c => c.ItemId == itemId);
+			if (currency == null)
+			{
+				throw new System.ArgumentException("IAPMHModule: no currency " + itemId);
+			}
+			result.Add(currency);
+		}
+		return result;
+	}
+
+	private static string[] Split(string list)
+	{
+		return list.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries);
+	}
+}

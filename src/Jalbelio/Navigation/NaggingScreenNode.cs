@@ -1,0 +1,9 @@
+namespace Jalbelio.Navigation
+{
+	/// <summary>
+	/// Shows its feature's modal.
+	/// </summary>
+	public class NaggingScreenNode : Node
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using Jalbelio.Events;
+
+namespace Jalbelio.SplitTests
+{
+	/// <summary>
+	/// Split-test events.
+	/// </summary>
+	public class SplitTestChannel : GameEvent
+	{
+	}
+}

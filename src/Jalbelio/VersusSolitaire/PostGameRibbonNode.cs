@@ -1,0 +1,11 @@
+using Jalbelio.Navigation;
+
+namespace Jalbelio.VersusSolitaire
+{
+	/// <summary>
+	/// Shows its feature's modal.
+	/// </summary>
+	public class PostGameRibbonNode : Node
+	{
+	}
+}

@@ -1,0 +1,21 @@
+using AlraVex;
+using Jalbelio.Events;
+using Jalbelio.Framework.Modules;
+
+/// <summary>
+/// Knockout tournament settings. At start it provides the UserManager and the ShuffleManager, then
+/// creates the TournamentManager, which provides itself.
+/// </summary>
+[System.Serializable]
+public class TournamentManagerMHModule : MHModule
+{
+	public MHModuleProperty number_of_opponents = new MHModuleProperty("number_of_opponents", "7");
+	public MHModuleProperty cooldown_time_seconds_to_wait = new MHModuleProperty("cooldown_time_seconds_to_wait", "600");
+
+	public override void AtStartApp()
+	{
+		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<UserManager>(new UserManager()));
+		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<ShuffleManager>(new ShuffleManager()));
+		new TournamentManager();
+	}
+}
