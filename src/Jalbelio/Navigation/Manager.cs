@@ -215,7 +215,8 @@ namespace Jalbelio.Navigation
 
 		/// <summary>
 		/// Closes a screen: its modal's listeners hear Exit, OutAnimationFinished, Hide and Detach, the
-		/// node detaches and the modal goes; then what waits for it opens.
+		/// node detaches and the modal goes; then what waits for it opens. When nothing is left open,
+		/// the root screen opens again.
 		/// </summary>
 		internal void FinishModal(Modal modal)
 		{
@@ -267,6 +268,10 @@ namespace Jalbelio.Navigation
 			{
 				OpenNext(modal.sequence);
 			}
+			if (open.Count == 0 && rootScreen != null)
+			{
+				Open(rootScreen, null);
+			}
 		}
 
 		private void Close(MHScreen screen)
@@ -285,8 +290,8 @@ namespace Jalbelio.Navigation
 		}
 
 		/// <summary>
-		/// Closes every open screen, top first, without going on with their sequences, and opens the
-		/// root screen again.
+		/// Closes every open screen, top first, without going on with their sequences, so that the
+		/// root screen opens again.
 		/// </summary>
 		private void ResetStack()
 		{
@@ -301,7 +306,7 @@ namespace Jalbelio.Navigation
 				modal.sequence.next = modal.sequence.screens.Count;
 				FinishModal(modal);
 			}
-			if (rootScreen != null)
+			if (open.Count == 0 && rootScreen != null)
 			{
 				Open(rootScreen, null);
 			}

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using Player;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A program run in the player as a user runs it, in this process: a fresh data folder, bus and
+	/// scene, a fixed random seed, and the player's commands.
+	/// </summary>
+	public class Play
+	{
+		private readonly PlayerHost host;
+
+		public Play(string program, int seed = 1)
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+			Jalbelio.Events.EventBus.ResetInstance();
+			UnityEngine.Random.InitState(seed);
+			host = new PlayerHost(program);
+		}
+
+		public bool Ended { get { return host.Ended; } }
+
+		public string Tree()
+		{
+			return PlayerHost.Tree();
+		}
+
+		public Play Wait(float seconds)
+		{
+			host.Wait(seconds);
+			return this;
+		}
+
+		/// <summary>
+		/// Taps the object at the path, which must be there.
+		/// </summary>
+		public Play Click(string path)
+		{
+			Assert.Equal("", host.Command("click " + path));
+			return this;
+		}
+
+		public Play Command(string line)
+		{
+			Assert.Equal("", host.Command(line));
+			return this;
+		}
+	}
+}

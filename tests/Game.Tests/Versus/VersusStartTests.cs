@@ -1,0 +1,45 @@
+using CrossPromo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Versus
+{
+	public class VersusStartTests
+	{
+		public const string Menu = "ScreenLayer/VersusMainMenu";
+
+		[Fact]
+		public void StartShowsTheInterstitialThenTheMenuWithCostAndBalance()
+		{
+			Play play = new Play("versus");
+			Assert.Contains("ScreenLayer/Splash/Loading", play.Tree());
+			play.Wait(3);
+			Assert.Contains("ModalLayer/XPromoInterstitial/BannerText", play.Tree());
+			Assert.DoesNotContain(Menu, play.Tree());
+
+			play.Click("ModalLayer/XPromoInterstitial/Close").Wait(1);
+			string tree = play.Tree();
+			Assert.DoesNotContain("XPromoInterstitial", tree);
+			Assert.Contains(Menu + "/Play/Cost  \"10\"", tree);
+			Assert.Contains(Menu + "/Balance/CoinBalance/Amount  \"100\"", tree);
+			Assert.Contains(Menu + "/Extras/ExtrasBtn  [button]", tree);
+		}
+
+		[Fact]
+		public void WithCrossPromoDisabledTheMenuFollowsTheSplash()
+		{
+			XPromoSettings settings = Resources.Load<XPromoSettings>("Programs/versus/CrossPromo");
+			settings.xPromoEnabled = false;
+			try
+			{
+				Play play = new Play("versus").Wait(3);
+				Assert.DoesNotContain("XPromoInterstitial", play.Tree());
+				Assert.Contains(Menu + "/Play  [button]", play.Tree());
+			}
+			finally
+			{
+				settings.xPromoEnabled = true;
+			}
+		}
+	}
+}
