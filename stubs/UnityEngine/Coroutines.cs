@@ -46,7 +46,8 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return predicate(); } }
 	}
 
-	/// <summary>A running coroutine: a stack of nested enumerators and what the top one waits for.</summary>
+	/// <summary>A running coroutine: a stack of nested enumerators and what the top one waits for.
+	/// A frame wait resumes on a later frame than the one it was made in.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
@@ -55,6 +56,7 @@ namespace UnityEngine
 		readonly IEnumerator first;
 		internal object waitingFor;
 		internal float resumeAt;
+		internal int yieldFrame;
 		internal bool done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -73,9 +75,9 @@ namespace UnityEngine
 			switch (waitingFor)
 			{
 				case WaitForEndOfFrame _: return endOfFrame;
-				case WaitForSeconds _: return !endOfFrame && Time.time >= resumeAt;
+				case WaitForSeconds _: return !endOfFrame && Time.frameCount > yieldFrame && Time.time >= resumeAt;
 				case Coroutine c: return !endOfFrame && c.done;
-				default: return !endOfFrame;
+				default: return !endOfFrame && Time.frameCount > yieldFrame;
 			}
 		}
 
@@ -93,6 +95,7 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				waitingFor = y;
+				yieldFrame = Time.frameCount;
 				if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
 				return true;
 			}
