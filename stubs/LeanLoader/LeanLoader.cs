@@ -30,45 +30,15 @@ public class LLOptions
 
 public static class LeanLoader
 {
-	private static readonly List<Action> pending = new List<Action>();
-	private static bool hooked;
-
 	public static void load(string url, LLOptions options)
 	{
-		if (!hooked)
-		{
-			hooked = true;
-			PlayerLoop.Tick += Answer;
-			PlayerLoop.Cleared += pending.Clear;
-		}
 		if (string.IsNullOrEmpty(url))
 		{
-			pending.Add(() => { if (options.onError != null) options.onError("No address to load"); });
+			PlayerLoop.Answer(() => { if (options.onError != null) options.onError("No address to load"); });
 		}
 		else
 		{
-			pending.Add(() => { if (options.onLoad != null) options.onLoad(new Texture2D(4, 4)); });
-		}
-	}
-
-	private static void Answer()
-	{
-		if (pending.Count == 0)
-		{
-			return;
-		}
-		Action[] now = pending.ToArray();
-		pending.Clear();
-		foreach (Action answer in now)
-		{
-			try
-			{
-				answer();
-			}
-			catch (Exception e)
-			{
-				Debug.LogException(e);
-			}
+			PlayerLoop.Answer(() => { if (options.onLoad != null) options.onLoad(new Texture2D(4, 4)); });
 		}
 	}
 }

@@ -23,6 +23,7 @@ namespace UnityEngine
 		static readonly List<InvokeCall> invokes = new List<InvokeCall>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly List<Action> answers = new List<Action>();
 
 		class InvokeCall { public MonoBehaviour owner; public string method; public float at, repeat; }
 
@@ -32,7 +33,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject root in roots.ToArray()) DestroyNow(root);
-			roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
+			roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); answers.Clear();
 			Input.down.Clear();
 			Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
@@ -63,6 +64,7 @@ namespace UnityEngine
 			}
 
 			ResumeCoroutines(false);
+			RunAnswers();
 			Tick?.Invoke();
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
@@ -76,6 +78,21 @@ namespace UnityEngine
 				DestroyNow(o);
 			}
 			Input.down.Clear();
+		}
+
+		/// <summary>An outside service's answer: it runs once this frame's updates and coroutines have run,
+		/// as plugin callbacks come on the game thread; an exception in it is logged, not thrown.</summary>
+		internal static void Answer(Action answer) { answers.Add(answer); }
+
+		static void RunAnswers()
+		{
+			Action[] now = answers.ToArray();
+			answers.Clear();
+			foreach (Action answer in now)
+			{
+				try { answer(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 		}
 
 		/// <summary>Holds a key down for the next frame (the player's back command).</summary>
