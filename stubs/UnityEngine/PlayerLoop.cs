@@ -29,7 +29,7 @@ namespace UnityEngine
 
 		public static IReadOnlyList<GameObject> Roots { get { return roots; } }
 
-		/// <summary>Clears the scene and the clock, so that a new run (a test) starts fresh.</summary>
+		/// <summary>Clears the scene and the clock, so that a new run (a test) starts fresh; frames keep their count.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject root in roots.ToArray()) DestroyNow(root);
@@ -37,7 +37,6 @@ namespace UnityEngine
 			Input.down.Clear();
 			Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
-			Time.frameCount = 0;
 			Application.Reset();
 			Cleared?.Invoke();
 		}
