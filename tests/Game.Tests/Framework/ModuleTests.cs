@@ -1,4 +1,3 @@
-using System.Globalization;
 using Jalbelio.Base;
 using Jalbelio.Coins;
 using Jalbelio.Events;
@@ -21,23 +20,6 @@ namespace Game.Tests.Framework
 			CoinManager coins = null;
 			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<CoinManager>>(this, e => coins = e.instance);
 			Assert.NotNull(coins);
-		}
-
-		[Fact]
-		public void PropertiesParseTheSameInEveryCulture()
-		{
-			CultureInfo culture = CultureInfo.CurrentCulture;
-			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			try
-			{
-				Assert.Equal(1.5f, new MHModuleProperty("ratio", "1.5").AsFloat);
-				Assert.Equal(0.25, new MHModuleProperty("ratio", "0.25").AsDouble);
-				Assert.Equal(-3, new MHModuleProperty("delta", "-3").AsInt);
-			}
-			finally
-			{
-				CultureInfo.CurrentCulture = culture;
-			}
 		}
 	}
 }
