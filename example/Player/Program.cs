@@ -13,7 +13,16 @@ namespace Player
 				Console.Error.WriteLine("usage: Player <versus|tournament|tower>");
 				return 2;
 			}
-			PlayerHost host = new PlayerHost(args[0]);
+			PlayerHost host;
+			try
+			{
+				host = new PlayerHost(args[0]);
+			}
+			catch (ArgumentException e)
+			{
+				Console.Error.WriteLine(e.Message);
+				return 2;
+			}
 			string line;
 			while (!host.Ended && (line = Console.ReadLine()) != null)
 				Console.Write(host.Command(line));
