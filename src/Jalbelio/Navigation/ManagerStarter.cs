@@ -14,6 +14,14 @@ namespace Jalbelio.Navigation {
         /// </summary>
         [SerializeField]
         public MainScreen screenToStart;
+
+        /// <summary>
+        /// The tournament program's navigation, built on its flow before Start reads it.
+        /// </summary>
+        protected void Awake() {
+			new Manager(new AlraVex.MHScreenFlow());
+		}
+
         protected void Start() {
 			base.Start();
 			
