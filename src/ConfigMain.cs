@@ -8,4 +8,8 @@ public class ConfigMain : ConfigBase
 	public string Bundle_identifier;
 	public string projectCode;
 	public string Leaderboard_game;
+	/// <summary>
+	/// The folder of the program's own feature inventories, looked up before the shared ones.
+	/// </summary>
+	public string Skins_in_build;
 }

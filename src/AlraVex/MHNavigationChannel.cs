@@ -272,6 +272,9 @@ namespace AlraVex {
 			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuitScreen).Name, new QuitScreenNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuitMenuScreen).Name, new QuitMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.ConvertDuringRoundScreen).Name, new ConvertDuringRoundNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.TournamentCooldownScreen).Name, new TournamentCooldownNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.TournamentWinScreen).Name, new TournamentWinNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.FacebookExampleScreen).Name, new FacebookExampleNode()));
         }
 
 		// All Screens

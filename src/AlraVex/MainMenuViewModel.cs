@@ -12,7 +12,7 @@ using Jalbelio.Localizations;
 using Jalbelio.Modals;
 using Jalbelio.Navigation;
 using Jalbelio.SplitTests;
-using MHNavigationChannel;
+using static AlraVex.MHNavigationChannel;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -14,10 +14,30 @@ namespace Jalbelio.MHResources
 			{
 				return slugs.directReference;
 			}
+			// The program's own inventories (ConfigMain.Skins_in_build) come first, as the build's
+			// skins would; a resource they lack comes from the shared ones.
+			string programFolder = ConfigManager.ConfigMain == null ? null : ConfigManager.ConfigMain.Skins_in_build;
+			if (!string.IsNullOrEmpty(programFolder))
+			{
+				Object own = Find(Resources.Load<FeatureInventory>(programFolder + "/" + slugs.featureSlug), slugs);
+				if (own != null)
+				{
+					return own;
+				}
+			}
 			FeatureInventory inventory = Resources.Load<FeatureInventory>(FeatureInventory.buildFolderResources + "/" + slugs.featureSlug);
 			if (inventory == null)
 			{
 				Logger.Error("No feature inventory " + slugs.featureSlug + " for " + slugs);
+				return null;
+			}
+			return Find(inventory, slugs);
+		}
+
+		private static Object Find(FeatureInventory inventory, FeatureSkinElementSlugs slugs)
+		{
+			if (inventory == null)
+			{
 				return null;
 			}
 			if (slugs.skinSlug == null)

@@ -7,5 +7,17 @@ namespace Jalbelio.SplitTests
 	/// </summary>
 	public class SplitTestChannel : GameEvent
 	{
+		/// <summary>
+		/// New split-test values came from the server.
+		/// </summary>
+		public class SplitTestDataUpdate
+		{
+			public SplitTestServerData data;
+
+			public SplitTestDataUpdate(SplitTestServerData data)
+			{
+				this.data = data;
+			}
+		}
 	}
 }
