@@ -15,6 +15,16 @@ public class OpponentsLoadFromJson : MHBehaviour
 
         dbHelper = new OpponentsDBHelper(DB_NAME);
 
+        // The prefs keep the database's version: a new database gets its table, an older one is
+        // upgraded, and either is filled from the bundled JSON; a mostly used table is reset.
+        int version = (int)MHPlayerPrefs.GetPref(PrefType.INT, DB_NAME, 0);
+        if (version != OpponentsDBHelper.DB_VERSION) {
+            if (version == 0) dbHelper.CreateDb(); else dbHelper.onUpgrade(version, OpponentsDBHelper.DB_VERSION);
+            LoadOpponentsJson();
+            MHPlayerPrefs.SetPref(PrefType.INT, DB_NAME, OpponentsDBHelper.DB_VERSION);
+        }
+        dbHelper.ResetUseCountForAll();
+
         // Draws five opponents at startup, which marks them used in the database; the returned
         // list is discarded.
         dbHelper.getOpponents (5);

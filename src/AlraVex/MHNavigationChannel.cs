@@ -272,6 +272,10 @@ namespace AlraVex {
 			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuitScreen).Name, new QuitScreenNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuitMenuScreen).Name, new QuitMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.ConvertDuringRoundScreen).Name, new ConvertDuringRoundNode()));
+
+			// The avatar's ways from the tree to the game start and from the win transition to the leaderboard win.
+			bus.Publish(new StickyChannel.RegisterTransition(new NodeTransitionTreeToStart()));
+			bus.Publish(new StickyChannel.RegisterTransition(new NodeTransitionTWinToLWin()));
         }
 
 		// All Screens

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the value types (Vector2, Vector3, Quaternion as Euler angles,
+// Stand-in for the Unity engine: the value types (Vector2, Vector3, Vector4, Quaternion as Euler angles,
 // Color, Rect) and Mathf / Random.
 using System;
 
@@ -65,6 +65,11 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
+		public static bool operator ==(Vector4 a, Vector4 b) { return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w; }
+		public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Vector4 v && v == this; }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1; }
 	}
 
 	/// <summary>Rotation kept as Euler angles; enough for the 2D turns the game makes.</summary>

@@ -25,6 +25,19 @@ namespace Jalbelio.Events
 		}
 
 		/// <summary>
+		/// Registers a transition that navigation runs between the two nodes it names.
+		/// </summary>
+		public class RegisterTransition
+		{
+			public AlraVex.NodeTransition transition;
+
+			public RegisterTransition(AlraVex.NodeTransition transition)
+			{
+				this.transition = transition;
+			}
+		}
+
+		/// <summary>
 		/// Hands a manager or service to whoever asks for one of its type, now or later.
 		/// </summary>
 		public class ProviderRequestAsync<T>

@@ -38,6 +38,11 @@ namespace Jalbelio.Navigation
 		private readonly Dictionary<string, Node> nodes = new Dictionary<string, Node>();
 		private readonly List<Modal> open = new List<Modal>();
 		private readonly Dictionary<ScreenType, Transform> layers = new Dictionary<ScreenType, Transform>();
+		private readonly List<AlraVex.NodeTransition> transitions = new List<AlraVex.NodeTransition>();
+		/// <summary>
+		/// Closed screens whose modal is still on the scene (until the end of the frame).
+		/// </summary>
+		private readonly List<Modal> left = new List<Modal>();
 		private Dictionary<string, MHScreen[]> screenFlow;
 		private MHScreen rootScreen;
 
@@ -47,6 +52,7 @@ namespace Jalbelio.Navigation
 			Instance = this;
 			EventBus bus = EventBus.Instance;
 			bus.AddListener<StickyChannel.RegisterNode>(this, e => nodes[e.screenName] = e.node);
+			bus.AddListener<StickyChannel.RegisterTransition>(this, e => transitions.Add(e.transition));
 			bus.AddListener<NavigationChannel.Open>(this, e => Open(e.screen, e.args));
 			bus.AddListener<NavigationChannel.Close>(this, e => Close(e.screen));
 			bus.AddListener<NavigationChannel.Continue>(this, AtContinue);
@@ -63,6 +69,7 @@ namespace Jalbelio.Navigation
 			foreach (ScreenType type in new[] { ScreenType.Screen, ScreenType.Modal, ScreenType.Popup })
 			{
 				layers[type] = new GameObject(type + "Layer").transform;
+				layers[type].gameObject.AddComponent<Canvas>();
 			}
 			flow.Setup(this, EventBus.Instance);
 		}
@@ -210,7 +217,23 @@ namespace Jalbelio.Navigation
 			{
 				listener.AtModalInAnimationFinished(new ModalChannel.AtModalInAnimationFinished());
 			}
+			RunTransitions(node, view);
 			EventBus.Instance.Publish(new SlotChannel.CurrentModalChanged(TopModal()));
+		}
+
+		/// <summary>
+		/// Runs the registered transitions from the nodes of the modals just left to this node.
+		/// </summary>
+		private void RunTransitions(Node node, ModalViewModel view)
+		{
+			left.RemoveAll(m => m.view == null);
+			foreach (Modal from in left.ToArray())
+			{
+				foreach (AlraVex.NodeTransition transition in transitions)
+				{
+					transition.Run(from.node, from.view.gameObject, node, view.gameObject);
+				}
+			}
 		}
 
 		/// <summary>
@@ -247,6 +270,10 @@ namespace Jalbelio.Navigation
 			}
 			modal.node.Deattach(modal.screen, modal.args);
 			open.Remove(modal);
+			if (view != null && !modal.node.DestroysModalImmediately)
+			{
+				left.Add(modal);
+			}
 			if (view != null)
 			{
 				if (modal.node.DestroysModalImmediately)

@@ -40,6 +40,16 @@ namespace Jalbelio.Navigation
 			get { return destroyModalImmediatelyAtDetach; }
 		}
 
+		internal bool IgnoresEnterTransition
+		{
+			get { return ignoreEnterTransition; }
+		}
+
+		internal bool IgnoresExitTransition
+		{
+			get { return ignoreExitTransition; }
+		}
+
 		public virtual bool IsValid(object args)
 		{
 			return true;
