@@ -85,6 +85,16 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void BackInTheTreeOpensTheQuitScreenForTheTreeAndTheTreeWaitsUnderIt()
+		{
+			Play play = StartTournament().Wait(0.5f).Command("back").Wait(3);
+			string tree = play.Tree();
+			Assert.Contains("ModalLayer/QuitScreenModal/RibbonBackground/TournamentText", tree);
+			Assert.DoesNotContain("RibbonBackground/RoundText", tree);
+			Assert.Contains(Tree + "/QuitButton", tree);
+		}
+
+		[Fact]
 		public void TheFinalsWinRunsTheTreeToTheCupAndTheWinTransitionToItsEnd()
 		{
 			Play play = StartTournament().Wait(3);
