@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Scene component of a program's root that holds its settings assets and serves them to the code.
+/// Scene component of a program's root that holds its settings assets and serves them to the code
+/// while it lives.
 /// </summary>
 public class ConfigManager : MonoBehaviour
 {
@@ -15,5 +16,11 @@ public class ConfigManager : MonoBehaviour
 	{
 		ConfigMain = configMain;
 		ConfigUrls = configUrls;
+	}
+
+	void OnDestroy()
+	{
+		ConfigMain = null;
+		ConfigUrls = null;
 	}
 }

@@ -28,5 +28,6 @@ using Jalbelio.Currencies.Converters;
 		if( this.currencyConverter == null ) {
 			throw new UnityException( "CurrencyConverter not instantiated!" );
 		}
+		Jalbelio.Events.EventBus.Instance.Publish( new Jalbelio.Events.StickyChannel.ProviderRequestAsync<PiggyBankManager>( new PiggyBankManager( this.currencyConverter ) ) );
 	}
 }

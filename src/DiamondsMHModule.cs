@@ -1,9 +1,9 @@
-using Jalbelio.Currencies;
+using Jalbelio.Events;
 using Jalbelio.Framework.Modules;
 
 /// <summary>
 /// Diamonds: the conversion of tournament rewards into diamonds and the diamonds a cooldown costs.
-/// At start it creates the diamonds balance.
+/// At start it creates the DiamondsManager and provides it.
 /// </summary>
 [System.Serializable]
 public class DiamondsMHModule : MHModule
@@ -12,10 +12,8 @@ public class DiamondsMHModule : MHModule
 	public MHModuleProperty TWNCDToDiamondsConversionRate = new MHModuleProperty("TWNCDToDiamondsConversionRate", "1");
 	public MHModuleProperty cooldownQuantity = new MHModuleProperty("cooldownQuantity", "1");
 
-	private CurrencyBalance<Currency.Diamonds> balance;
-
 	public override void AtStartApp()
 	{
-		balance = new CurrencyBalance<Currency.Diamonds>(CurrencyName.Diamonds, 0);
+		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<DiamondsManager>(new DiamondsManager()));
 	}
 }

@@ -8,7 +8,7 @@ using Jalbelio.Events;
 
 using DRADAFEN;
 using AlraVex;
-using AlraVex.MHNavigationChannel;
+using static AlraVex.MHNavigationChannel;
 
 /**
  * Button shows an icon indicating free daily gift

@@ -7,7 +7,7 @@ using DRADAFEN;
 /// <summary>
 /// In-app purchases. Its values name what the build's store sells: product_providers the built-in
 /// package sets, coin_packages the skus of the coin packages, currencies the item ids of the store's
-/// currencies (all comma-separated). At start it makes the PurchaseManager and starts the store.
+/// currencies (all comma-separated). At start it makes the PurchaseManager and the shop manager, and starts the store.
 /// </summary>
 [System.Serializable]
 public class IAPMHModule : MHModule
@@ -21,6 +21,7 @@ public class IAPMHModule : MHModule
 	public override void AtStartApp()
 	{
 		purchaseManager = new PurchaseManager();
+		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<IShopManager>(new ShopManager()));
 		IAPLayer.Instance.Init(() => EventBus.Instance.Publish(new IAPChannel.InitReady()));
 	}
 
@@ -31,6 +32,9 @@ public class IAPMHModule : MHModule
 		{
 			switch (name)
 			{
+			case "DefaultMagicPackages":
+				providers.Add(DefaultMagicPackages.Instance);
+				break;
 			case "DefaultMagicTowerPackages":
 				providers.Add(DefaultMagicTowerPackages.Instance);
 				break;

@@ -86,7 +86,12 @@ namespace DRADAFEN
 			return products[0];
 		}
 
-		public List<ShopType> GetShopType()
+		public List<TagType> GetTags()
+		{
+			return tags;
+		}
+
+				public List<ShopType> GetShopType()
 		{
 			return shopTypeList;
 		}

@@ -7,8 +7,9 @@ using AlraVex;
 namespace DRADAFEN
 {
 	/// <summary>
-	/// The shop's modal: once the packages have loaded it lists those of its shop type for the
-	/// user's paying status (every status while no user is known), one row each. The close button
+	/// The shop's modal: once the packages have loaded it lists the valid ones of its shop type for
+	/// the user's paying status (every status while no user is known), one row each, again after
+	/// each purchase. The close button
 	/// and the back key finish it.
 	/// </summary>
 	public class ShopModal : MHBehaviour, IModalEventListener
@@ -36,14 +37,28 @@ namespace DRADAFEN
 			modalView.ShowCloseButton();
 
 			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<UserManager>>( this, ev => userManager = ev.instance );
-			shopModel = new ShopModel( shopType, OfferType.none, userManager != null ? userManager.UserPayingStatus : PayingStatus.any );
+			shopModel = new ShopModel( shopType, OfferType.none, userManager != null ? userManager.UserPayingStatus : PayingStatus.any, null, true );
+			EventBus.Instance.AddListener<IAPChannel.PurchaseEnd>( this, e => ShowPackages() );
 
 			EventBus.Instance.Publish( new IAPChannel.PackagesStatus( this, ShowPackages ) );
+			PublishOpened();
+		}
+
+		protected virtual void PublishOpened()
+		{
 			EventBus.Instance.Publish( new ShopChannel.ShopModalOpened( shopModel, false ) );
+		}
+
+		protected virtual void PublishFinished()
+		{
+			EventBus.Instance.Publish( new ShopChannel.ShopModalFinished( shopModel, false ) );
 		}
 
 		protected void ShowPackages()
 		{
+			foreach( Transform row in packageList ) {
+				Destroy( row.gameObject );
+			}
 			foreach( CurrencyPackage package in shopModel.GetPackages() ) {
 				GameObject row = Instantiate( packageRowPrefab, packageList );
 				row.name = package.GetSku();
@@ -58,7 +73,7 @@ namespace DRADAFEN
 
 		public void AtModalDetach( ModalChannel.AtModalDetach e )
 		{
-			EventBus.Instance.Publish( new ShopChannel.ShopModalFinished( shopModel, false ) );
+			PublishFinished();
 			shopModel.RemoveListeners();
 			EventBus.Instance.RemoveAllListeners( this );
 		}

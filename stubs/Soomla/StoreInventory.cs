@@ -1,5 +1,6 @@
 // Stand-in for the Soomla store SDK (Soomla.Store.StoreInventory): buying an item of the store
-// assets answers unpaid, as a cancelled market purchase. Only a test may make it answer paid.
+// assets answers unpaid, as a cancelled market purchase. Only a test may make it answer paid, with a
+// receipt signed as the game server stand-in checks it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,10 +43,14 @@ namespace Soomla.Store
 				return;
 			}
 			orders++;
+			string orderId = "test-order-" + orders, token = "test-token-" + orders;
+			string originalJson = "{\"orderId\":\"" + orderId + "\",\"productId\":\"" + itemId + "\",\"purchaseToken\":\"" + token + "\"}";
 			Dictionary<string, string> receipt = new Dictionary<string, string>()
 			{
-				{ "orderId", "test-order-" + orders },
-				{ "purchaseToken", "test-token-" + orders }
+				{ "orderId", orderId },
+				{ "purchaseToken", token },
+				{ "originalJson", originalJson },
+				{ "signature", GameServer.LocalServer.Sign(originalJson) }
 			};
 			Debug.Log("Soomla stand-in: purchase of " + itemId + " answers paid");
 			StoreEvents.OnMarketPurchase(item, "", receipt);

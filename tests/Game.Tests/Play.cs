@@ -6,8 +6,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// A program run in the player as a user runs it, in this process: a fresh data folder, bus and
-	/// scene, a fixed random seed, and the player's commands.
+	/// A program run in the player as a user runs it, in this process: a fresh data folder, bus,
+	/// singletons and scene, a fixed random seed, and the player's commands.
 	/// </summary>
 	public class Play
 	{
@@ -19,8 +19,22 @@ namespace Game.Tests
 			Directory.CreateDirectory(dir);
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 			Jalbelio.Events.EventBus.ResetInstance();
+			ResetSingletons();
 			UnityEngine.Random.InitState(seed);
 			host = new PlayerHost(program);
+		}
+
+		/// <summary>
+		/// The game's lazy singletons (static _instance fields) start empty, as in a new app.
+		/// </summary>
+		static void ResetSingletons()
+		{
+			foreach (Type type in typeof(ConfigMain).Assembly.GetTypes())
+			{
+				System.Reflection.FieldInfo field = type.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+				if (field != null && field.FieldType == type && !type.ContainsGenericParameters)
+					field.SetValue(null, null);
+			}
 		}
 
 		public bool Ended { get { return host.Ended; } }

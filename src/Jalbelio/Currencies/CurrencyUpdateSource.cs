@@ -9,6 +9,7 @@ namespace Jalbelio.Currencies
 		Purchase,
 		Reward,
 		FTUEReward,
-		ClearCooldown
+		ClearCooldown,
+		Conversion
 	}
 }

@@ -4,7 +4,8 @@ namespace Jalbelio.MHResources
 {
 	/// <summary>
 	/// Resolves feature, skin and resource slugs through the feature inventories in
-	/// Resources/SkinsInBuild. Without a skin slug the first skin that has the resource wins.
+	/// Resources/SkinsInBuild. Without a skin slug the build's skin (ConfigMain.Skin) wins when it has
+	/// the resource, else the first skin that has it.
 	/// </summary>
 	public static class ResourceLoader
 	{
@@ -22,7 +23,9 @@ namespace Jalbelio.MHResources
 			}
 			if (slugs.skinSlug == null)
 			{
-				return inventory.GetResourceReferenceFromFirstSkin(slugs.resourceSlug);
+				FeatureSkinInventory buildSkin = ConfigManager.ConfigMain == null ? null : inventory.GetSkin(ConfigManager.ConfigMain.Skin);
+				Object reference = buildSkin == null ? null : buildSkin.GetResourceReference(slugs.resourceSlug);
+				return reference != null ? reference : inventory.GetResourceReferenceFromFirstSkin(slugs.resourceSlug);
 			}
 			FeatureSkinInventory skin = inventory.GetSkin(slugs.skinSlug);
 			return skin == null ? null : skin.GetResourceReference(slugs.resourceSlug);

@@ -15,6 +15,7 @@ namespace Game.Tests.Framework
 		[Fact]
 		public void ResourceLoaderFindsTheFirstSkinWithTheResourceOrTheNamedSkin()
 		{
+			Rules.Fresh.Start(); // no program, so no build skin
 			FeatureInventory inventory = Resources.Load<FeatureInventory>("SkinsInBuild/MainMenuExtras");
 			UnityEngine.Object button = ResourceLoader.Load(new FeatureSkinElementSlugs("MainMenuExtras", "ExtrasBtn"));
 			Assert.NotNull(button);

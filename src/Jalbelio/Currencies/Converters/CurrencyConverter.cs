@@ -1,4 +1,5 @@
 using UnityEngine;
+using Jalbelio.Events;
 
 namespace Jalbelio.Currencies.Converters
 {
@@ -24,6 +25,23 @@ namespace Jalbelio.Currencies.Converters
 		public bool CanConvertAtLeastOne(int fromQuantity)
 		{
 			return Mathf.FloorToInt(fromQuantity * rate) >= 1;
+		}
+
+		/// <summary>
+		/// Takes fromQuantity of From and adds what it gives of To, and reports the conversion; the
+		/// balances stay when it gives none. Returns the quantity of To added.
+		/// </summary>
+		public int Convert(int fromQuantity)
+		{
+			int toQuantity = Mathf.FloorToInt(fromQuantity * rate);
+			if (toQuantity < 1)
+			{
+				return 0;
+			}
+			EventBus.Instance.Publish(new CurrenciesChannel.UpdateCurrencyQuantity<From>(-fromQuantity, CurrencyUpdateSource.Conversion));
+			EventBus.Instance.Publish(new CurrenciesChannel.UpdateCurrencyQuantity<To>(toQuantity, CurrencyUpdateSource.Conversion));
+			EventBus.Instance.Publish(new CurrenciesChannel.CurrencyWasConverted<From, To>(fromQuantity, toQuantity, logDictionary));
+			return toQuantity;
 		}
 	}
 }

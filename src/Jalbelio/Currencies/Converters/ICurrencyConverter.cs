@@ -8,5 +8,7 @@ namespace Jalbelio.Currencies.Converters
 		CurrencyConverterLoggingDictionary GetLogDictionary();
 
 		bool CanConvertAtLeastOne(int fromQuantity);
+
+		int Convert(int fromQuantity);
 	}
 }
