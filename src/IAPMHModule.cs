@@ -6,7 +6,8 @@ using DRADAFEN;
 
 /// <summary>
 /// In-app purchases. Its values name what the build's store sells: product_providers the built-in
-/// package sets, coin_packages the skus of the coin packages, currencies the item ids of the store's
+/// package sets, coin_packages the skus of the coin packages, sale_packages those of the
+/// magic packages a sale offers, currencies the item ids of the store's
 /// currencies (all comma-separated). At start it makes the PurchaseManager and the shop manager, and starts the store.
 /// </summary>
 [System.Serializable]
@@ -14,6 +15,7 @@ public class IAPMHModule : MHModule
 {
 	public MHModuleProperty product_providers = new MHModuleProperty("product_providers", "");
 	public MHModuleProperty coin_packages = new MHModuleProperty("coin_packages", "");
+	public MHModuleProperty sale_packages = new MHModuleProperty("sale_packages", "");
 	public MHModuleProperty currencies = new MHModuleProperty("currencies", "magic");
 
 	protected PurchaseManager purchaseManager;
@@ -49,6 +51,11 @@ public class IAPMHModule : MHModule
 		if (coinSkus.Length > 0)
 		{
 			providers.Add(new CoinPackages(coinSkus));
+		}
+		string[] saleSkus = Split(sale_packages.AsString);
+		if (saleSkus.Length > 0)
+		{
+			providers.Add(new SalePackages(saleSkus));
 		}
 		return providers;
 	}
