@@ -4,8 +4,7 @@ namespace Jalbelio.MHResources
 {
 	/// <summary>
 	/// Resolves feature, skin and resource slugs through the feature inventories in
-	/// Resources/SkinsInBuild. Without a skin slug the build's skin (ConfigMain.Skin) wins when it has
-	/// the resource, else the first skin that has it.
+	/// Resources/SkinsInBuild. Without a skin slug the first skin that has the resource wins.
 	/// </summary>
 	public static class ResourceLoader
 	{
@@ -23,9 +22,7 @@ namespace Jalbelio.MHResources
 			}
 			if (slugs.skinSlug == null)
 			{
-				FeatureSkinInventory buildSkin = ConfigManager.ConfigMain == null ? null : inventory.GetSkin(ConfigManager.ConfigMain.Skin);
-				Object reference = buildSkin == null ? null : buildSkin.GetResourceReference(slugs.resourceSlug);
-				return reference != null ? reference : inventory.GetResourceReferenceFromFirstSkin(slugs.resourceSlug);
+				return inventory.GetResourceReferenceFromFirstSkin(slugs.resourceSlug);
 			}
 			FeatureSkinInventory skin = inventory.GetSkin(slugs.skinSlug);
 			return skin == null ? null : skin.GetResourceReference(slugs.resourceSlug);
