@@ -1,5 +1,6 @@
 // The host's part, playing the Unity player: it instantiates a program's root prefab and runs frames
-// on a simulated clock, driven by one command a line (tree, click, back, wait, pause, resume, quit).
+// on a simulated clock, driven by one command a line (tree, click, back, wait, pause, resume, quit,
+// and the controller's select, hold, release, axis).
 using System;
 using System.Globalization;
 using System.Text;
@@ -44,6 +45,22 @@ namespace Player
 				case "back": PlayerLoop.PressKey(KeyCode.Escape); break;
 				case "pause": PlayerLoop.Broadcast("OnApplicationPause", true); break;
 				case "resume": PlayerLoop.Broadcast("OnApplicationPause", false); break;
+				case "hold": case "release":
+					KeyCode key;
+					if (!Enum.TryParse(arg, out key)) return "no key " + arg + "\n";
+					if (words[0] == "hold") PlayerLoop.HoldKey(key); else PlayerLoop.ReleaseKey(key);
+					break;
+				case "axis":
+					string[] axis = arg.Split(' ');
+					float value;
+					if (axis.Length != 2 || !float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) return "usage: axis <name> <value>\n";
+					PlayerLoop.SetAxis(axis[0], value);
+					break;
+				case "select":
+					GameObject selected = Find(arg);
+					if (selected == null) return "no active object " + arg + "\n";
+					EventSystem.current.SetSelectedGameObject(selected);
+					break;
 				case "click":
 					GameObject go = Find(arg);
 					if (go == null) return "no active object " + arg + "\n";
@@ -67,13 +84,19 @@ namespace Player
 			return null;
 		}
 
-		/// <summary>Active objects by path, with each Text's text and each Button's interactable state.</summary>
+		/// <summary>Active objects by path, with each Text's text, each Button's interactable state, each filled
+		/// Image's fill and the selected object.</summary>
 		public static string Tree()
 		{
 			StringBuilder sb = new StringBuilder();
+			selected = null;
+			foreach (GameObject root in PlayerLoop.Roots)
+				if (root.GetComponent<EventSystem>() != null) selected = root.GetComponent<EventSystem>().currentSelectedGameObject;
 			foreach (GameObject root in PlayerLoop.Roots) Print(root, "", sb);
 			return sb.ToString();
 		}
+
+		static GameObject selected;
 
 		static void Print(GameObject go, string parentPath, StringBuilder sb)
 		{
@@ -86,6 +109,9 @@ namespace Player
 			if (button != null) sb.Append(button.interactable ? "  [button]" : "  [button, not interactable]");
 			Toggle toggle = go.GetComponent<Toggle>();
 			if (toggle != null) sb.Append(toggle.isOn ? "  [toggle on]" : "  [toggle off]");
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.type == Image.Type.Filled) sb.Append("  [fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
+			if (selected == go) sb.Append("  [selected]");
 			sb.Append('\n');
 			foreach (Transform child in go.transform) Print(child.gameObject, path + "/", sb);
 		}

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the event system's pointer interfaces and event data. The player's
-// click command sends pointer down, up and click to the handlers on the clicked object.
+// click command sends pointer down, up and click to the handlers on the clicked object; ExecuteEvents
+// hands an event to the handlers on an object, as Unity's input modules do for the selected object.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -50,12 +51,28 @@ namespace UnityEngine.EventSystems
 			return handled;
 		}
 
-		static List<T> Handlers<T>(GameObject go)
+		internal static List<T> Handlers<T>(GameObject go)
 		{
 			List<T> list = new List<T>();
 			foreach (T h in go.GetComponents<T>())
 				if (!(h is Behaviour b) || b.isActiveAndEnabled) list.Add(h);
 			return list;
+		}
+	}
+
+	public enum MoveDirection { Left, Up, Right, Down, None }
+
+	public static class ExecuteEvents
+	{
+		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+		/// <summary>Runs the function on every enabled T of an active target; false when none ran.</summary>
+		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+		{
+			if (target == null || !target.activeInHierarchy) return false;
+			List<T> handlers = EventSystem.Handlers<T>(target);
+			foreach (T h in handlers) functor(h, eventData);
+			return handlers.Count > 0;
 		}
 	}
 

@@ -34,7 +34,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject root in roots.ToArray()) DestroyNow(root);
 			roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); answers.Clear();
-			Input.down.Clear();
+			Input.down.Clear(); Input.up.Clear(); Input.held.Clear(); Input.axes.Clear();
 			Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
 			Application.Reset();
@@ -76,7 +76,7 @@ namespace UnityEngine
 				pendingDestroy.RemoveAt(i--);
 				DestroyNow(o);
 			}
-			Input.down.Clear();
+			Input.down.Clear(); Input.up.Clear();
 		}
 
 		/// <summary>An outside service's answer: it runs once this frame's updates and coroutines have run,
@@ -95,7 +95,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>Holds a key down for the next frame (the player's back command).</summary>
-		public static void PressKey(KeyCode key) { Input.down.Add(key); }
+		public static void PressKey(KeyCode key) { Input.down.Add(key); Input.up.Add(key); }
+
+		/// <summary>Presses a key or controller button: down for the next frame, held until released.</summary>
+		public static void HoldKey(KeyCode key) { if (Input.held.Add(key)) Input.down.Add(key); }
+
+		/// <summary>Lets go a held key: up for the next frame.</summary>
+		public static void ReleaseKey(KeyCode key) { if (Input.held.Remove(key)) Input.up.Add(key); }
+
+		/// <summary>Sets an axis (-1 to 1) until it is set again.</summary>
+		public static void SetAxis(string axis, float value) { Input.axes[axis] = Mathf.Clamp(value, -1f, 1f); }
 
 		/// <summary>Sends a message to every active behaviour (OnApplicationPause, OnApplicationQuit).</summary>
 		public static void Broadcast(string message, object arg)

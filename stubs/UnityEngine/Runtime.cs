@@ -152,15 +152,20 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape, Return, Space, Backspace, Joystick1Button0, Joystick1Button1, Joystick1Button2, Joystick1Button3, Joystick1Button4, Joystick1Button5, Joystick1Button6, Joystick1Button7 }
 
-	/// <summary>Input from the player's commands: the back key (Escape) is down for one frame.</summary>
+	/// <summary>Input from the player's commands: the back key (Escape) is down for one frame; hold and
+	/// release press and let go a key or controller button (down or up for one frame, held between);
+	/// axis sets an axis until set again. The player's commands play one connected controller.</summary>
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static float GetAxis(string axis) { return 0f; }
-		public static string[] GetJoystickNames() { return new string[0]; }
+		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+		public static bool GetKey(KeyCode key) { return down.Contains(key) || held.Contains(key); }
+		public static float GetAxis(string axis) { return axes.TryGetValue(axis, out float v) ? v : 0f; }
+		public static string[] GetJoystickNames() { return new[] { "Player controller" }; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }

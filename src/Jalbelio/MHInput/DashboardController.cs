@@ -72,6 +72,8 @@ namespace Jalbelio.MHInput
 		protected void ButtonEvent(ButtonState buttonState, string keyCode) {
 			this.Log (TAG, "Button " + keyCode + " " + buttonState);
 			DashboardBus.Publish<MainPlayerInputChannel.Button> ( new MainPlayerInputChannel.Button( keyCode, buttonState ) );
+			// Handed on to the selected object's IButtonHandler components, as Unity's event system does.
+			ExecuteEvents.Execute<IButtonHandler> (EventSystem.current.currentSelectedGameObject, new ButtonEventData (EventSystem.current, buttonState, keyCode), (handler, data) => handler.OnButton ((ButtonEventData)data));
 		}
 	}
 
@@ -80,6 +82,17 @@ namespace Jalbelio.MHInput
 
 		protected bool connected = false;
 		protected string controllerName = string.Empty;
+
+		/// <summary>
+		/// A release within tapMaxTime of the press is a click, one after longPressMinTime a long click;
+		/// releases closer than throttleTime to the last one are dropped.
+		/// </summary>
+		public float tapMaxTime = .3f;
+		public float longPressMinTime = 1f;
+		public float throttleTime = .2f;
+
+		MoveDirection lastDirection = MoveDirection.None;
+		System.Collections.Generic.Dictionary<KeyCode, ButtonPressTimer> buttonTimers;
 
 		/// <summary>
 		/// Controllers are checked once, at Awake. The component activates even when none is
@@ -96,11 +109,44 @@ namespace Jalbelio.MHInput
 		}
 
 		/// <summary>
-		/// Runs every frame from Update. Both steps only log and publish nothing on the bus.
+		/// Runs every frame from Update: the stick publishes Move, the face buttons their button events.
 		/// </summary>
 		protected override void Process() {
 			ProcessAxis ();
 			ProcessDpad ();
+			ProcessButtons ();
+		}
+
+		/// <summary>
+		/// Button 0 is submit and button 1 cancel; each of the four face buttons is timed by its own
+		/// ButtonPressTimer.
+		/// </summary>
+		void ProcessButtons() {
+			if (buttonTimers == null) {
+				buttonTimers = new System.Collections.Generic.Dictionary<KeyCode, ButtonPressTimer> ();
+				for (KeyCode key = KeyCode.Joystick1Button0; key <= KeyCode.Joystick1Button3; key++) {
+					buttonTimers [key] = new ButtonPressTimer (key.ToString (), OnButtonTimer);
+				}
+			}
+			foreach (var pair in buttonTimers) {
+				if (Input.GetKeyDown (pair.Key)) { pair.Value.Pressed (); }
+				if (Input.GetKeyUp (pair.Key)) { pair.Value.Released (tapMaxTime, longPressMinTime, throttleTime); }
+			}
+			if (Input.GetKeyUp (KeyCode.Joystick1Button1)) { Cancel (); }
+		}
+
+		void OnButtonTimer(ButtonState buttonState, string keyCode) {
+			if (keyCode == KeyCode.Joystick1Button0.ToString ()) { Submit (buttonState, keyCode); }
+			ButtonEvent (buttonState, keyCode);
+		}
+
+		/// <summary>
+		/// The direction of the larger axis past half way, else None.
+		/// </summary>
+		static MoveDirection StickDirection(float horizontal, float vertical) {
+			if (Mathf.Max (Mathf.Abs (horizontal), Mathf.Abs (vertical)) < .5f) { return MoveDirection.None; }
+			if (Mathf.Abs (horizontal) >= Mathf.Abs (vertical)) { return horizontal > 0 ? MoveDirection.Right : MoveDirection.Left; }
+			return vertical > 0 ? MoveDirection.Up : MoveDirection.Down;
 		}
 
 		/// <summary>
@@ -132,7 +178,7 @@ namespace Jalbelio.MHInput
 
 		/// <summary>
 		/// These are legacy Input Manager axes. Unity throws an ArgumentException if "LeftStickX"
-		/// or "LeftStickY" is not defined there.
+		/// or "LeftStickY" is not defined there. A stick pushed to a new direction publishes one Move.
 		/// </summary>
 		void ProcessAxis() {
 			float vertical = Input.GetAxis ("Vertical");
@@ -140,6 +186,7 @@ namespace Jalbelio.MHInput
 
 			if (vertical != 0 && enabledLogging) { Logger.Info ("vertical = " + vertical); }
 			if (horizontal != 0 && enabledLogging) { Logger.Info ("horizontal = " + horizontal );}
+			MoveDirection direction = StickDirection (horizontal, vertical);
 		
 
 			horizontal = Input.GetAxis ("LeftStickX");
@@ -147,6 +194,9 @@ namespace Jalbelio.MHInput
 			if (vertical != 0 && enabledLogging) { Logger.Info ("vertical = " + vertical); }
 			if (horizontal != 0 && enabledLogging) { Logger.Info ("horizontal = " + horizontal); }
 
+			if (direction == MoveDirection.None) { direction = StickDirection (horizontal, vertical); }
+			if (direction != lastDirection && direction != MoveDirection.None) { Move (direction); }
+			lastDirection = direction;
 		}
 
 		void ProcessDpad() {

@@ -1,0 +1,9 @@
+namespace AlraVex.Models
+{
+	/// <summary>
+	/// Holds the AlraVex.Models namespace that MenuNavNode imports; no model of the game lives here yet.
+	/// </summary>
+	static class ModelsNamespace
+	{
+	}
+}
