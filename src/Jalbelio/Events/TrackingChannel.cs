@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Text.Json;
+
 namespace Jalbelio.Events
 {
 	/// <summary>
@@ -19,6 +22,18 @@ namespace Jalbelio.Events
 			public string GetGAEventToString()
 			{
 				return category + "|" + action + "|" + label + "|" + value;
+			}
+
+			/// <summary>
+			/// The event as the JSON row the analytics table keeps.
+			/// </summary>
+			public string GetData()
+			{
+				Dictionary<string, object> data = new Dictionary<string, object>() {
+					{ "category", category }, { "action", action }, { "label", label }, { "value", value },
+					{ "magic_balance", magic_balance }, { "ai_level", ai_level }, { "timestamp", timestamp }
+				};
+				return JsonSerializer.Serialize(data);
 			}
 		}
 	}
