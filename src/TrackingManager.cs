@@ -25,8 +25,9 @@ using Jalbelio.Modals;
 using Jalbelio.Currencies;
 using Jalbelio.Currencies.Converters;
 using Jalbelio.Interactables;
-using Jalbelio.EventBus;
 using UnityEngine.Assertions;
+using Rewards = Jalbelio.Currencies.Rewards;
+using Jalbelio.Utils;
 
 public class TrackingManager : MHModel {
 
@@ -169,6 +170,7 @@ public class TrackingManager : MHModel {
 		EventBus.Instance.AddListener<GPGChannel.QuestsConnectionTimeOut> (this, AtQuestsConnectionTimeOut);
 
 		EventBus.Instance.AddListener<FacebookChannel.FacebookButtonPressed>(this, AtFacebookButton);
+		EventBus.Instance.AddListener<UserProfileSettingsChannel.AutoWin>(this, AtProfileAutoWinToggle);
 
 		EventBus.Instance.AddListener<SlotChannel.CurrentModalChanged> (this, AtTopModalChanged);
 		EventBus.Instance.AddListener<CurrenciesChannel.CurrencyWasConverted<Currency.Diamonds, Currency.Magic>> (this, AtDiamondsConvertedToMagic);
@@ -1060,7 +1062,7 @@ public class TrackingManager : MHModel {
 	}
 
 	protected virtual void AtTournamentStarted(TournamentChannel.TournamentStarted startedEvent) {
-		if (startedEvent.type == TournamentStartOrigin.QuickMatch) {
+		if (tournamentStartOrigin == TournamentStartOrigin.QuickMatch) {
 			return;
 		}
         tournamentTracking = new TournamentTracking ();

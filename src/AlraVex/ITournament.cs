@@ -8,5 +8,7 @@ namespace AlraVex
         int GetRoundNumber();
 
         TournamentType GetTournamentType();
+
+        bool IsFinishedWithFinalePlayed();
     }
 }

@@ -32,6 +32,14 @@ namespace AlraVex
             return 1;
         }
 
+        /// <summary>
+        /// The one match has a winner.
+        /// </summary>
+        public bool IsFinishedWithFinalePlayed()
+        {
+            return practiceMatch != null && practiceMatch.HasWinner();
+        }
+
         public TournamentType GetTournamentType()
         {
             return TournamentType.Practice;

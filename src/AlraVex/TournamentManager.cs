@@ -125,6 +125,7 @@ namespace AlraVex
         {
             // Clears the result from the previous game so it is never reported for the new one.
             gameResult = null;
+            EventBus.Instance.Publish(new NavigationChannelTournament.TournamentRoundStart());
         }
 
         void AtSetCooldownStartTime(TournamentChannel.SetCooldownStartTime e)

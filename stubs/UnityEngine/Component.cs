@@ -31,6 +31,8 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 
+		public Component GetComponentInChildren(Type type) { return Array.Find(owner.GetComponentsInChildren<Component>(), type.IsInstanceOfType); }
+
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }

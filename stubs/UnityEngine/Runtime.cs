@@ -51,6 +51,8 @@ namespace UnityEngine
 
 	public enum SystemLanguage { English, Spanish, German, French, Italian, Portuguese, Russian, Japanese, Korean, Chinese, Unknown }
 
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
 	public static class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -68,6 +70,12 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = 30;
 		public static bool runInBackground { get; set; }
 		public static bool quitRequested { get; private set; }
+
+		/// <summary>This machine reaches a network over its local interfaces, or not at all.</summary>
+		public static NetworkReachability internetReachability
+		{
+			get { return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+		}
 
 		/// <summary>The data folder: GAME_DATA_DIR, else a folder under the system's temp folder.</summary>
 		public static string persistentDataPath

@@ -72,6 +72,7 @@ namespace Jalbelio.Events
 		{
 			public ShopModel shopModel;
 			public MonoBehaviour otherModal;
+			public CurrencyName currencyName;
 
 			public CurrencyInfoBubbleOpened( ShopModel shopModel, MonoBehaviour otherModal )
 			{

@@ -25,6 +25,7 @@ namespace Jalbelio.Navigation
 		{
 			yield return null;
 			modalView.Finish();
+			eventBus.Publish(new SplashScreenLoaderChannel.SplashScreenLoaderFinished((long)(UnityEngine.Time.realtimeSinceStartup * 1000)));
 		}
 
 		public override NodeResources GetResourcePaths()
