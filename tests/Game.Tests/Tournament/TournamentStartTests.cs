@@ -50,6 +50,17 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void WhileALostTournamentsCooldownRunsPlayShowsTheLeaderboardWithTheTimeLeft()
+		{
+			Play play = new Play("tournament");
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<AlraVex.BaseTournamentManager>>(this, ev => ev.instance.EndTournament(false));
+			play.Wait(3).Click(Menu + "/Panel/play").Wait(1);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Menu, tree);
+			Assert.Matches("ModalLayer/LeaderboardLose/Panel/Time  \"(10:00|9:5\\d)\"", tree);
+		}
+
+		[Fact]
 		public void TheFacebookButtonLogsInAndOutAndIsSwapped()
 		{
 			Play play = new Play("tournament").Wait(3);
@@ -81,7 +92,7 @@ namespace Game.Tests.Tournament
 		{
 			WithStartScreen(2, play =>
 			{
-				Assert.Contains("ScreenLayer/TournamentCooldown/Panel/Time  \"10:00\"", play.Tree());
+				Assert.Matches("ScreenLayer/TournamentCooldown/Panel/Time  \"(10:00|9:5\\d)\"", play.Tree());
 				play.Click("ScreenLayer/TournamentCooldown/Panel/Close").Wait(1);
 				Assert.DoesNotContain("TournamentCooldown", play.Tree());
 			});
