@@ -6,14 +6,16 @@ using DRADAFEN;
 
 /// <summary>
 /// In-app purchases. Its values name what the build's store sells: product_providers the built-in
-/// package sets, coin_packages the skus of the coin packages, currencies the item ids of the store's
-/// currencies (all comma-separated). At start it makes the PurchaseManager and starts the store.
+/// package sets, coin_packages the skus of the coin packages, sale_packages those of the
+/// magic packages a sale offers, currencies the item ids of the store's
+/// currencies (all comma-separated). At start it makes the PurchaseManager and the shop manager, and starts the store.
 /// </summary>
 [System.Serializable]
 public class IAPMHModule : MHModule
 {
 	public MHModuleProperty product_providers = new MHModuleProperty("product_providers", "");
 	public MHModuleProperty coin_packages = new MHModuleProperty("coin_packages", "");
+	public MHModuleProperty sale_packages = new MHModuleProperty("sale_packages", "");
 	public MHModuleProperty currencies = new MHModuleProperty("currencies", "magic");
 
 	protected PurchaseManager purchaseManager;
@@ -21,6 +23,7 @@ public class IAPMHModule : MHModule
 	public override void AtStartApp()
 	{
 		purchaseManager = new PurchaseManager();
+		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<IShopManager>(new ShopManager()));
 		IAPLayer.Instance.Init(() => EventBus.Instance.Publish(new IAPChannel.InitReady()));
 	}
 
@@ -31,6 +34,9 @@ public class IAPMHModule : MHModule
 		{
 			switch (name)
 			{
+			case "DefaultMagicPackages":
+				providers.Add(DefaultMagicPackages.Instance);
+				break;
 			case "DefaultMagicTowerPackages":
 				providers.Add(DefaultMagicTowerPackages.Instance);
 				break;
@@ -45,6 +51,11 @@ public class IAPMHModule : MHModule
 		if (coinSkus.Length > 0)
 		{
 			providers.Add(new CoinPackages(coinSkus));
+		}
+		string[] saleSkus = Split(sale_packages.AsString);
+		if (saleSkus.Length > 0)
+		{
+			providers.Add(new SalePackages(saleSkus));
 		}
 		return providers;
 	}
