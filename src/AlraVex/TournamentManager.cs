@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Jalbelio.Events;
-using Jalbelio.Notifications;
+using NotificationType = NotificationsProvider.NotificationType;
 using Jalbelio.Utils;
 
 namespace AlraVex
@@ -158,7 +158,7 @@ namespace AlraVex
             // Back-dates the start by one full cooldown, so the remaining time is C - (now - (now
             // - C)) = 0 straight away.
             SetCooldownTimeStarted(DateTimeUtil.GetUnixTimestamp() - GetCooldown());
-            EventBus.Instance.Publish(new NotificationsChannel.CancelNotification(NotificationType.CooldownCleared));
+            EventBus.Instance.Publish(new NotificationsChannel.CancelNotification(NotificationType.CooldownFinished));
         }
 
         public bool IsInTournamentRound()
@@ -223,7 +223,7 @@ namespace AlraVex
         public void StartCooldown()
         {
             SetCooldownTimeStarted(DateTimeUtil.GetUnixTimestamp());
-            EventBus.Instance.Publish(new NotificationsChannel.ScheduleNotification(NotificationType.CooldownCleared));
+            EventBus.Instance.Publish(new NotificationsChannel.ScheduleNotification(NotificationType.CooldownFinished));
         }
 
         public int GetTotalNumberOfRounds()

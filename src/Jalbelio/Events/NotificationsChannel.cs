@@ -1,4 +1,4 @@
-using Jalbelio.Notifications;
+using NotificationType = NotificationsProvider.NotificationType;
 
 namespace Jalbelio.Events
 {
