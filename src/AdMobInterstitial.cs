@@ -1,6 +1,6 @@
 using UnityEngine;
 using Jalbelio.Events;
-using Jalbelio.Events.StickyChannel;
+using static Jalbelio.Events.StickyChannel;
 using Jalbelio.AdMob;
 using DreamTeam.Utils;
 

@@ -1,16 +1,19 @@
 using System;
 
 /// <summary>
-/// A touchable area of a banner version; a zone that closes the modal closes it when touched.
+/// An area of a banner version: a button or a text, showing its text; a zone that closes the modal
+/// closes it when touched.
 /// </summary>
 [Serializable]
 public class MHBannerVersionZone
 {
     public enum Type
     {
-        BUTTON
+        BUTTON,
+        TEXT
     }
 
     public Type type;
     public bool closeModal;
+    public string text = "";
 }

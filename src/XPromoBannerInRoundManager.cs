@@ -4,7 +4,7 @@ using AlraVex;
 
 /// <summary>
 /// Sets this slot's banner placement from the current round once the tournament manager is
-/// provided.
+/// provided, and shows that zone's banner.
 /// </summary>
 public class XPromoBannerInRoundManager : XPromoSlot
 {
@@ -35,6 +35,7 @@ public class XPromoBannerInRoundManager : XPromoSlot
             slot.placementZoneString = placementZone.ToString();
             // set the right label according to the placementzone and type of the node
             slot.labels = new string[] { XPromoUtils.GetDefaultLabel(MHxPromo.Type.BANNER, placementZone) };
+            slot.ShowBanner();
         });
     }
 

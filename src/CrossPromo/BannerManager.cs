@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using Jalbelio.MHResources;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace CrossPromo
 {
@@ -35,6 +37,36 @@ namespace CrossPromo
         public List<Banner> GetValidBanners(MHxPromo.Type type, MHxPromo.PlacementZone placementZone)
         {
             return banners.FindAll(b => (type == null || b.type == type) && b.placementZones.Contains(placementZone) && b.CanShow(GetOrientation()));
+        }
+
+        /// <summary>
+        /// Builds a banner version under the parent from pooled pieces: a background in the version's
+        /// color, then a button or a text for each zone, with a click handler on the buttons (the
+        /// sale's own on a sale). Each piece is SetUsed for the banner, so XPromoClosed for the banner
+        /// restores and releases it.
+        /// </summary>
+        public void AttachPieces(Banner banner, MHBannerVersion version, Transform parent)
+        {
+            TakePiece("XPromoBannerBackground", banner, parent).GetComponent<Image>().color = version.color;
+            foreach (MHBannerVersionZone zone in version.zones)
+            {
+                bool button = zone.type == MHBannerVersionZone.Type.BUTTON;
+                GameObject piece = TakePiece(button ? "XPromoBannerButton" : "XPromoBannerText", banner, parent);
+                piece.GetComponentInChildren<Text>().text = zone.text;
+                if (button)
+                {
+                    XPromoClickHandler handler = banner.type == MHxPromo.Type.MOBILE_SALE ? piece.AddComponent<SaleClickHandler>() : piece.AddComponent<XPromoClickHandler>();
+                    handler.zone = zone;
+                }
+            }
+        }
+
+        GameObject TakePiece(string resourceSlug, Banner banner, Transform parent)
+        {
+            GameObject piece = PoolManager.SpawnObject(ResourceLoader.LoadPrefab("XpromoModalsAndBanners", resourceSlug, null));
+            piece.GetComponent<XpromoModalPooledResource>().SetUsed(banner);
+            piece.transform.SetParent(parent, false);
+            return piece;
         }
     }
 }

@@ -1,10 +1,11 @@
 using System;
+using UnityEngine;
 
 namespace CrossPromo
 {
     /// <summary>
     /// One version of a banner, for one screen orientation. A miss-out version is the last-chance
-    /// form of a sale.
+    /// form of a sale. Its background takes the color, and its zones are shown in order.
     /// </summary>
     [Serializable]
     public class MHBannerVersion
@@ -18,5 +19,7 @@ namespace CrossPromo
         public string name;
         public Orientation orientation;
         public bool isMissOut;
+        public Color color = Color.white;
+        public MHBannerVersionZone[] zones = new MHBannerVersionZone[0];
     }
 }

@@ -8,7 +8,8 @@ namespace CrossPromo
 {
     /// <summary>
     /// A cross-promo interstitial modal. When attached it takes the banners that can show for its
-    /// slot's type and zone, with each one's version for the screen's orientation. Close, the close
+    /// slot's type and zone, with each one's version for the screen's orientation, and builds them
+    /// in the slot from pooled pieces. Close, the close
     /// touch and the back key finish the modal; as it goes, XPromoClosed is published for each
     /// banner. Views and closes are logged as XPromoChannel.LogEvent.
     /// </summary>
@@ -38,6 +39,10 @@ namespace CrossPromo
             BannerManager bannerManager = MHCrossPromo.GetInstance().bannerManager;
             banners = bannerManager.GetValidBanners(MHxPromo.Type.Parse(slot.typeString), placementZone);
             versions = banners.ConvertAll(b => b.GetVersion(bannerManager.GetOrientation()));
+            for (int i = 0; i < banners.Count; i++)
+            {
+                bannerManager.AttachPieces(banners[i], versions[i], slot.transform);
+            }
             Log(banners.Count + " banners of type " + slot.typeString + " for " + placementZone);
         }
 

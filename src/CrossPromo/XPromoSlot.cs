@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Jalbelio.Events;
 using Jalbelio.Modals;
 
 namespace CrossPromo
@@ -11,6 +14,9 @@ namespace CrossPromo
         public string typeString;
         public string placementZoneString;
 
+        Banner shownBanner;
+        MHBannerVersion shownVersion;
+
         void Start()
         {
             SetupBanner();
@@ -18,6 +24,32 @@ namespace CrossPromo
 
         public virtual void SetupBanner()
         {
+        }
+
+        /// <summary>
+        /// Shows in the slot the first banner that can show for its type and zone, while
+        /// cross-promo is enabled; its pieces go back to the pool when the slot goes.
+        /// </summary>
+        public void ShowBanner()
+        {
+            BannerManager bannerManager = MHCrossPromo.GetInstance().bannerManager;
+            List<Banner> banners = bannerManager.GetValidBanners(MHxPromo.Type.Parse(typeString), (MHxPromo.PlacementZone)Enum.Parse(typeof(MHxPromo.PlacementZone), placementZoneString));
+            if (!MHCrossPromo.isEnabled || banners.Count == 0 || shownBanner != null)
+            {
+                return;
+            }
+            shownBanner = banners[0];
+            shownVersion = shownBanner.GetVersion(bannerManager.GetOrientation());
+            bannerManager.AttachPieces(shownBanner, shownVersion, transform);
+        }
+
+        void OnDisable()
+        {
+            if (shownBanner != null)
+            {
+                EventBus.Instance.Publish<XPromoChannel.XPromoClosed>(new XPromoChannel.XPromoClosed(shownBanner, shownVersion));
+                shownBanner = null;
+            }
         }
 
         public bool IsSale()

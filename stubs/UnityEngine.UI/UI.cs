@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI: Graphic, Text, Image, Selectable, Button, Toggle and Slider,
+// Stand-in for the Unity engine's UI: Graphic, Text, Image, Selectable, Button (with its sprite state), Toggle and Slider,
 // holding their values with no drawing. A tap on a Button invokes onClick; on a Toggle it flips isOn.
 using System;
 using UnityEngine.Events;
@@ -50,9 +50,17 @@ namespace UnityEngine.UI
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 	}
 
+	[Serializable]
+	public struct SpriteState
+	{
+		public Sprite pressedSprite;
+	}
+
 	public class Button : Selectable, IPointerClickHandler
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+
+		public SpriteState spriteState;
 
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 

@@ -1,0 +1,9 @@
+namespace DreamTeam.Utils
+{
+	/// <summary>
+	/// Holds the DreamTeam.Utils namespace that the AdMob banners import; they use nothing from it yet.
+	/// </summary>
+	static class DreamTeamUtils
+	{
+	}
+}
