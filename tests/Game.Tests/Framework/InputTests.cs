@@ -10,13 +10,13 @@ namespace Game.Tests.Framework
 {
 	public class InputTests
 	{
-		const string PlayButton = "ScreenLayer/VersusMainMenu/Play";
+		const string PlayButton = "ScreenLayer/MainMenu/Panel/play";
 
 		public class EndGameMenu : MHScreen { public EndGameMenu() : base(false, Manager.ScreenType.Modal) { } }
 
-		static Play AtVersusMenu()
+		static Play AtMenu()
 		{
-			return new Play("versus").Wait(3).Click("ModalLayer/XPromoInterstitial/Close").Wait(1);
+			return new Play("tournament").Wait(3);
 		}
 
 		static IEventBus Dashboard()
@@ -27,12 +27,12 @@ namespace Game.Tests.Framework
 		[Fact]
 		public void HoldingSubmitOnTheSelectedPlayButtonFillsItsBackgroundAndReleasingClearsIt()
 		{
-			Play play = AtVersusMenu().Command("hold Joystick1Button0").Wait(1.5f);
+			Play play = AtMenu().Command("hold Joystick1Button0").Wait(1.5f);
 			Assert.Contains(PlayButton + "/Fill  [fill 0.00]", play.Tree());
 
 			play.Command("release Joystick1Button0").Command("select " + PlayButton).Command("hold Joystick1Button0").Wait(1.5f);
 			Assert.Contains(PlayButton + "/Fill  [fill 1.00]", play.Tree());
-			Assert.Contains(PlayButton + "/Cost", play.Tree());
+			Assert.Contains(PlayButton + "  [button]  [selected]", play.Tree());
 
 			play.Command("release Joystick1Button0").Wait(0.5f);
 			Assert.Contains(PlayButton + "/Fill  [fill 0.00]", play.Tree());
@@ -41,7 +41,7 @@ namespace Game.Tests.Framework
 		[Fact]
 		public void ButtonTimerToldTapLongPressAndPlainReleaseAndThrottlesQuickReleases()
 		{
-			Play play = AtVersusMenu();
+			Play play = AtMenu();
 			List<string> events = new List<string>();
 			Dashboard().AddListener<MainPlayerInputChannel.Button>(this, e => events.Add(e.keyCode + " " + e.buttonState));
 			List<ButtonState> submits = new List<ButtonState>();
@@ -68,7 +68,7 @@ namespace Game.Tests.Framework
 		[Fact]
 		public void TheStickPublishesOneMoveForEachNewDirection()
 		{
-			Play play = AtVersusMenu();
+			Play play = AtMenu();
 			List<MoveDirection> moves = new List<MoveDirection>();
 			Dashboard().AddListener<MainPlayerInputChannel.Move>(this, e => moves.Add(e.direction));
 
@@ -80,7 +80,7 @@ namespace Game.Tests.Framework
 		[Fact]
 		public void MenuNavNodeOpensTheEndGamePopupWhereItIsRegistered()
 		{
-			Play play = AtVersusMenu();
+			Play play = AtMenu();
 			EventBus.Instance.Publish(new StickyChannel.RegisterNode(typeof(EndGameMenu).Name, new MenuNavNode()));
 			EventBus.Instance.Publish(new NavigationChannel.Open(new EndGameMenu()));
 			play.Wait(0.5f);
