@@ -40,6 +40,9 @@ public class IAPMHModule : MHModule
 			case "DefaultMagicTowerPackages":
 				providers.Add(DefaultMagicTowerPackages.Instance);
 				break;
+			case "DefaultSplittestPackages":
+				providers.Add(DefaultSplittestPackages.Instance);
+				break;
 			case "DefaultPiggyBankPackages":
 				providers.Add(DefaultPiggyBankPackages.Instance);
 				break;

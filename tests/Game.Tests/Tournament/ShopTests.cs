@@ -5,6 +5,7 @@ using Jalbelio.Currencies;
 using Jalbelio.Currencies.Rewards;
 using Jalbelio.Events;
 using Jalbelio.Navigation;
+using Jalbelio.SplitTests;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
@@ -74,9 +75,13 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void TakingTheDailyFreeMagicAddsItAtOnceAndStartsTheCooldown()
+		public void TheMenusExtrasButtonMarksTheDailyFreeMagicWhichTakingAddsAtOnceAndStartsItsCooldown()
 		{
-			Play play = StartInShop();
+			const string Extras = "ScreenLayer/MainMenu/Extras/ExtrasBtn";
+			Play play = new Play("tournament").Wait(3);
+			Assert.Contains(Extras + "/DailyFreeIcon  \"Free\"", play.Tree());
+			play.Click(Extras).Wait(2);
+			Assert.Contains(Shop + "4_magic_5/Price  \"$5.00\"", play.Tree());
 			List<IAPChannel.PurchaseEnd> ends = PurchaseEnds(this);
 			int claims = 0;
 			EventBus.Instance.AddListener<CurrenciesChannel.RewardWasClaimed<FreeMagicCooldown>>(this, e => claims++);
@@ -86,6 +91,25 @@ namespace Game.Tests.Tournament
 			Assert.Equal(1, claims);
 			Assert.Equal(1, Balance<Currency.Magic>());
 			Assert.DoesNotContain("dailyfree", play.Tree());
+
+			play.Click("ModalLayer/ShopModal/Close").Wait(6);
+			Assert.DoesNotContain("DailyFreeIcon", play.Tree());
+		}
+
+		[Fact]
+		public void ASplitTestsPackagesGroupAddsItsPackagesToTheShop()
+		{
+			Play play = StartInShop();
+			Assert.DoesNotContain("2_magic_2", play.Tree());
+			play.Click("ModalLayer/ShopModal/Close").Wait(1);
+
+			EventBus.Instance.Publish(new SplitTestChannel.SplitTestDataUpdate(new SplitTestServerData(
+				new Dictionary<string, string>() { { "packages_group", "tow1_test1_v2" } })));
+			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.MagicShopMetaScreen()));
+			string tree = play.Wait(2).Tree();
+			Assert.Contains(Shop + "2_magic_2/Price  \"$2.00\"", tree);
+			Assert.Contains(Shop + "20_magic_10/Quantity  \"20\"", tree);
+			Assert.DoesNotContain("5_magic_10", tree); // the other group's, and a dolphin's in the default set
 		}
 
 		[Fact]
