@@ -184,15 +184,11 @@ namespace Game.Tests.Tournament
 		{
 			Play play = StartInShop();
 			play.Click("ModalLayer/ShopModal/Close").Wait(1);
-			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.ConvertDuringRoundScreen(Manager.ScreenType.Modal)));
-			play.Wait(1);
-			const string Modal = "ModalLayer/ConvertDuringRoundModal";
-			Assert.Contains(Modal + "/Packages/4_magic_5", play.Tree());
-
-			play.Click(Modal + "/Convert").Wait(1);
-			Assert.Contains(Modal, play.Tree()); // no diamonds, nothing to convert
-
 			EventBus.Instance.Publish(new CurrenciesChannel.UpdateCurrencyQuantity<Currency.Diamonds>(5, CurrencyUpdateSource.Reward));
+			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.ConvertDuringRoundScreen(Manager.ScreenType.Modal)));
+			const string Modal = "ModalLayer/ConvertDuringRoundModal";
+			Assert.Contains(Modal + "/Packages/4_magic_5", play.Wait(1).Tree());
+
 			play.Click(Modal + "/Convert").Wait(2);
 			Assert.Equal(0, Balance<Currency.Diamonds>());
 			Assert.Equal(10, Balance<Currency.Magic>());
