@@ -40,6 +40,16 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void PlayOnTheMenuStartsTheTournamentIntoTheTree()
+		{
+			Play play = new Play("tournament").Wait(3);
+			play.Click(Menu + "/Panel/play").Wait(0.5f);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Menu, tree);
+			Assert.Contains("ModalLayer/TournamentTree/QuitButton  [button]", tree);
+		}
+
+		[Fact]
 		public void AUserWhoHasNotFinishedTheTutorialGetsTheFtueInsteadOfTheMenu()
 		{
 			Play play = new Play("tournament");
