@@ -134,6 +134,12 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void TheZeroMagicStartScreenOpensTheShop()
+		{
+			WithStartScreen(1, play => Assert.Contains("ModalLayer/ShopModal/Close  [button]", play.Tree()));
+		}
+
+		[Fact]
 		public void AStartScreenNumberWithNoCaseOpensNothingAndTheProgramRuns()
 		{
 			WithStartScreen(12, play =>
