@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Jalbelio.Events;
-using Jalbelio.Events.StickyChannel;
+using static Jalbelio.Events.StickyChannel;
 using Jalbelio.SplitTests;
 using UnityEngine;
-using Jalbelio.SplitTests.SplitTestChannel;
+using static Jalbelio.SplitTests.SplitTestChannel;
 
 namespace DRADAFEN
 {
