@@ -40,6 +40,16 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void PlayOnTheMenuStartsTheTournamentIntoTheTree()
+		{
+			Play play = new Play("tournament").Wait(3);
+			play.Click(Menu + "/Panel/play").Wait(0.5f);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Menu, tree);
+			Assert.Contains("ModalLayer/TournamentTree/QuitButton  [button]", tree);
+		}
+
+		[Fact]
 		public void AUserWhoHasNotFinishedTheTutorialGetsTheFtueInsteadOfTheMenu()
 		{
 			Play play = new Play("tournament");
@@ -121,6 +131,12 @@ namespace Game.Tests.Tournament
 				play.Click(Panel + "/Logout").Wait(1);
 				Assert.Contains(Panel + "/Status  \"Not logged in\"", play.Tree());
 			});
+		}
+
+		[Fact]
+		public void TheZeroMagicStartScreenOpensTheShop()
+		{
+			WithStartScreen(1, play => Assert.Contains("ModalLayer/ShopModal/Close  [button]", play.Tree()));
 		}
 
 		[Fact]
