@@ -4,7 +4,7 @@ using Jalbelio.Framework.Modules;
 
 /// <summary>
 /// Knockout tournament settings. At start it provides the UserManager and the ShuffleManager, then
-/// creates the TournamentManager, which provides itself.
+/// creates the TournamentManager and the global weekly LeaderboardManager, which provide themselves.
 /// </summary>
 [System.Serializable]
 public class TournamentManagerMHModule : MHModule
@@ -17,5 +17,6 @@ public class TournamentManagerMHModule : MHModule
 		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<UserManager>(new UserManager()));
 		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<ShuffleManager>(new ShuffleManager()));
 		new TournamentManager();
+		new Jalbelio.Leaderboard.LeaderboardManager();
 	}
 }

@@ -18,6 +18,11 @@ public class WebRequest
 	{
 		public int statusCode;
 		public string response;
+
+		public SimpleJSON.JSONNode GetResponseAsJSON()
+		{
+			return SimpleJSON.JSONNode.Parse(response);
+		}
 	}
 
 	public class WebRequestCallback
@@ -36,19 +41,35 @@ public class WebRequest
 
 	public void Execute(string url, Dictionary<string, string> paramList, WebRequestCallback callback, bool post)
 	{
-		Task<Result> task = Send(url, paramList, post);
+		Execute(url, paramList, callback, null, post);
+	}
+
+	/// <summary>
+	/// The same, with these headers on the request.
+	/// </summary>
+	public void Execute(string url, Dictionary<string, string> paramList, WebRequestCallback callback, Dictionary<string, string> headers, bool post)
+	{
+		Task<Result> task = Send(url, paramList, headers, post);
 		MHModel.mono.StartCoroutine(Answer(task, callback));
 	}
 
-	private static async Task<Result> Send(string url, Dictionary<string, string> paramList, bool post)
+	private static async Task<Result> Send(string url, Dictionary<string, string> paramList, Dictionary<string, string> headers, bool post)
 	{
 		Result result = new Result() { statusCode = -1, response = string.Empty };
 		try
 		{
 			FormUrlEncodedContent form = new FormUrlEncodedContent(paramList);
-			HttpResponseMessage message = post
-				? await client.PostAsync(url, form).ConfigureAwait(false)
-				: await client.GetAsync(url + "?" + await form.ReadAsStringAsync().ConfigureAwait(false)).ConfigureAwait(false);
+			HttpRequestMessage request = post
+				? new HttpRequestMessage(HttpMethod.Post, url) { Content = form }
+				: new HttpRequestMessage(HttpMethod.Get, url + "?" + await form.ReadAsStringAsync().ConfigureAwait(false));
+			if (headers != null)
+			{
+				foreach (KeyValuePair<string, string> header in headers)
+				{
+					request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+				}
+			}
+			HttpResponseMessage message = await client.SendAsync(request).ConfigureAwait(false);
 			result.statusCode = (int)message.StatusCode;
 			result.response = await message.Content.ReadAsStringAsync().ConfigureAwait(false);
 		}

@@ -13,9 +13,10 @@ namespace Game.Tests
 	{
 		private readonly PlayerHost host;
 
-		public Play(string program, int seed = 1)
+		/// <param name="dataDir">an earlier run's data folder, to start the app again on it</param>
+		public Play(string program, int seed = 1, string dataDir = null)
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			string dir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 			Jalbelio.Events.EventBus.ResetInstance();

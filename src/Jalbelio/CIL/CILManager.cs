@@ -10,9 +10,9 @@ namespace Jalbelio.CIL
 	/// <summary>
 	/// Scene component of the program's root holding the user's CIL document: the user's id shared by
 	/// the projects on this device, kept in the data folder (cil.json) with the projects registered on
-	/// it. It provides itself at once; at start it loads the document, or makes one with a new id,
-	/// registers this project on it the first time (Register, isFirstProject when the id is new) and
-	/// publishes DocumentUpdate.
+	/// it. As it wakes it loads the document, or makes one with a new id, adds this project to it,
+	/// provides itself and publishes DocumentUpdate; at start it publishes Register when this project
+	/// was new to the document (isFirstProject when the id is new).
 	/// </summary>
 	public class CILManager : MHBehaviour
 	{
@@ -26,29 +26,32 @@ namespace Jalbelio.CIL
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "cil.json"); } }
 
+		private bool registered;
+		private bool isNew;
+
 		void Awake()
 		{
-			EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<CILManager>(this));
-		}
-
-		new void Start()
-		{
-			base.Start();
-			bool isNew = !File.Exists(FilePath);
+			isNew = !File.Exists(FilePath);
 			CilDocument document = isNew ? new CilDocument() { cilID = System.Guid.NewGuid().ToString("N") } : JsonSerializer.Deserialize<CilDocument>(File.ReadAllText(FilePath));
 			string project = ConfigManager.ConfigMain.projectCode;
-			bool register = !document.projects.Contains(project);
-			if (register)
+			registered = !document.projects.Contains(project);
+			if (registered)
 			{
 				document.projects.Add(project);
 				File.WriteAllText(FilePath, JsonSerializer.Serialize(document));
 			}
 			currentDocument = document;
-			if (register)
+			EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<CILManager>(this));
+			EventBus.Instance.Publish(new CilEventChannel.DocumentUpdate(currentDocument));
+		}
+
+		new void Start()
+		{
+			base.Start();
+			if (registered)
 			{
 				EventBus.Instance.Publish(new CilEventChannel.Register(isNew));
 			}
-			EventBus.Instance.Publish(new CilEventChannel.DocumentUpdate(currentDocument));
 		}
 
 		public bool HasData()
