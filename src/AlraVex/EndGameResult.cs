@@ -16,5 +16,23 @@ namespace AlraVex
         {
             return result;
         }
+
+        public bool IsAnyWin()
+        {
+            return result == ResultType.Won || result == ResultType.Won4K;
+        }
+
+        public bool IsAnyLose()
+        {
+            return result == ResultType.Lost || result == ResultType.Lost4K;
+        }
+
+        /// <summary>
+        /// A result that knows no score answers 0.
+        /// </summary>
+        public virtual int GetLocalUserScore()
+        {
+            return 0;
+        }
     }
 }

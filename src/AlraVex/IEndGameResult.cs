@@ -6,5 +6,11 @@ namespace AlraVex
     public interface IEndGameResult
     {
         ResultType GetResult();
+
+        bool IsAnyWin();
+
+        bool IsAnyLose();
+
+        int GetLocalUserScore();
     }
 }

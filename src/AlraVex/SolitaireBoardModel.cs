@@ -106,6 +106,50 @@ namespace AlraVex
             {
                 stock.cards.Add(deck[next++]);
             }
+
+            myBus.AddListener<BoardChannel.AutoWin>(this, e => SendAllHome());
+        }
+
+        /// <summary>
+        /// Auto-win: sends every card it can to the foundations, drawing through the stock as
+        /// needed, until the board is done or a whole round of the stock moves nothing.
+        /// </summary>
+        public void SendAllHome()
+        {
+            int idle = 0;
+            while (!IsDone() && idle <= stock.cards.Count + waste.cards.Count + 1)
+            {
+                if (SendOneHome())
+                {
+                    idle = 0;
+                    continue;
+                }
+                DrawFromStock();
+                idle++;
+            }
+        }
+
+        protected bool SendOneHome()
+        {
+            List<Pile> sources = new List<Pile>(tableau);
+            sources.Add(waste);
+            foreach (Pile from in sources)
+            {
+                Card top = from.Top();
+                if (top == null || !top.faceUp)
+                {
+                    continue;
+                }
+                foreach (Pile pile in foundations)
+                {
+                    if (FitsOnFoundation(top, pile))
+                    {
+                        Move(from, from.cards.Count - 1, pile);
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         public Pile GetPile(Card card)

@@ -32,6 +32,28 @@ namespace Jalbelio.Events
 		}
 
 		/// <summary>
+		/// Loads a feature's prefab (targetSlug, id) into the Slot named slotName on a layer, making
+		/// that slot on the layer when there is none, and runs the setup before Publish returns.
+		/// </summary>
+		public class ForceAttachGameObject
+		{
+			public string slotName;
+			public Jalbelio.Navigation.Manager.ScreenType layer;
+			public string targetSlug;
+			public string id;
+			public CustomModalSetup customModalSetup;
+
+			public ForceAttachGameObject(string slotName, Jalbelio.Navigation.Manager.ScreenType layer, string targetSlug, string id, CustomModalSetup customModalSetup)
+			{
+				this.slotName = slotName;
+				this.layer = layer;
+				this.targetSlug = targetSlug;
+				this.id = id;
+				this.customModalSetup = customModalSetup;
+			}
+		}
+
+		/// <summary>
 		/// The top modal changed; modalVM is the new top, or null when none is open.
 		/// </summary>
 		public class CurrentModalChanged

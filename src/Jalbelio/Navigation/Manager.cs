@@ -52,6 +52,7 @@ namespace Jalbelio.Navigation
 			bus.AddListener<NavigationChannel.Continue>(this, AtContinue);
 			bus.AddListener<NavigationChannel.ResetStack>(this, e => ResetStack());
 			bus.AddListener<SlotChannel.AttachPrefab>(this, AtAttachPrefab);
+			bus.AddListener<SlotChannel.ForceAttachGameObject>(this, AtForceAttachGameObject);
 		}
 
 		/// <summary>
@@ -331,6 +332,19 @@ namespace Jalbelio.Navigation
 			{
 				e.customModalSetup(go);
 			}
+		}
+
+		private void AtForceAttachGameObject(SlotChannel.ForceAttachGameObject e)
+		{
+			Transform layer = layers[e.layer];
+			Slot slot = FindSlot(new[] { e.slotName }, layer.gameObject);
+			if (slot == null)
+			{
+				slot = new GameObject(e.slotName).AddComponent<Slot>();
+				slot.labels = new[] { e.slotName };
+				slot.transform.SetParent(layer, false);
+			}
+			AtAttachPrefab(new SlotChannel.AttachPrefab(e.targetSlug, e.id, e.slotName, e.customModalSetup, slot.gameObject));
 		}
 
 		/// <summary>

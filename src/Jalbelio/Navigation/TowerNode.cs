@@ -43,6 +43,25 @@ namespace Jalbelio.Navigation
         {
             if (e.gameResult.IsAnyLose())
                 eventBus.Publish(new NavigationChannel.Close(screen));
+            else
+                BuildBackground();
+        }
+
+        protected override void AfterAttachOnScene(Jalbelio.Modals.Modal model, Jalbelio.Modals.ModalViewModel modalView)
+        {
+            BuildBackground();
+        }
+
+        /// <summary>
+        /// The background pieces for the floor being played, in the modal's Background.
+        /// </summary>
+        private void BuildBackground()
+        {
+            TowerManagerOffice office = null;
+            TowerTournamentManager tm = null;
+            EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<TowerManagerOffice>>(this, ev => office = ev.instance);
+            EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<AlraVex.BaseTournamentManager>>(this, ev => tm = ev.instance as TowerTournamentManager);
+            office.BuildBackground(modalView.transform.Find("Background"), tm.modelAsTower.GetRoundNumber());
         }
 
         /// <summary>

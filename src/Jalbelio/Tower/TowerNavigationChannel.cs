@@ -1,6 +1,7 @@
 using UnityEngine;
 using Jalbelio.Events;
-using Jalbelio.Navigation.Manager;
+using Jalbelio.Navigation;
+using static Jalbelio.Navigation.Manager;
 
 namespace Jalbelio.Tower {
     public class TowerNavigationChannel : GameEvent {
