@@ -25,6 +25,14 @@ namespace Jalbelio.Tower
             return TournamentType.Normal;
         }
 
+        /// <summary>
+        /// The tower has no final round.
+        /// </summary>
+        public bool IsFinishedWithFinalePlayed()
+        {
+            return false;
+        }
+
         public void ClimbFloor()
         {
             storage.CurrentFloor++;
