@@ -18,6 +18,7 @@ namespace Jalbelio.Tower
 
             PlayerStorageTowerBase storage = new PlayerStorageTowerBase();
             new TowerTournamentManager(storage);
+            eventBus.Publish(new Jalbelio.Events.StickyChannel.ProviderRequestAsync<Jalbelio.Framework.FTUE.IFtueStorage>(new FtueStorageTower()));
             new SoundToggleManager();
 
             eventBus.Publish(new NavigationChannel.Open(new TowerNavigationChannel.ApplicationRootScreen()));

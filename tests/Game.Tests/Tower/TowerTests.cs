@@ -164,5 +164,26 @@ namespace Game.Tests.Tower
 			Assert.Contains("BackPiece_10-12_/Sky3", tree);
 			Assert.Contains("BackPiece_13-15_/Sky1", tree);
 		}
+
+		[Fact]
+		public void TheTowerFtueStorageCountsTheFirstFiveGamesAsFtueAndFinishesALegacyStepAfterThem()
+		{
+			Play play = new Play("tower").Wait(1);
+			Jalbelio.Framework.FTUE.IFtueStorage provided = null;
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<Jalbelio.Framework.FTUE.IFtueStorage>>(this, e => provided = e.instance);
+			FtueStorageTower ftue = Assert.IsType<FtueStorageTower>(provided);
+			Assert.False(ftue.HasFinished("main"));
+			for (int game = 1; game <= 6; game++)
+			{
+				Assert.True(ftue.IsFTUEGame());
+				play.Click(Bar + "/Play").Wait(1).Click(Board + "/NewGameButton").Wait(2);
+			}
+			Assert.False(ftue.IsFTUEGame());
+
+			PlayerPrefs.SetInt("ftue_step_main", 2);
+			FtueStorageTower later = new FtueStorageTower();
+			Assert.False(later.IsFTUEGame());
+			Assert.True(later.HasFinished("main"));
+		}
 	}
 }
