@@ -6,10 +6,31 @@ namespace AlraVex
     public class EndGameResult : IEndGameResult
     {
         protected ResultType result;
+        protected int userScore;
+        protected int opponentScore;
 
         public EndGameResult(ResultType result)
         {
             this.result = result;
+        }
+
+        /// <summary>
+        /// A round's result with both boards' scores.
+        /// </summary>
+        public EndGameResult(ResultType result, int userScore, int opponentScore)
+        {
+            this.result = result;
+            this.userScore = userScore;
+            this.opponentScore = opponentScore;
+        }
+
+        /// <summary>
+        /// How many points the user lost by; 0 for any other result.
+        /// </summary>
+        public int GetLossPointDifference()
+        {
+            bool lost = result == ResultType.Lost || result == ResultType.Lost4K;
+            return lost ? opponentScore - userScore : 0;
         }
 
         public ResultType GetResult()

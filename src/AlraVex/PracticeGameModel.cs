@@ -27,6 +27,11 @@ namespace AlraVex
             return practiceMatch;
         }
 
+        public ShuffleModel GetShuffleModel()
+        {
+            return shuffleModel;
+        }
+
         public int GetRoundNumber()
         {
             return 1;
