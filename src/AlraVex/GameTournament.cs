@@ -117,10 +117,6 @@ namespace AlraVex
                 return;
             started = true;
             eventBus.Publish(new GameChannel.StartGame(board.myBus, null));
-            if (tm.IsTournamentStarted())
-                eventBus.Publish(new NavigationChannelTournament.TournamentRoundStart());
-            else
-                eventBus.Publish(new NavigationChannelTournament.PracticeRoundStart());
             SetRunning(true);
             StartCoroutine(PlayOpponent());
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the value types (Vector2, Vector3, Quaternion as Euler angles,
+// Stand-in for the Unity engine: the value types (Vector2, Vector3, Vector4, Quaternion as Euler angles,
 // Color, Rect) and Mathf / Random.
 using System;
 
@@ -65,6 +65,11 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
+		public static bool operator ==(Vector4 a, Vector4 b) { return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w; }
+		public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Vector4 v && v == this; }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1; }
 	}
 
 	/// <summary>Rotation kept as Euler angles; enough for the 2D turns the game makes.</summary>
@@ -135,6 +140,7 @@ namespace UnityEngine
 		public const float Epsilon = float.Epsilon;
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
+		public static int Max(params int[] values) { return values.Length == 0 ? 0 : System.Linq.Enumerable.Max(values); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Abs(float a) { return Math.Abs(a); }

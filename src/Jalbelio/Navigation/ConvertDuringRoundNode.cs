@@ -1,24 +1,36 @@
-using AlraVex;
+using System.Collections.Generic;
 using Jalbelio.Events;
+using Jalbelio.MHResources;
 
 namespace Jalbelio.Navigation
 {
 	/// <summary>
-	/// Converting diamonds in the middle of a round: valid only while a round is being played.
+	/// Converting diamonds into magic when a round wants magic: valid only while the user has none.
 	/// </summary>
 	public class ConvertDuringRoundNode : Node
 	{
-		protected Game game;
-
-		public ConvertDuringRoundNode()
-		{
-			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<Game>>(this, ev => game = ev.instance);
-		}
-
 		public override bool IsValid(object args)
 		{
-			GameTournament round = game == null ? null : game.GetComponent<GameTournament>();
-			return round != null && round.gameIsRunning;
+			int magic = -1;
+			EventBus.Instance.Publish(new Jalbelio.Currencies.CurrenciesChannel.GetAvailableCurrency<Jalbelio.Currencies.Currency.Magic>(q => magic = q));
+			return magic == 0;
+		}
+
+		public override void Attach( MHScreen screen, object args )
+		{
+			AttachModalWithCallback( GetResourceSlug( "ShopModal" ), screen );
+		}
+
+		public override NodeResources GetResourcePaths()
+		{
+			return new NodeResources( new List<ResourceOptions>() {
+				new ResourceOptions( GetResourceSlug( "ShopModal" ), ResourceType.Required, 1 )
+			} );
+		}
+
+		public override string GetFeatureSlug()
+		{
+			return "ConvertDuringRound";
 		}
 	}
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using AlraVex;
 using Jalbelio.Events;
+using Jalbelio.MHResources;
 
 namespace Jalbelio.Navigation
 {
@@ -22,6 +24,23 @@ namespace Jalbelio.Navigation
 			EndGameResult result = tm == null ? null : tm.GetGameResult() as EndGameResult;
 			int difference = result == null ? 0 : result.GetLossPointDifference();
 			return difference > 0 && difference <= narrowLossPoints;
+		}
+
+		public override void Attach( MHScreen screen, object args )
+		{
+			AttachModalWithCallback( GetResourceSlug( "ShopModal" ), screen );
+		}
+
+		public override NodeResources GetResourcePaths()
+		{
+			return new NodeResources( new List<ResourceOptions>() {
+				new ResourceOptions( GetResourceSlug( "ShopModal" ), ResourceType.Required, 1 )
+			} );
+		}
+
+		public override string GetFeatureSlug()
+		{
+			return "NarrowLossShop";
 		}
 	}
 }

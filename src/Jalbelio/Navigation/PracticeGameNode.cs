@@ -1,18 +1,23 @@
 using AlraVex;
-using Jalbelio.Framework.FTUE;
 
 namespace Jalbelio.Navigation
 {
 	/// <summary>
-	/// A practice round, one against one, before the first tournament: offered while no tournament
-	/// runs and none has been practised, when the build's FTUE v2 deals the first game.
+	/// A practice round, one against one. The practice game is a step of the main tutorial: it opens
+	/// while that is not finished, no tournament runs and none has been practised.
 	/// </summary>
 	public class PracticeGameNode : GameNode
 	{
+		protected Jalbelio.Framework.FTUE.IFtueStorage ftueStorage;
+
+		public PracticeGameNode()
+		{
+			Jalbelio.Events.EventBus.Instance.AddListener<Jalbelio.Events.StickyChannel.ProviderRequestAsync<Jalbelio.Framework.FTUE.IFtueStorage>>(this, (ev) => ftueStorage = ev.instance);
+		}
+
 		public override bool IsValid(object args)
 		{
-			FtueMHModule ftue = GetMHModule<FtueMHModule>();
-			return tm != null && !tm.IsTournamentStarted() && tm.GetPracticeGameModel() == null && ftue != null && ftue.ftue_v2_enabled.AsBool;
+			return ftueStorage != null && !ftueStorage.HasFinished("main") && tm != null && !tm.IsTournamentStarted() && tm.GetPracticeGameModel() == null;
 		}
 
 		public override void Attach(MHScreen screen, object args)
