@@ -1,13 +1,21 @@
 using System.Collections.Generic;
+using Jalbelio.Events;
 using Jalbelio.MHResources;
 
 namespace Jalbelio.Navigation
 {
 	/// <summary>
-	/// Shows its feature's modal.
+	/// Converting diamonds into magic when a round wants magic: valid only while the user has none.
 	/// </summary>
 	public class ConvertDuringRoundNode : Node
 	{
+		public override bool IsValid(object args)
+		{
+			int magic = -1;
+			EventBus.Instance.Publish(new Jalbelio.Currencies.CurrenciesChannel.GetAvailableCurrency<Jalbelio.Currencies.Currency.Magic>(q => magic = q));
+			return magic == 0;
+		}
+
 		public override void Attach( MHScreen screen, object args )
 		{
 			AttachModalWithCallback( GetResourceSlug( "ShopModal" ), screen );
