@@ -17,14 +17,14 @@ namespace Game.Tests.Tournament
 		readonly List<TournamentTreeChannel.LocalPlayerAvatarAnimationFinished> arrived = new List<TournamentTreeChannel.LocalPlayerAvatarAnimationFinished>();
 
 		/// <summary>
-		/// The tournament program started, then the tournament flow opened (start modal, tree, round).
+		/// The tournament program started and Play tapped on the main menu: the tournament flow opens
+		/// (start modal, tree, round).
 		/// </summary>
 		Play StartTournament()
 		{
-			Play play = new Play("tournament").Wait(1);
+			Play play = new Play("tournament").Wait(3);
 			EventBus.Instance.AddListener<TournamentTreeChannel.LocalPlayerAvatarAnimationFinished>(this, e => arrived.Add(e));
-			Open(new MHNavigationChannel.TournamentMetaScreen());
-			return play;
+			return play.Click("ScreenLayer/MainMenu/Panel/play");
 		}
 
 		static void Open(MHScreen screen)
