@@ -113,7 +113,10 @@ namespace Game.Tests.Tournament
 			play.Wait(1.5f);
 			Assert.Equal(Vector3.one, GameObject.Find("Congrats").transform.localScale);
 			play.Wait(1.5f);
-			Assert.DoesNotContain("TournamentWinTransition", play.Tree());
+			string tree = play.Tree();
+			Assert.DoesNotContain("TournamentWinTransition", tree);
+			Assert.Contains("ModalLayer/LeaderboardWin/Panel/Title", tree);
+			Assert.Contains("ModalLayer/LocalPlayer/Glow", tree);
 		}
 
 		[Fact]
