@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using AlraVex;
+using GooglePlayGames;
+using Jalbelio.Events;
+using Jalbelio.Framework.Modules;
+using Jalbelio.GPG;
+using Jalbelio.Navigation;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Tournament
+{
+	/// <summary>
+	/// The quests modal, the games service, quest rewards and local notifications in the tournament
+	/// program (J13, J14, J15, J17).
+	/// </summary>
+	public class QuestsTests
+	{
+		const string Modal = "ModalLayer/QuestsModal";
+		const string Row = Modal + "/Quests/QuestsListView/QuestListItem";
+		const string Balance = Modal + "/Quests/Balance/BalanceHolder";
+
+		static string Quest(string id, string state, string reward)
+		{
+			return "{ \"id\": \"" + id + "\", \"name\": \"" + id + "\", \"iconUrl\": \"https://icons.invalid/" + id + ".png\", \"state\": \"" + state + "\", \"startsInHours\": -1, \"expiresInHours\": 5,"
+				+ " \"milestone\": { \"id\": \"m_" + id + "\", \"eventId\": \"event_round_won\", \"target\": 2, \"reward\": [ " + reward + " ] } }";
+		}
+
+		/// <summary>
+		/// Runs the tournament program on the games-service file given (null: the program's own), with
+		/// the module values changed as given, signed in, with the quests modal opened as the main
+		/// menu's quests button opens it.
+		/// </summary>
+		static Play OpenQuests(string playGames = null, Func<string, string> modules = null)
+		{
+			Play play = SignedIn(playGames, modules);
+			EventBus.Instance.Publish(new GPGChannel.OpenQuestsClick());
+			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.QuestsScreen(Manager.ScreenType.Modal)));
+			return play.Wait(3);
+		}
+
+		static Play SignedIn(string playGames = null, Func<string, string> modules = null)
+		{
+			GameObject root = Resources.Load<GameObject>("Programs/tournament/Root");
+			PlayGamesStandInSettings service = root.GetComponent<PlayGamesStandInSettings>();
+			MHModuleManager moduleManager = root.GetComponent<MHModuleManager>();
+			TextAsset data = service.data, values = moduleManager.moduleValues;
+			try
+			{
+				if (playGames != null) service.data = new TextAsset(playGames);
+				if (modules != null) moduleManager.moduleValues = new TextAsset(modules(values.text));
+				Play play = new Play("tournament").Wait(1);
+				EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<GPGManager>>(root, e => e.instance.SignIn());
+				return play.Wait(1);
+			}
+			finally
+			{
+				service.data = data;
+				moduleManager.moduleValues = values;
+			}
+		}
+
+		static string DataFile(string name)
+		{
+			string path = Path.Combine(Application.persistentDataPath, name);
+			return File.Exists(path) ? File.ReadAllText(path) : "";
+		}
+
+		static string ServiceState()
+		{
+			return File.ReadAllText(Path.Combine(Application.persistentDataPath, "playgames.json"));
+		}
+
+		[Fact]
+		public void TheModalShowsThreeQuestsInTheirSlidesAndAcceptTurnsOneAccepted()
+		{
+			Play play = OpenQuests();
+			string tree = play.Tree();
+			Assert.Equal(3, tree.Split(Row + "/Open/QuestName").Length - 1);
+			Assert.Contains(Row + "/Open/QuestName  \"Round winner\"", tree);
+			Assert.Contains(Row + "/Open/Button/Label  \"Accept\"", tree);
+			Assert.DoesNotContain("NoQuestsAvailable", tree);
+
+			play.Click(Row + "/Open/Button").Wait(2);
+			Assert.Contains("\"quest_win_rounds\":{\"state\":\"Accepted\"", ServiceState());
+			Assert.Contains(Row + "/Accepted/Button/Label  \"Play\"", play.Tree());
+
+			play.Click(Row + "/Accepted/Button").Wait(2);
+			Assert.DoesNotContain(Modal, play.Tree());
+		}
+
+		[Fact]
+		public void ClaimGrantsTheMilestonesMagicOnce()
+		{
+			Play play = OpenQuests("{ \"quests\": [ " + Quest("done", "Completed", "{ \"n\": \"magic\", \"v\": 2 }") + " ] }");
+			Assert.Contains(Balance + "/Magic  \"0\"", play.Tree());
+			Assert.Contains(Row + "/Completed/Button/Label  \"Get\"", play.Tree());
+
+			play.Click(Row + "/Completed/Button").Wait(2);
+			Assert.Contains(Balance + "/Magic  \"2\"", play.Tree());
+			Assert.Contains("\"milestone\":\"Claimed\"", ServiceState());
+
+			play.Click(Row + "/Completed/Button").Wait(2);
+			Assert.Contains(Balance + "/Magic  \"2\"", play.Tree());
+		}
+
+		[Fact]
+		public void WithConversionOnATournamentRewardArrivesAsDiamonds()
+		{
+			Play play = OpenQuests("{ \"quests\": [ " + Quest("done", "Completed", "{ \"n\": \"tournament\", \"v\": 3 }") + " ] }",
+				m => m.Replace("\"convertTWNCD\": \"false\"", "\"convertTWNCD\": \"true\"").Replace("\"TWNCDToDiamondsConversionRate\": \"1\"", "\"TWNCDToDiamondsConversionRate\": \"10\""));
+			play.Click(Row + "/Completed/Button").Wait(2);
+			Assert.Contains(Balance + "/Diamonds  \"30\"", play.Tree());
+		}
+
+		[Fact]
+		public void NoQuestsOrAFetchThatTimesOutShowTheNotice()
+		{
+			Play empty = OpenQuests("{ \"quests\": [] }");
+			Assert.Contains(Modal + "/Quests/NoQuestsAvailable", empty.Tree());
+			Assert.DoesNotContain(Row, empty.Tree());
+
+			Play offline = OpenQuests("{ \"offline\": true, \"quests\": [ " + Quest("open", "Open", "{ \"n\": \"magic\", \"v\": 1 }") + " ] }");
+			Assert.DoesNotContain("NoQuestsAvailable", offline.Tree());
+			offline.Wait(15);
+			Assert.Contains(Modal + "/Quests/NoQuestsAvailable", offline.Tree());
+			Assert.DoesNotContain(Row, offline.Tree());
+		}
+	
+
+		[Fact]
+		public void AWonRoundIncrementsItsEventAndAchievementAndTheAcceptedQuest()
+		{
+			Play play = OpenQuests();
+			play.Click(Row + "/Open/Button").Wait(2);
+			EventBus.Instance.Publish(new TrackingChannel.LogEvent { category = "Game", action = "Win points", label = "Round 1", value = 1 });
+			play.Wait(1);
+			string state = ServiceState();
+			Assert.Contains("\"event_round_won\":1}", state);
+			Assert.Contains("\"achievement_round_win_100\":{\"steps\":1,", state);
+			Assert.Contains("\"quest_win_rounds\":{\"state\":\"Accepted\",\"milestone\":\"NotCompleted\",\"count\":1}", state);
+		}
+
+		[Fact]
+		public void ALostTournamentSchedulesTheCooldownReminderAndItsEndCancelsIt()
+		{
+			Play play = SignedIn();
+			TournamentManager tournament = null;
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => tournament = (TournamentManager)e.instance);
+			tournament.EndTournament(false);
+			play.Wait(1);
+			Assert.Contains("\"id\":1,\"title\":\"Solitaire Tournament\",\"text\":\"Your next Solitaire Tournament tournament is ready!\"", DataFile("notifications.json"));
+
+			tournament.ResetCooldown();
+			play.Wait(1);
+			Assert.DoesNotContain("\"id\":1", DataFile("notifications.json"));
+
+			EventBus.Instance.Publish(new GameChannel.StartGame(null, null));
+			play.Wait(1);
+			Assert.Contains("\"id\":3", DataFile("notifications.json"));
+		}
+	}
+}
