@@ -272,6 +272,13 @@ namespace AlraVex {
 			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuitScreen).Name, new QuitScreenNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.QuitMenuScreen).Name, new QuitMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.ConvertDuringRoundScreen).Name, new ConvertDuringRoundNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.TournamentCooldownScreen).Name, new TournamentCooldownNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.TournamentWinScreen).Name, new TournamentWinNode()));
+			bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.FacebookExampleScreen).Name, new FacebookExampleNode()));
+
+			// The avatar's ways from the tree to the game start and from the win transition to the leaderboard win.
+			bus.Publish(new StickyChannel.RegisterTransition(new NodeTransitionTreeToStart()));
+			bus.Publish(new StickyChannel.RegisterTransition(new NodeTransitionTWinToLWin()));
         }
 
 		// All Screens
