@@ -5,7 +5,6 @@ using GooglePlayGames;
 using Jalbelio.Events;
 using Jalbelio.Framework.Modules;
 using Jalbelio.GPG;
-using Jalbelio.Navigation;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +19,7 @@ namespace Game.Tests.Tournament
 		const string Modal = "ModalLayer/QuestsModal";
 		const string Row = Modal + "/Quests/QuestsListView/QuestListItem";
 		const string Balance = Modal + "/Quests/Balance/BalanceHolder";
+		const string Button = "ScreenLayer/MainMenu/Quests/QuestsBtn";
 
 		static string Quest(string id, string state, string reward)
 		{
@@ -28,19 +28,10 @@ namespace Game.Tests.Tournament
 		}
 
 		/// <summary>
-		/// Runs the tournament program on the games-service file given (null: the program's own), with
-		/// the module values changed as given, signed in, with the quests modal opened as the main
-		/// menu's quests button opens it.
+		/// Runs the tournament program to its main menu on the games-service file given (null: the
+		/// program's own), with the module values changed as given.
 		/// </summary>
-		static Play OpenQuests(string playGames = null, Func<string, string> modules = null)
-		{
-			Play play = SignedIn(playGames, modules);
-			EventBus.Instance.Publish(new GPGChannel.OpenQuestsClick());
-			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.QuestsScreen(Manager.ScreenType.Modal)));
-			return play.Wait(3);
-		}
-
-		static Play SignedIn(string playGames = null, Func<string, string> modules = null)
+		static Play Start(string playGames = null, Func<string, string> modules = null)
 		{
 			GameObject root = Resources.Load<GameObject>("Programs/tournament/Root");
 			PlayGamesStandInSettings service = root.GetComponent<PlayGamesStandInSettings>();
@@ -50,15 +41,18 @@ namespace Game.Tests.Tournament
 			{
 				if (playGames != null) service.data = new TextAsset(playGames);
 				if (modules != null) moduleManager.moduleValues = new TextAsset(modules(values.text));
-				Play play = new Play("tournament").Wait(1);
-				EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<GPGManager>>(root, e => e.instance.SignIn());
-				return play.Wait(1);
+				return new Play("tournament").Wait(3);
 			}
 			finally
 			{
 				service.data = data;
 				moduleManager.moduleValues = values;
 			}
+		}
+
+		static Play OpenQuests(string playGames = null, Func<string, string> modules = null)
+		{
+			return Start(playGames, modules).Click(Button).Wait(3);
 		}
 
 		static string DataFile(string name)
@@ -73,10 +67,11 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void TheModalShowsThreeQuestsInTheirSlidesAndAcceptTurnsOneAccepted()
+		public void TheButtonCountsOpenQuestsAndOpensThreeRowsWhereAcceptAndPlayWork()
 		{
-			Play play = OpenQuests();
-			string tree = play.Tree();
+			Play play = Start();
+			Assert.Contains(Button + "/Notification/Quantity  \"3\"", play.Tree());
+			string tree = play.Click(Button).Wait(3).Tree();
 			Assert.Equal(3, tree.Split(Row + "/Open/QuestName").Length - 1);
 			Assert.Contains(Row + "/Open/QuestName  \"Round winner\"", tree);
 			Assert.Contains(Row + "/Open/Button/Label  \"Accept\"", tree);
@@ -86,7 +81,10 @@ namespace Game.Tests.Tournament
 			Assert.Contains("\"quest_win_rounds\":{\"state\":\"Accepted\"", ServiceState());
 			Assert.Contains(Row + "/Accepted/Button/Label  \"Play\"", play.Tree());
 
-			play.Click(Row + "/Accepted/Button").Wait(2);
+			play.Click(Modal + "/Close").Wait(3);
+			Assert.Contains(Button + "/Notification/Quantity  \"2\"", play.Tree());
+
+			play.Click(Button).Wait(3).Click(Row + "/Accepted/Button").Wait(2);
 			Assert.DoesNotContain(Modal, play.Tree());
 		}
 
@@ -145,7 +143,7 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void ALostTournamentSchedulesTheCooldownReminderAndItsEndCancelsIt()
 		{
-			Play play = SignedIn();
+			Play play = Start();
 			TournamentManager tournament = null;
 			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => tournament = (TournamentManager)e.instance);
 			tournament.EndTournament(false);
