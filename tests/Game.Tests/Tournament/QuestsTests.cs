@@ -141,7 +141,7 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void ALostTournamentSchedulesTheCooldownReminderAndItsEndCancelsIt()
+		public void CooldownDailyFreeAndFtueRemindersFollowTheirEvents()
 		{
 			Play play = Start();
 			TournamentManager tournament = null;
@@ -157,6 +157,10 @@ namespace Game.Tests.Tournament
 			EventBus.Instance.Publish(new GameChannel.StartGame(null, null));
 			play.Wait(1);
 			Assert.Contains("\"id\":3", DataFile("notifications.json"));
+			Assert.DoesNotContain("\"id\":2", DataFile("notifications.json"));
+
+			Start(null, m => m.Replace("\"FtueMHModule\": {\n    \"enabled\": \"false\"", "\"FtueMHModule\": {\n    \"enabled\": \"true\""));
+			Assert.Contains("\"id\":2,\"title\":\"Solitaire Tournament\",\"text\":\"Come back to Solitaire Tournament", DataFile("notifications.json"));
 		}
 	}
 }
