@@ -4,7 +4,8 @@ using Jalbelio.Framework.Modules;
 
 /// <summary>
 /// Knockout tournament settings. At start it provides the UserManager and the ShuffleManager, then
-/// creates the TournamentManager, which provides itself.
+/// creates the TournamentManager, which provides itself, and the balance of tournaments without
+/// cooldown that quest rewards grant.
 /// </summary>
 [System.Serializable]
 public class TournamentManagerMHModule : MHModule
@@ -17,5 +18,6 @@ public class TournamentManagerMHModule : MHModule
 		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<UserManager>(new UserManager()));
 		EventBus.Instance.Publish(new StickyChannel.ProviderRequestAsync<ShuffleManager>(new ShuffleManager()));
 		new TournamentManager();
+		new Jalbelio.Currencies.CurrencyBalance<Jalbelio.Currencies.Currency.TournamentWithoutCooldown>(Jalbelio.Currencies.CurrencyName.TournamentWithoutCooldown, 0);
 	}
 }

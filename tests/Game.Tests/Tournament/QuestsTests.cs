@@ -89,18 +89,23 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void ClaimGrantsTheMilestonesMagicOnce()
+		public void ClaimGrantsEachMilestonesRewardOnce()
 		{
-			Play play = OpenQuests("{ \"quests\": [ " + Quest("done", "Completed", "{ \"n\": \"magic\", \"v\": 2 }") + " ] }");
+			Play play = OpenQuests("{ \"quests\": [ " + Quest("tour", "Completed", "{ \"n\": \"tournament\", \"v\": 1 }") + ", "
+				+ Quest("magic", "Completed", "{ \"n\": \"magic\", \"v\": 2 }") + " ] }");
 			Assert.Contains(Balance + "/Magic  \"0\"", play.Tree());
 			Assert.Contains(Row + "/Completed/Button/Label  \"Get\"", play.Tree());
 
 			play.Click(Row + "/Completed/Button").Wait(2);
 			Assert.Contains(Balance + "/Magic  \"2\"", play.Tree());
-			Assert.Contains("\"milestone\":\"Claimed\"", ServiceState());
+			Assert.Contains("\"magic\":{\"state\":\"Completed\",\"milestone\":\"Claimed\"", ServiceState());
+
+			play.Click(Row + "/Completed/Button").Wait(2);
+			Assert.Contains(Balance + "/TournamentWithoutCooldown  \"1\"", play.Tree());
 
 			play.Click(Row + "/Completed/Button").Wait(2);
 			Assert.Contains(Balance + "/Magic  \"2\"", play.Tree());
+			Assert.Contains(Balance + "/TournamentWithoutCooldown  \"1\"", play.Tree());
 		}
 
 		[Fact]
@@ -110,6 +115,7 @@ namespace Game.Tests.Tournament
 				m => m.Replace("\"convertTWNCD\": \"false\"", "\"convertTWNCD\": \"true\"").Replace("\"TWNCDToDiamondsConversionRate\": \"1\"", "\"TWNCDToDiamondsConversionRate\": \"10\""));
 			play.Click(Row + "/Completed/Button").Wait(2);
 			Assert.Contains(Balance + "/Diamonds  \"30\"", play.Tree());
+			Assert.Contains(Balance + "/TournamentWithoutCooldown  \"0\"", play.Tree());
 		}
 
 		[Fact]
