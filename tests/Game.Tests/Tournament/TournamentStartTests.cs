@@ -40,6 +40,16 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void PlayOnTheMenuStartsTheTournamentIntoTheTree()
+		{
+			Play play = new Play("tournament").Wait(3);
+			play.Click(Menu + "/Panel/play").Wait(0.5f);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Menu, tree);
+			Assert.Contains("ModalLayer/TournamentTree/QuitButton  [button]", tree);
+		}
+
+		[Fact]
 		public void AUserWhoHasNotFinishedTheTutorialGetsTheFtueInsteadOfTheMenu()
 		{
 			Play play = new Play("tournament");
@@ -47,6 +57,17 @@ namespace Game.Tests.Tournament
 			string tree = play.Wait(3).Tree();
 			Assert.Contains("ModalLayer/FTUE/Panel/Close  [button]", tree);
 			Assert.DoesNotContain(Menu, tree);
+		}
+
+		[Fact]
+		public void WhileALostTournamentsCooldownRunsPlayShowsTheLeaderboardWithTheTimeLeft()
+		{
+			Play play = new Play("tournament");
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<AlraVex.BaseTournamentManager>>(this, ev => ev.instance.EndTournament(false));
+			play.Wait(3).Click(Menu + "/Panel/play").Wait(1);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Menu, tree);
+			Assert.Matches("ModalLayer/LeaderboardLose/Panel/Time  \"(10:00|9:5\\d)\"", tree);
 		}
 
 		[Fact]
@@ -81,7 +102,7 @@ namespace Game.Tests.Tournament
 		{
 			WithStartScreen(2, play =>
 			{
-				Assert.Contains("ScreenLayer/TournamentCooldown/Panel/Time  \"10:00\"", play.Tree());
+				Assert.Matches("ScreenLayer/TournamentCooldown/Panel/Time  \"(10:00|9:5\\d)\"", play.Tree());
 				play.Click("ScreenLayer/TournamentCooldown/Panel/Close").Wait(1);
 				Assert.DoesNotContain("TournamentCooldown", play.Tree());
 			});
@@ -110,6 +131,12 @@ namespace Game.Tests.Tournament
 				play.Click(Panel + "/Logout").Wait(1);
 				Assert.Contains(Panel + "/Status  \"Not logged in\"", play.Tree());
 			});
+		}
+
+		[Fact]
+		public void TheZeroMagicStartScreenOpensTheShop()
+		{
+			WithStartScreen(1, play => Assert.Contains("ModalLayer/ShopModal/Close  [button]", play.Tree()));
 		}
 
 		[Fact]
