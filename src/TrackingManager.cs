@@ -10,7 +10,7 @@ using Jalbelio.UI;
 using Jalbelio.Diamonds;
 using Jalbelio.PiggyBank;
 using Jalbelio.Framework.FTUE;
-using Jalbelio.Framework.FTUE;
+using Jalbelio.FTUE;
 using Jalbelio.Quests;
 using Jalbelio.Services;
 using Jalbelio.GPG;
@@ -27,6 +27,7 @@ using Jalbelio.Currencies.Converters;
 using Jalbelio.Interactables;
 using UnityEngine.Assertions;
 using Rewards = Jalbelio.Currencies.Rewards;
+using FacebookChannel = Jalbelio.Events.FacebookChannel;
 using Jalbelio.Utils;
 
 public class TrackingManager : MHModel {

@@ -1,4 +1,12 @@
 // Namespaces the game's files import while using nothing from them yet.
+namespace Jalbelio.Diamonds
+{
+}
+
+namespace Jalbelio.PiggyBank
+{
+}
+
 namespace Jalbelio.Services
 {
 }

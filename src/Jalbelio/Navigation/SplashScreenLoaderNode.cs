@@ -24,8 +24,8 @@ namespace Jalbelio.Navigation
 		private IEnumerator FinishWhenLoaded(ModalViewModel modalView)
 		{
 			yield return null;
-			modalView.Finish();
 			eventBus.Publish(new SplashScreenLoaderChannel.SplashScreenLoaderFinished((long)(UnityEngine.Time.realtimeSinceStartup * 1000)));
+			modalView.Finish();
 		}
 
 		public override NodeResources GetResourcePaths()
