@@ -1,5 +1,5 @@
 // Stand-in for the Soomla store SDK (Soomla.Store.StoreInventory): buying an item of the store
-// assets answers unpaid, as a cancelled market purchase. Only a test may make it answer paid, with a
+// assets answers unpaid, as a cancelled market purchase, later in the frame as the market answers. Only a test may make it answer paid, with a
 // receipt signed as the game server stand-in checks it.
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,7 +39,7 @@ namespace Soomla.Store
 			if (!answerPaidForTests)
 			{
 				Debug.Log("Soomla stand-in: purchase of " + itemId + " answers unpaid");
-				StoreEvents.OnMarketPurchaseCancelled(item);
+				PlayerLoop.Answer(() => StoreEvents.OnMarketPurchaseCancelled(item));
 				return;
 			}
 			orders++;
@@ -53,7 +53,7 @@ namespace Soomla.Store
 				{ "signature", GameServer.LocalServer.Sign(originalJson) }
 			};
 			Debug.Log("Soomla stand-in: purchase of " + itemId + " answers paid");
-			StoreEvents.OnMarketPurchase(item, "", receipt);
+			PlayerLoop.Answer(() => StoreEvents.OnMarketPurchase(item, "", receipt));
 		}
 	}
 }
