@@ -100,11 +100,16 @@ namespace Game.Tests.Tower
 			OnlyStockLeft(play);
 			Assert.Contains(AutoWin + "  [button]", play.Tree());
 
+			int highscores = 0;
+			EventBus.Instance.AddListener<GameChannel.NewHighscoreScore>(this, e => highscores++);
+			EventBus.Instance.AddListener<GameChannel.NewHighscoreTime>(this, e => highscores++);
 			play.Wait(2).Click(AutoWin);
+			Assert.Equal(2, highscores);
 			Assert.Contains(Board + "/PlayerFoundationBottom/Foundation4/K", play.Tree());
 			string tree = play.Wait(2).Tree();
 			Assert.DoesNotContain("TowerGameModal", tree);
 			Assert.Equal(2, PlayerPrefs.GetInt("tower_current_floor"));
+			Assert.Equal(520, PlayerPrefs.GetInt("tower_score_current"));
 
 			tree = Statistics(play);
 			Assert.Contains("StatisticsModal/GamesWon  \"1\"", tree);
