@@ -54,10 +54,17 @@ namespace Jalbelio.Leaderboard
 
 		/// <summary>
 		/// The ranks told the last finished version and its reward: the reward is kept unless that
-		/// version's reward was already given.
+		/// version's reward was already given. (Callers store the version as ldb_last_week_version_
+		/// after this runs.)
 		/// </summary>
 		protected virtual void AfterRanksUpdate(LeaderboardTypes.Types type, int lastVersionVersion, int reward)
 		{
+			// A tower board's version ended since its ranks came last: the tower hears the user's place in it.
+			LeaderboardRanksServerData latest = GetLatestRank(type);
+			if (type != LeaderboardTypes.Types.GLOBAL_WEEKLY && latest != null && lastVersionVersion > (int)MHPlayerPrefs.GetPref(PrefType.INT, "ldb_last_week_version_" + type, 0))
+			{
+				Events.EventBus.Instance.Publish(new Tower.TowerChannel.LeaderboardReset(latest.GetLastVersionPoints(), latest.GetLastVersionRank(), reward));
+			}
 			if (lastVersionVersion > (int)MHPlayerPrefs.GetPref(PrefType.INT, "ldb_reward_version_viewed_" + type, 0))
 			{
 				MHPlayerPrefs.SetPref(PrefType.INT, "ldb_last_version_reward_version_" + type, lastVersionVersion);

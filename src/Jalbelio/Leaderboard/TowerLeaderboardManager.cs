@@ -1,5 +1,6 @@
 using Jalbelio.CIL;
 using AlraVex;
+using Jalbelio.Tower;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -7,8 +7,8 @@ using Jalbelio.SinglePlayer;
 namespace Jalbelio.Tower
 {
     /// <summary>
-    /// The tower's navigation: the root opens the tower, whose menu bar opens the round and the
-    /// profile (settings), and settings opens statistics and score rules.
+    /// The tower's navigation: the root opens the tower, whose menu bar opens the round (and after a
+    /// won one, rate us) and the profile (settings), and settings opens statistics and score rules.
     /// </summary>
     public class TowerScreenFlow : IScreenFlow
     {
@@ -20,7 +20,7 @@ namespace Jalbelio.Tower
             },
             {
                 typeof(TowerNavigationChannel.TowerGameMetaScreen).Name,
-                new MHScreen[] { new TowerNavigationChannel.GameScreen(Manager.ScreenType.Screen) }
+                new MHScreen[] { new TowerNavigationChannel.GameScreen(Manager.ScreenType.Screen), new MHNavigationChannel.RateUsScreen(Manager.ScreenType.Modal) }
             },
         };
 
@@ -32,6 +32,7 @@ namespace Jalbelio.Tower
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.MenuBarScreen).Name, new MenuBarNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(TowerNavigationChannel.TowerGameMetaScreen).Name));
             bus.Publish(new StickyChannel.RegisterNode(typeof(TowerNavigationChannel.GameScreen).Name, new TowerGameNode()));
+            bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.RateUsScreen).Name, new RateUsAfterWinNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(TowerNavigationChannel.ProfileMenuScreen).Name, new SettingsMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(SinglePlayerNavigationChannel.StatisticsScreen).Name, new StatisticsMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(SinglePlayerNavigationChannel.ScoreRulesScreen).Name, new ScoreRulesMenuNode()));

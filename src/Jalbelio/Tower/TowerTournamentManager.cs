@@ -60,6 +60,7 @@ namespace Jalbelio.Tower
         protected void AtGameFinished(GameChannel.TheGameHasFinished e)
         {
             gameResult = e.gameResult;
+            EventBus.Instance.Publish(new NavigationChannelTournament.TournamentRoundEnd(gameResult, modelAsTower.GetRoundNumber(), modelAsTower));
             if (gameResult.IsAnyWin())
             {
                 modelAsTower.ClimbFloor();
