@@ -1,57 +1,35 @@
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using AlraVex;
 using Jalbelio.Events;
-using Jalbelio.Navigation;
 using Xunit;
 
 namespace Game.Tests.Tournament
 {
 	public class TournamentRoundTests
 	{
+		const string Menu = TournamentStartTests.Menu;
 		const string Round = "ScreenLayer/GameModal";
 		const string Board = Round + "/Board/user_board";
 		const string Start = "ModalLayer/GameStart/Panel";
 		const string Results = "ModalLayer/GameResults/Panel";
 		const string Quit = "ModalLayer/QuitScreenModal/RibbonBackground";
 
-		/// <summary>
-		/// The screens of the after-round lists that other parts of the program show, in the order the
-		/// flow asked for them.
-		/// </summary>
-		readonly List<string> after = new List<string>();
 		TournamentManager manager;
 
-		class Seen : Node
+		Play ToTree(int seed)
 		{
-			readonly List<string> seen;
-
-			public Seen(List<string> seen)
-			{
-				this.seen = seen;
-				hasModal = false;
-			}
-
-			public override void Attach(MHScreen screen, object args)
-			{
-				seen.Add(screen.GetType().Name);
-			}
+			Play play = new Play("tournament", seed);
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
+			return play.Wait(3).Click(Menu + "/Panel/play").Wait(2);
 		}
 
 		/// <summary>
-		/// A tournament started with no tree, its round on the screen and the game start modal over it.
+		/// From the menu's Play through the start modal and the tree to the round, with the game start
+		/// modal over it.
 		/// </summary>
 		Play ToRound(int seed = 1)
 		{
-			Play play = new Play("tournament", seed).Wait(3);
-			after.Clear();
-			foreach (string name in new[] { "TournamentStartScreen", "TournamentTreeScreen", "TournamentWinScreen", "TournamentTreeEndTransitionScreen", "TournamentWinTransitionScreen", "LeaderboardWinScreen", "LeaderboardLoseScreen" })
-			{
-				EventBus.Instance.Publish(new StickyChannel.RegisterNode(name, new Seen(after)));
-			}
-			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
-			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.TournamentNoTreeMetaScreen()));
-			return play.Wait(1);
+			return ToTree(seed).Wait(10);
 		}
 
 		Play Playing(int seed = 1)
@@ -69,15 +47,16 @@ namespace Game.Tests.Tournament
 			play.Click(ace.Groups[1].Value).Wait(0.5f);
 			Assert.Contains(Board + "/ScoreTextContainer/ScoreText  \"0\"", play.Tree());
 
-			play.Click(Start + "/ContinueButton").Click(ace.Groups[1].Value).Click(Board + "/NewGameButton").Wait(0.5f);
-			tree = play.Tree();
+			play.Click(Start + "/ContinueButton").Click(ace.Groups[1].Value);
+			Assert.Contains(Board + "/ScoreTextContainer/ScoreText  \"10\"", play.Tree());
+			tree = play.Click(Board + "/NewGameButton").Wait(0.5f).Tree();
 			Assert.DoesNotContain(Round, tree);
 			Assert.DoesNotContain("FourKingsAnimation", tree);
 			Assert.Contains(Results + "/Text  \"Won\"", tree);
-			Assert.Empty(after);
 
-			play.Click(Results + "/ContinueButton").Wait(0.5f);
-			Assert.Equal(new[] { "TournamentTreeScreen", "TournamentWinScreen" }, after);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
+			Assert.Contains("ModalLayer/TournamentWin/Panel/Title", play.Wait(12).Tree());
 			Assert.Equal(2, manager.GetCurrentTournamentModel().GetRoundNumber());
 			Assert.Equal(11, manager.GetLocalPlayer().GetLevel());
 		}
@@ -89,8 +68,8 @@ namespace Game.Tests.Tournament
 			Assert.Matches(Round + "/Opponent/Score  \"[1-9]\\d*\"", play.Tree());
 			play.Click(Board + "/NewGameButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Lost\"", play.Tree());
-			play.Click(Results + "/ContinueButton").Wait(0.5f);
-			Assert.Equal(new[] { "LeaderboardLoseScreen" }, after);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/LeaderboardLose", play.Tree());
 			Assert.False(manager.IsTournamentStarted());
 			Assert.Equal(9, manager.GetLocalPlayer().GetLevel());
 
@@ -98,8 +77,9 @@ namespace Game.Tests.Tournament
 			string opponent = Regex.Match(play.Tree(), Round + "/Opponent/Name  \"(.+)\"").Groups[1].Value;
 			play.Click(Board + "/NewGameButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Draw\"", play.Tree());
-			string tree = play.Click(Results + "/ContinueButton").Wait(0.5f).Tree();
-			Assert.Equal(new[] { "TournamentStartScreen", "TournamentTreeScreen" }, after);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
+			string tree = play.Wait(12).Tree();
 			Assert.Contains(Start + "/Text  \"Round 1 against " + opponent + "\"", tree);
 			Assert.Contains(Board + "/NewGameButton  [button]", tree);
 			Assert.True(manager.IsTournamentStarted());
@@ -118,7 +98,7 @@ namespace Game.Tests.Tournament
 		public void TheQuitScreenContinuesTheRoundOrForfeitsIt()
 		{
 			Play play = Playing().Command("back").Wait(0.5f);
-			Assert.Contains(Quit + "/ContinueButton  [button]", play.Tree());
+			Assert.Contains(Quit + "/TournamentText", play.Tree());
 			string score = Regex.Match(play.Tree(), Round + "/Opponent/Score  \".*\"").Value;
 			play.Wait(10);
 			Assert.Contains(score, play.Tree());
@@ -140,16 +120,14 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void InTheTreeQuitEndsTheTournamentAndResetsTheStack()
 		{
-			Play play = ToRound();
-			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.QuitScreen(Manager.ScreenType.Modal), true));
-			List<string> opened = new List<string>();
-			EventBus.Instance.AddListener<NavigationChannel.AutoOpen>(this, e => opened.Add(e.screen.GetType().Name));
-			play.Wait(0.5f).Click(Quit + "/QuitButton").Wait(1);
-			string tree = play.Tree();
+			Play play = ToTree(1).Click("ModalLayer/TournamentTree/QuitButton").Wait(0.5f);
+			Assert.Contains(Quit + "/TournamentText", play.Tree());
+			play.Click(Quit + "/QuitButton").Wait(1);
 			Assert.False(manager.IsTournamentStarted());
+			string tree = play.Wait(3).Tree();
 			Assert.DoesNotContain("QuitScreenModal", tree);
-			Assert.DoesNotContain(Round, tree);
-			Assert.Contains("SplashScreenLoaderScreen", opened);
+			Assert.DoesNotContain("TournamentTree", tree);
+			Assert.Contains(Menu + "/Panel/play", tree);
 		}
 	}
 }
