@@ -37,7 +37,7 @@ namespace Jalbelio.Navigation
 		/// <summary>
 		/// The tournament manager has recorded the result by now (it listens from the app's start).
 		/// </summary>
-		protected void AtGameFinished(GameChannel.TheGameHasFinished e)
+		protected virtual void AtGameFinished(GameChannel.TheGameHasFinished e)
 		{
 			eventBus.RemoveListener<GameChannel.TheGameHasFinished>(this, AtGameFinished);
 			afterRound = GetAfterRoundScreen(e.gameResult.GetResult());
@@ -68,7 +68,7 @@ namespace Jalbelio.Navigation
 		/// <summary>
 		/// The after-round list opens once the results modal has closed.
 		/// </summary>
-		protected void AtScreenClosed(NavigationChannel.AutoClose e)
+		protected virtual void AtScreenClosed(NavigationChannel.AutoClose e)
 		{
 			if (e.sender is MHNavigationChannel.GameResultsScreen && afterRound != null)
 			{

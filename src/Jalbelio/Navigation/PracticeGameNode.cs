@@ -1,10 +1,14 @@
 using AlraVex;
+using Jalbelio.Events;
+using Jalbelio.FTUE;
 
 namespace Jalbelio.Navigation
 {
 	/// <summary>
 	/// A practice round, one against one. The practice game is a step of the main tutorial: it opens
-	/// while that is not finished, no tournament runs and none has been practised.
+	/// while that is not finished and no tournament runs, once. Its game-end screens open over it, and
+	/// it closes (a tutorial step done) when the screen after practice has closed, so that the flow
+	/// that opened it goes on from there.
 	/// </summary>
 	public class PracticeGameNode : GameNode
 	{
@@ -26,12 +30,27 @@ namespace Jalbelio.Navigation
 			base.Attach(screen, args);
 		}
 
-		/// <summary>
-		/// After practice, the flow that opened it goes on.
-		/// </summary>
-		protected override MHScreen GetAfterRoundScreen(ResultType result)
+		public override void Deattach(MHScreen screen, object args)
 		{
-			return null;
+			FtueStorageDefaultMobile storage = ftueStorage as FtueStorageDefaultMobile;
+			if (storage != null)
+			{
+				storage.SetStepFor("main", storage.GetStepFor("main") + 1);
+			}
+		}
+
+		protected override void AtGameFinished(GameChannel.TheGameHasFinished e)
+		{
+			eventBus.RemoveListener<GameChannel.TheGameHasFinished>(this, AtGameFinished);
+			eventBus.Publish(new NavigationChannel.Open(new MHNavigationChannel.GameEndMetaScreen()));
+		}
+
+		protected override void AtScreenClosed(NavigationChannel.AutoClose e)
+		{
+			if (e.sender is MHNavigationChannel.AfterPracticeScreen)
+			{
+				eventBus.Publish(new NavigationChannel.Close(screen));
+			}
 		}
 	}
 }

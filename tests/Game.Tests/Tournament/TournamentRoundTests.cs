@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using AlraVex;
 using Jalbelio.Events;
@@ -86,12 +88,51 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void AnOpponentDoneFirstWinsByFourKings()
+		public void FourKingsHomeEndTheRoundForTheBoardDoneFirst()
 		{
-			Play play = Playing().Wait(300);
-			Assert.Contains("ModalLayer/FourKingsAnimation/Panel/Text  \"Four kings!\"", play.Tree());
+			Play play = Playing();
+			string king = Regex.Match(play.Tree(), "(" + Board + "/\\w+/\\w+/KS)  ").Groups[1].Value;
+			// Every card but the king of spades home, that one alone and face up on the first pile.
+			SolitaireBoardModel board = manager.GetLocalPlayer().gameData.board;
+			List<SolitaireBoardModel.Card> cards = board.GetPiles().SelectMany(p => p.cards).ToList();
+			board.GetPiles().ForEach(p => p.cards.Clear());
+			foreach (SolitaireBoardModel.Card card in cards.OrderBy(c => c.rank))
+			{
+				card.faceUp = true;
+				(card.rank == 13 && card.suit == 3 ? board.tableau[0] : board.foundations[card.suit]).cards.Add(card);
+			}
+			string tree = play.Click(king).Wait(0.5f).Tree();
+			Assert.DoesNotContain(Round, tree);
+			Assert.Contains("ModalLayer/FourKingsAnimation/Panel/Text  \"Four kings!\"", tree);
+			play.Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
+			Assert.Contains(Results + "/Text  \"Won4K\"", play.Tree());
+
+			play = Playing().Wait(300);
+			Assert.Contains("ModalLayer/FourKingsAnimation", play.Tree());
 			play.Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Lost4K\"", play.Tree());
+		}
+
+		[Fact]
+		public void ANewUsersTutorialPlaysAPracticeRoundThenGoesOnToTheTournament()
+		{
+			Play play = new Play("tournament");
+			UnityEngine.PlayerPrefs.SetInt("ftue_step_main", 1);
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
+			play.Wait(3).Click("ModalLayer/FTUE/Panel/Close").Wait(1);
+			Assert.Matches(Start + "/Text  \"Round 1 against \\w", play.Tree());
+			Assert.False(manager.IsTournamentStarted());
+
+			play.Click(Start + "/ContinueButton").Wait(0.5f).Click(Board + "/NewGameButton").Wait(0.5f);
+			Assert.Contains(Results + "/Text  \"Draw\"", play.Tree());
+			play.Click(Results + "/ContinueButton").Wait(0.5f);
+			Assert.Contains(Round, play.Tree());
+			play.Click("ModalLayer/AfterPractice/Panel/ContinueButton").Wait(1);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Round, tree);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Wait(1).Tree());
+			Assert.True(manager.IsTournamentStarted());
+			Assert.Equal(4, UnityEngine.PlayerPrefs.GetInt("ftue_step_main"));
 		}
 
 		[Fact]
