@@ -87,12 +87,13 @@ namespace Game.Tests.Tournament
 			Assert.True(manager.IsTournamentStarted());
 		}
 
-		[Fact]
-		public void FourKingsHomeEndTheRoundForTheBoardDoneFirst()
+		/// <summary>
+		/// Every card but the king of spades home, that one alone and face up on the first pile, then
+		/// a tap on it.
+		/// </summary>
+		Play TapTheLastKingHome(Play play)
 		{
-			Play play = Playing();
 			string king = Regex.Match(play.Tree(), "(" + Board + "/\\w+/\\w+/KS)  ").Groups[1].Value;
-			// Every card but the king of spades home, that one alone and face up on the first pile.
 			SolitaireBoardModel board = manager.GetLocalPlayer().gameData.board;
 			List<SolitaireBoardModel.Card> cards = board.GetPiles().SelectMany(p => p.cards).ToList();
 			board.GetPiles().ForEach(p => p.cards.Clear());
@@ -101,7 +102,14 @@ namespace Game.Tests.Tournament
 				card.faceUp = true;
 				(card.rank == 13 && card.suit == 3 ? board.tableau[0] : board.foundations[card.suit]).cards.Add(card);
 			}
-			string tree = play.Click(king).Wait(0.5f).Tree();
+			return play.Click(king).Wait(0.5f);
+		}
+
+		[Fact]
+		public void FourKingsHomeEndTheRoundForTheBoardDoneFirst()
+		{
+			Play play = Playing();
+			string tree = TapTheLastKingHome(play).Tree();
 			Assert.DoesNotContain(Round, tree);
 			Assert.Contains("ModalLayer/FourKingsAnimation/Panel/Text  \"Four kings!\"", tree);
 			play.Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
@@ -111,6 +119,21 @@ namespace Game.Tests.Tournament
 			Assert.Contains("ModalLayer/FourKingsAnimation", play.Tree());
 			play.Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Lost4K\"", play.Tree());
+		}
+
+		[Fact]
+		public void TheFinalsWinGoesToTheWinScreens()
+		{
+			Play play = ToTree(1);
+			manager.GoToNextRound();
+			manager.GoToNextRound();
+			Assert.Matches(Start + "/Text  \"Round 3 against \\w", play.Wait(10).Tree());
+			play.Click(Start + "/ContinueButton").Wait(0.5f);
+			TapTheLastKingHome(play).Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
+			Assert.Contains("ModalLayer/LeaderboardWin/Panel/Title", play.Wait(5).Tree());
+			Assert.False(manager.IsTournamentStarted());
 		}
 
 		[Fact]
