@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using AlraVex;
 using Jalbelio.Events;
-using Jalbelio.Navigation;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +11,8 @@ namespace Game.Tests.Tournament
 	public class TournamentTreeTests
 	{
 		const string Tree = "ModalLayer/TournamentTree";
+
+		TournamentManager manager;
 
 		readonly List<TournamentTreeChannel.LocalPlayerAvatarAnimationFinished> arrived = new List<TournamentTreeChannel.LocalPlayerAvatarAnimationFinished>();
 
@@ -24,12 +24,8 @@ namespace Game.Tests.Tournament
 		{
 			Play play = new Play("tournament").Wait(3);
 			EventBus.Instance.AddListener<TournamentTreeChannel.LocalPlayerAvatarAnimationFinished>(this, e => arrived.Add(e));
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
 			return play.Click("ScreenLayer/MainMenu/Panel/play");
-		}
-
-		static void Open(MHScreen screen)
-		{
-			EventBus.Instance.Publish(new NavigationChannel.Open(screen));
 		}
 
 		static void Finish(ResultType result)
@@ -60,15 +56,17 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void AWonRoundMovesTheAvatarOnAndHighlightsTheBracketsPlayed()
+		public void TheAvatarGlidesIntoTheGameStartAndAWonRoundMovesItOnAndHighlightsTheBracketsPlayed()
 		{
-			Play play = StartTournament().Wait(3);
+			Play play = StartTournament().Wait(2.5f);
 			Assert.DoesNotContain(Tree, play.Tree());
 			Assert.Equal(1, arrived.Single().roundNumber);
+			Assert.Contains("ModalLayer/LocalPlayer/Avatar/Glow", play.Tree());
+			Assert.Contains("ModalLayer/GameStart/Panel/Avatar/LocalPlayer/Avatar/Glow", play.Wait(2).Tree());
 
+			play.Click("ModalLayer/GameStart/Panel/ContinueButton").Wait(0.5f);
 			Finish(ResultType.Won);
-			Open(new MHNavigationChannel.TournamentMetaScreen());
-			play.Wait(0.5f);
+			play.Wait(0.5f).Click("ModalLayer/GameResults/Panel/ContinueButton").Wait(0.5f);
 			string tree = play.Tree();
 			Assert.Equal(4, Regex.Matches(tree, Tree + "/Bracket/Round1/Player\\d/Bracket/Highlight").Count);
 			Assert.Contains("You", Names(tree, 2));
@@ -78,7 +76,7 @@ namespace Game.Tests.Tournament
 			play.Wait(1);
 			TournamentTreeChannel.LocalPlayerAvatarAnimationFinished moved = arrived.Last();
 			Assert.Equal(2, moved.roundNumber);
-			Transform local = GameObject.Find("LocalPlayer").transform;
+			Transform local = GameObject.Find("TournamentTree").transform.Find("LocalPlayer");
 			Assert.Equal(moved.positionWhereFinished, local.position);
 			int place = System.Array.IndexOf(Names(tree, 2), "You");
 			Assert.Equal(local.position, local.parent.Find("Bracket/Round2/Player" + place).position);
@@ -97,12 +95,12 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void TheFinalsWinRunsTheTreeToTheCupAndTheWinTransitionToItsEnd()
 		{
-			Play play = StartTournament().Wait(3);
+			Play play = StartTournament().Wait(0.5f);
+			manager.GoToNextRound();
+			manager.GoToNextRound();
+			play.Wait(4).Click("ModalLayer/GameStart/Panel/ContinueButton").Wait(0.5f);
 			Finish(ResultType.Won);
-			Finish(ResultType.Won);
-			Finish(ResultType.Won);
-			Open(new MHNavigationChannel.TournamentWinMetaScreen());
-			play.Wait(1.5f);
+			play.Wait(0.5f).Click("ModalLayer/GameResults/Panel/ContinueButton").Wait(1.5f);
 			Assert.Contains("You", Names(play.Tree(), 4));
 			Assert.Equal(7, Regex.Matches(play.Tree(), Tree + "/Bracket/Round\\d/Player\\d/Bracket/Highlight").Count);
 			play.Wait(1);
