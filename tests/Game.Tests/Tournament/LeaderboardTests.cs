@@ -98,5 +98,32 @@ namespace Game.Tests.Tournament
 				Assert.DoesNotContain(Modal, play.Wait(2).Tree());
 			});
 		}
+
+		[Fact]
+		public void AWonTournamentAddsAPointOnTheWeeklyBoardKeptUntilTheServerTakesIt()
+		{
+			WithServer(() =>
+			{
+				Play play = new Play("tournament").Wait(1);
+				Func<int> points = () => JsonNode.Parse(File.ReadAllText(GameServer.Leaderboards.FilePath))["games"]["tournament"]["boards"]["global_weekly"]["points"].AsObject().Single().Value.GetValue<int>();
+				EventBus.Instance.Publish(new TournamentChannel.TournamentEnded(true));
+				play.Wait(0.5f);
+				Assert.Equal(1, points());
+				string url = ConfigManager.ConfigUrls.Mhapi_base;
+				using (GameServer.LocalServer stopped = new GameServer.LocalServer())
+				{
+					ConfigManager.ConfigUrls.Mhapi_base = stopped.BaseUrl;
+				}
+				EventBus.Instance.Publish(new TournamentChannel.TournamentEnded(true));
+				play.Wait(0.5f);
+				ConfigManager.ConfigUrls.Mhapi_base = url;
+				EventBus.Instance.Publish(new TournamentChannel.TournamentEnded(false));
+				play.Wait(0.5f);
+				Assert.Equal(1, points());
+				EventBus.Instance.Publish(new TournamentChannel.TournamentEnded(true));
+				play.Wait(0.5f);
+				Assert.Equal(3, points());
+			});
+		}
 	}
 }
