@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AlraVex;
 using Jalbelio.CIL;
 using Jalbelio.Events;
-using SimpleJSON;
 using UnityEngine;
 
 namespace Jalbelio.Leaderboard
@@ -51,13 +50,8 @@ namespace Jalbelio.Leaderboard
 			SendUserDataToServer();
 			if (PlayerPrefs.GetString(userSentKey) == ev.document.cilID)
 			{
-				PlayerPrefs.SetString(userSentKey, ldbIdentifier);
-				PlayerPrefs.Save();
-				if (!connectionEstablied)
-				{
-					connectionEstablied = true;
-					FetchRankDataFromServer(LeaderboardTypes.Types.GLOBAL_WEEKLY);
-				}
+				connectionEstablied = true;
+				FetchRankDataFromServer(LeaderboardTypes.Types.GLOBAL_WEEKLY);
 			}
 		}
 
