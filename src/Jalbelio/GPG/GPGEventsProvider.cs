@@ -136,6 +136,7 @@ namespace Jalbelio.GPG
 			// Subscribed only after the ID map is loaded, so AtLoggedEvent never looks up IDs
 			// before localToGAGID is filled.
 			Jalbelio.Events.EventBus.Instance.AddListener<Jalbelio.Events.TrackingChannel.LogEvent>(this, AtLoggedEvent);
+			Jalbelio.Events.EventBus.Instance.Publish(new Jalbelio.Events.StickyChannel.ProviderRequestAsync<GPGEventsProvider>(this));
 		}
 
 		protected void GetLiveEvents(bool forceRefresh = false)
