@@ -84,8 +84,9 @@ namespace Game.Tests.Tournament
 			play.Click(Modal + "/Close").Wait(3);
 			Assert.Contains(Button + "/Notification/Quantity  \"2\"", play.Tree());
 
-			play.Click(Button).Wait(3).Click(Row + "/Accepted/Button").Wait(2);
+			play.Click(Button).Wait(3).Click(Row + "/Accepted/Button").Wait(3);
 			Assert.DoesNotContain(Modal, play.Tree());
+			Assert.Contains("ModalLayer/GameStart/Panel/Text  \"Round 1 against", play.Tree());
 		}
 
 		[Fact]
@@ -152,17 +153,17 @@ namespace Game.Tests.Tournament
 			Play play = Start();
 			TournamentManager tournament = null;
 			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => tournament = (TournamentManager)e.instance);
-			tournament.EndTournament(false);
-			play.Wait(1);
+			play.Click("ScreenLayer/MainMenu/Panel/play").Wait(3).Click("ModalLayer/GameStart/Panel/ContinueButton").Wait(1);
+			Assert.Contains("\"id\":3,\"title\":\"Solitaire Tournament\",\"text\":\"Your free magic", DataFile("notifications.json"));
+			Assert.DoesNotContain("\"id\":1", DataFile("notifications.json"));
+
+			play.Wait(10).Click("ScreenLayer/GameModal/Board/user_board/NewGameButton").Wait(1);
+			Assert.Contains("ModalLayer/GameResults/Panel/Text  \"Lost\"", play.Tree());
 			Assert.Contains("\"id\":1,\"title\":\"Solitaire Tournament\",\"text\":\"Your next Solitaire Tournament tournament is ready!\"", DataFile("notifications.json"));
 
 			tournament.ResetCooldown();
 			play.Wait(1);
 			Assert.DoesNotContain("\"id\":1", DataFile("notifications.json"));
-
-			EventBus.Instance.Publish(new GameChannel.StartGame(null, null));
-			play.Wait(1);
-			Assert.Contains("\"id\":3", DataFile("notifications.json"));
 			Assert.DoesNotContain("\"id\":2", DataFile("notifications.json"));
 
 			Start(null, m => m.Replace("\"FtueMHModule\": {\n    \"enabled\": \"false\"", "\"FtueMHModule\": {\n    \"enabled\": \"true\""));
