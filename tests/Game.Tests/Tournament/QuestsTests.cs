@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using AlraVex;
 using GooglePlayGames;
 using Jalbelio.Events;
@@ -21,9 +22,9 @@ namespace Game.Tests.Tournament
 		const string Balance = Modal + "/Quests/Balance/BalanceHolder";
 		const string Button = "ScreenLayer/MainMenu/Quests/QuestsBtn";
 
-		static string Quest(string id, string state, string reward)
+		static string Quest(string id, string state, string reward, int expiresInHours = 5)
 		{
-			return "{ \"id\": \"" + id + "\", \"name\": \"" + id + "\", \"iconUrl\": \"https://icons.invalid/" + id + ".png\", \"state\": \"" + state + "\", \"startsInHours\": -1, \"expiresInHours\": 5,"
+			return "{ \"id\": \"" + id + "\", \"name\": \"" + id + "\", \"iconUrl\": \"https://icons.invalid/" + id + ".png\", \"state\": \"" + state + "\", \"startsInHours\": -100, \"expiresInHours\": " + expiresInHours + ","
 				+ " \"milestone\": { \"id\": \"m_" + id + "\", \"eventId\": \"event_round_won\", \"target\": 2, \"reward\": [ " + reward + " ] } }";
 		}
 
@@ -87,6 +88,18 @@ namespace Game.Tests.Tournament
 			play.Click(Button).Wait(3).Click(Row + "/Accepted/Button").Wait(3);
 			Assert.DoesNotContain(Modal, play.Tree());
 			Assert.Contains("ModalLayer/GameStart/Panel/Text  \"Round 1 against", play.Tree());
+		}
+
+		[Fact]
+		public void FailedQuestsOverADayOldArePrunedAndCompletedOnesComeFirst()
+		{
+			string magic = "{ \"n\": \"magic\", \"v\": 1 }";
+			string tree = OpenQuests("{ \"quests\": [ " + Quest("old", "Failed", magic, -48) + ", " + Quest("recent", "Failed", magic, -12) + ", "
+				+ Quest("done", "Completed", magic) + " ] }").Tree();
+			Assert.Single(Regex.Matches(tree, Row + "/Failed/QuestName  \"recent\""));
+			Assert.DoesNotContain("\"old\"", tree);
+			int completed = tree.IndexOf(Row + "/Completed/QuestName"), failed = tree.IndexOf(Row + "/Failed/QuestName"), none = tree.IndexOf(Row + "/NoQuest/NoQuest  \"No quest\"");
+			Assert.True(0 < completed && completed < failed && failed < none, tree);
 		}
 
 		[Fact]
