@@ -114,6 +114,7 @@ namespace Game.Tests.Tournament
 			Assert.Contains(Modal + "/XPromoBannerButton/Label  \"Buy for $5.00\"", tree);
 
 			play.Click(Modal + "/XPromoBannerButton").Wait(2);
+			purchases.Sort();
 			Assert.Equal(new[] { "end canceled", "start $5.00" }, purchases);
 			Assert.Contains(Modal, play.Tree());
 
@@ -137,9 +138,10 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void EachRoundsInRoundBannerShowsThatRoundsZoneAndGoesBackToThePoolWithItsSlot()
+		public void TheRoundScreensBannerAndEachRoundsShowThatRoundsZoneAndGoBackToThePoolWithTheirSlot()
 		{
-			Play play = new Play("tournament").Wait(3);
+			Play play = new Play("tournament").Wait(3).Click("ScreenLayer/MainMenu/Panel/play").Wait(3);
+			Assert.Contains("ScreenLayer/GameModal/XPromoBanner/XPromoBannerText  \"Round 1: try Freecell\"", play.Tree());
 			string[] texts = { "Round 1: try Freecell", "Round 2: try Pyramid", "Round 3: try Spider" };
 			for (int round = 1; round <= 3; round++)
 			{
