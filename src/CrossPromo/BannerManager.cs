@@ -41,17 +41,19 @@ namespace CrossPromo
 
         /// <summary>
         /// Builds a banner version under the parent from pooled pieces: a background in the version's
-        /// color, then a button or a text for each zone, with a click handler on the buttons (the
+        /// color, then a button or a text for each zone (named Zone1, Zone2, ...), with a click handler on the buttons (the
         /// sale's own on a sale). Each piece is SetUsed for the banner, so XPromoClosed for the banner
         /// restores and releases it.
         /// </summary>
         public void AttachPieces(Banner banner, MHBannerVersion version, Transform parent)
         {
             TakePiece("XPromoBannerBackground", banner, parent).GetComponent<Image>().color = version.color;
-            foreach (MHBannerVersionZone zone in version.zones)
+            for (int i = 0; i < version.zones.Length; i++)
             {
+                MHBannerVersionZone zone = version.zones[i];
                 bool button = zone.type == MHBannerVersionZone.Type.BUTTON;
                 GameObject piece = TakePiece(button ? "XPromoBannerButton" : "XPromoBannerText", banner, parent);
+                piece.name = "Zone" + (i + 1);
                 piece.GetComponentInChildren<Text>().text = zone.text;
                 if (button)
                 {

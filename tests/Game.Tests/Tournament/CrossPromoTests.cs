@@ -56,9 +56,9 @@ namespace Game.Tests.Tournament
 			WithFeed(s => AddBeforeNagging(s, ""), () =>
 			{
 				Play play = new Play("tournament").Wait(3);
-				Assert.Contains(Modal + "/XPromoBannerText  \"New: Spider\"", play.Tree());
+				Assert.Contains(Modal + "/Zone1  \"New: Spider\"", play.Tree());
 				Assert.DoesNotContain("ScreenLayer/MainMenu", play.Tree());
-				play.Click(Modal + "/XPromoBannerButton").Wait(2);
+				play.Click(Modal + "/Zone2").Wait(2);
 				Assert.DoesNotContain(Modal, play.Tree());
 				Assert.Contains("ScreenLayer/MainMenu/Panel/play", play.Tree());
 			});
@@ -81,14 +81,14 @@ namespace Game.Tests.Tournament
 		{
 			Play play = new Play("tournament").Wait(3);
 			play.Click("ScreenLayer/MainMenu/MoreGames/MoreGamesButton/Button").Wait(1);
-			Assert.Contains(Modal + "/XPromoBannerText  \"More solitaire games\"", play.Tree());
+			Assert.Contains(Modal + "/Zone1  \"More solitaire games\"", play.Tree());
 			GameObject background = PlayerHost.Find(Modal + "/XPromoBannerBackground");
-			GameObject text = PlayerHost.Find(Modal + "/XPromoBannerText");
-			GameObject button = PlayerHost.Find(Modal + "/XPromoBannerButton");
+			GameObject text = PlayerHost.Find(Modal + "/Zone1");
+			GameObject button = PlayerHost.Find(Modal + "/Zone2");
 			Assert.Equal(0.5f, background.GetComponent<Image>().color.g);
 			Assert.NotNull(button.GetComponent<XPromoClickHandler>());
 
-			play.Click(Modal + "/XPromoBannerButton").Wait(1);
+			play.Click(Modal + "/Zone2").Wait(1);
 			Assert.DoesNotContain(Modal, play.Tree());
 			Assert.False(background.activeSelf);
 			Assert.Equal(1f, background.GetComponent<Image>().color.g);
@@ -97,7 +97,7 @@ namespace Game.Tests.Tournament
 
 			play.Click("ScreenLayer/MainMenu/MoreGames/MoreGamesButton/Button").Wait(1);
 			Assert.Same(background, PlayerHost.Find(Modal + "/XPromoBannerBackground"));
-			Assert.Same(button, PlayerHost.Find(Modal + "/XPromoBannerButton"));
+			Assert.Same(button, PlayerHost.Find(Modal + "/Zone2"));
 		}
 
 		[Fact]
@@ -110,15 +110,15 @@ namespace Game.Tests.Tournament
 			MHCrossPromo.GetInstance().ShowAnyInterstitialType(Zone.INTERSTITIAL_AFTER_TOURNEY_WIN_CLOSED);
 			play.Wait(1);
 			string tree = play.Tree();
-			Assert.Contains(Modal + "/XPromoBannerText  \"20 magic on sale\"", tree);
-			Assert.Contains(Modal + "/XPromoBannerButton/Label  \"Buy for $5.00\"", tree);
+			Assert.Contains(Modal + "/Zone2  \"20 magic on sale\"", tree);
+			Assert.Contains(Modal + "/Zone1/Label  \"Buy for $5.00\"", tree);
 
-			play.Click(Modal + "/XPromoBannerButton").Wait(2);
+			play.Click(Modal + "/Zone1").Wait(2);
 			purchases.Sort();
 			Assert.Equal(new[] { "end canceled", "start $5.00" }, purchases);
 			Assert.Contains(Modal, play.Tree());
 
-			play.Click(Modal + "/XPromoBannerButton").Wait(2);
+			play.Click(Modal + "/Zone1").Wait(2);
 			Assert.Equal(4, purchases.Count);
 		}
 
@@ -141,7 +141,7 @@ namespace Game.Tests.Tournament
 		public void TheRoundScreensBannerAndEachRoundsShowThatRoundsZoneAndGoBackToThePoolWithTheirSlot()
 		{
 			Play play = new Play("tournament").Wait(3).Click("ScreenLayer/MainMenu/Panel/play").Wait(3);
-			Assert.Contains("ScreenLayer/GameModal/XPromoBanner/XPromoBannerText  \"Round 1: try Freecell\"", play.Tree());
+			Assert.Contains("ScreenLayer/GameModal/XPromoBanner/Zone1  \"Round 1: try Freecell\"", play.Tree());
 			string[] texts = { "Round 1: try Freecell", "Round 2: try Pyramid", "Round 3: try Spider" };
 			for (int round = 1; round <= 3; round++)
 			{
@@ -150,9 +150,9 @@ namespace Game.Tests.Tournament
 				slot.transform.SetParent(PlayerHost.Find("ScreenLayer").transform, false);
 				slot.AddComponent<XPromoBannerInRoundManager>();
 				play.Wait(0.5f);
-				Assert.Contains("ScreenLayer/InRoundBanner/XPromoBannerText  \"" + texts[round - 1] + "\"", play.Tree());
+				Assert.Contains("ScreenLayer/InRoundBanner/Zone1  \"" + texts[round - 1] + "\"", play.Tree());
 				Assert.Equal("xpromo_banner_banner_in_game_round_" + round, slot.GetComponent<XPromoSlot>().labels[0]);
-				GameObject piece = PlayerHost.Find("ScreenLayer/InRoundBanner/XPromoBannerText");
+				GameObject piece = PlayerHost.Find("ScreenLayer/InRoundBanner/Zone1");
 
 				UnityEngine.Object.Destroy(slot);
 				play.Wait(0.5f);
