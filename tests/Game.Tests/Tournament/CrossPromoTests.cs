@@ -114,8 +114,7 @@ namespace Game.Tests.Tournament
 			Assert.Contains(Modal + "/Zone1/Label  \"Buy for $5.00\"", tree);
 
 			play.Click(Modal + "/Zone1").Wait(2);
-			purchases.Sort();
-			Assert.Equal(new[] { "end canceled", "start $5.00" }, purchases);
+			Assert.Equal(new[] { "start $5.00", "end canceled" }, purchases);
 			Assert.Contains(Modal, play.Tree());
 
 			play.Click(Modal + "/Zone1").Wait(2);

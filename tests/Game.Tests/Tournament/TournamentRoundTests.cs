@@ -1,57 +1,37 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using AlraVex;
 using Jalbelio.Events;
-using Jalbelio.Navigation;
 using Xunit;
 
 namespace Game.Tests.Tournament
 {
 	public class TournamentRoundTests
 	{
+		const string Menu = TournamentStartTests.Menu;
 		const string Round = "ScreenLayer/GameModal";
 		const string Board = Round + "/Board/user_board";
 		const string Start = "ModalLayer/GameStart/Panel";
 		const string Results = "ModalLayer/GameResults/Panel";
 		const string Quit = "ModalLayer/QuitScreenModal/RibbonBackground";
 
-		/// <summary>
-		/// The screens of the after-round lists that other parts of the program show, in the order the
-		/// flow asked for them.
-		/// </summary>
-		readonly List<string> after = new List<string>();
 		TournamentManager manager;
 
-		class Seen : Node
+		Play ToTree(int seed)
 		{
-			readonly List<string> seen;
-
-			public Seen(List<string> seen)
-			{
-				this.seen = seen;
-				hasModal = false;
-			}
-
-			public override void Attach(MHScreen screen, object args)
-			{
-				seen.Add(screen.GetType().Name);
-			}
+			Play play = new Play("tournament", seed);
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
+			return play.Wait(3).Click(Menu + "/Panel/play").Wait(2);
 		}
 
 		/// <summary>
-		/// A tournament started with no tree, its round on the screen and the game start modal over it.
+		/// From the menu's Play through the start modal and the tree to the round, with the game start
+		/// modal over it.
 		/// </summary>
 		Play ToRound(int seed = 1)
 		{
-			Play play = new Play("tournament", seed).Wait(3);
-			after.Clear();
-			foreach (string name in new[] { "TournamentStartScreen", "TournamentTreeScreen", "TournamentWinScreen", "TournamentTreeEndTransitionScreen", "TournamentWinTransitionScreen", "LeaderboardWinScreen", "LeaderboardLoseScreen" })
-			{
-				EventBus.Instance.Publish(new StickyChannel.RegisterNode(name, new Seen(after)));
-			}
-			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
-			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.TournamentNoTreeMetaScreen()));
-			return play.Wait(1);
+			return ToTree(seed).Wait(10);
 		}
 
 		Play Playing(int seed = 1)
@@ -69,15 +49,16 @@ namespace Game.Tests.Tournament
 			play.Click(ace.Groups[1].Value).Wait(0.5f);
 			Assert.Contains(Board + "/ScoreTextContainer/ScoreText  \"0\"", play.Tree());
 
-			play.Click(Start + "/ContinueButton").Click(ace.Groups[1].Value).Click(Board + "/NewGameButton").Wait(0.5f);
-			tree = play.Tree();
+			play.Click(Start + "/ContinueButton").Click(ace.Groups[1].Value);
+			Assert.Contains(Board + "/ScoreTextContainer/ScoreText  \"10\"", play.Tree());
+			tree = play.Click(Board + "/NewGameButton").Wait(0.5f).Tree();
 			Assert.DoesNotContain(Round, tree);
 			Assert.DoesNotContain("FourKingsAnimation", tree);
 			Assert.Contains(Results + "/Text  \"Won\"", tree);
-			Assert.Empty(after);
 
-			play.Click(Results + "/ContinueButton").Wait(0.5f);
-			Assert.Equal(new[] { "TournamentTreeScreen", "TournamentWinScreen" }, after);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
+			Assert.Contains("ModalLayer/TournamentWin/Panel/Title", play.Wait(12).Tree());
 			Assert.Equal(2, manager.GetCurrentTournamentModel().GetRoundNumber());
 			Assert.Equal(11, manager.GetLocalPlayer().GetLevel());
 		}
@@ -89,8 +70,8 @@ namespace Game.Tests.Tournament
 			Assert.Matches(Round + "/Opponent/Score  \"[1-9]\\d*\"", play.Tree());
 			play.Click(Board + "/NewGameButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Lost\"", play.Tree());
-			play.Click(Results + "/ContinueButton").Wait(0.5f);
-			Assert.Equal(new[] { "LeaderboardLoseScreen" }, after);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/LeaderboardLose", play.Tree());
 			Assert.False(manager.IsTournamentStarted());
 			Assert.Equal(9, manager.GetLocalPlayer().GetLevel());
 
@@ -98,27 +79,90 @@ namespace Game.Tests.Tournament
 			string opponent = Regex.Match(play.Tree(), Round + "/Opponent/Name  \"(.+)\"").Groups[1].Value;
 			play.Click(Board + "/NewGameButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Draw\"", play.Tree());
-			string tree = play.Click(Results + "/ContinueButton").Wait(0.5f).Tree();
-			Assert.Equal(new[] { "TournamentStartScreen", "TournamentTreeScreen" }, after);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
+			string tree = play.Wait(12).Tree();
 			Assert.Contains(Start + "/Text  \"Round 1 against " + opponent + "\"", tree);
 			Assert.Contains(Board + "/NewGameButton  [button]", tree);
 			Assert.True(manager.IsTournamentStarted());
 		}
 
-		[Fact]
-		public void AnOpponentDoneFirstWinsByFourKings()
+		/// <summary>
+		/// Every card but the king of spades home, that one alone and face up on the first pile, then
+		/// a tap on it.
+		/// </summary>
+		Play TapTheLastKingHome(Play play)
 		{
-			Play play = Playing().Wait(300);
-			Assert.Contains("ModalLayer/FourKingsAnimation/Panel/Text  \"Four kings!\"", play.Tree());
+			string king = Regex.Match(play.Tree(), "(" + Board + "/\\w+/\\w+/KS)  ").Groups[1].Value;
+			SolitaireBoardModel board = manager.GetLocalPlayer().gameData.board;
+			List<SolitaireBoardModel.Card> cards = board.GetPiles().SelectMany(p => p.cards).ToList();
+			board.GetPiles().ForEach(p => p.cards.Clear());
+			foreach (SolitaireBoardModel.Card card in cards.OrderBy(c => c.rank))
+			{
+				card.faceUp = true;
+				(card.rank == 13 && card.suit == 3 ? board.tableau[0] : board.foundations[card.suit]).cards.Add(card);
+			}
+			return play.Click(king).Wait(0.5f);
+		}
+
+		[Fact]
+		public void FourKingsHomeEndTheRoundForTheBoardDoneFirst()
+		{
+			Play play = Playing();
+			string tree = TapTheLastKingHome(play).Tree();
+			Assert.DoesNotContain(Round, tree);
+			Assert.Contains("ModalLayer/FourKingsAnimation/Panel/Text  \"Four kings!\"", tree);
+			play.Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
+			Assert.Contains(Results + "/Text  \"Won4K\"", play.Tree());
+
+			play = Playing().Wait(300);
+			Assert.Contains("ModalLayer/FourKingsAnimation", play.Tree());
 			play.Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
 			Assert.Contains(Results + "/Text  \"Lost4K\"", play.Tree());
+		}
+
+		[Fact]
+		public void TheFinalsWinGoesToTheWinScreens()
+		{
+			Play play = ToTree(1);
+			manager.GoToNextRound();
+			manager.GoToNextRound();
+			Assert.Matches(Start + "/Text  \"Round 3 against \\w", play.Wait(10).Tree());
+			play.Click(Start + "/ContinueButton").Wait(0.5f);
+			TapTheLastKingHome(play).Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
+			play.Click(Results + "/ContinueButton").Wait(1);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
+			Assert.Contains("ModalLayer/LeaderboardWin/Panel/Title", play.Wait(5).Tree());
+			Assert.False(manager.IsTournamentStarted());
+		}
+
+		[Fact]
+		public void ANewUsersTutorialPlaysAPracticeRoundThenGoesOnToTheTournament()
+		{
+			Play play = new Play("tournament");
+			UnityEngine.PlayerPrefs.SetInt("ftue_step_main", 1);
+			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
+			play.Wait(3).Click("ModalLayer/FTUE/Panel/Close").Wait(1);
+			Assert.Matches(Start + "/Text  \"Round 1 against \\w", play.Tree());
+			Assert.False(manager.IsTournamentStarted());
+
+			play.Click(Start + "/ContinueButton").Wait(0.5f).Click(Board + "/NewGameButton").Wait(0.5f);
+			Assert.Contains(Results + "/Text  \"Draw\"", play.Tree());
+			play.Click(Results + "/ContinueButton").Wait(0.5f);
+			Assert.Contains(Round, play.Tree());
+			play.Click("ModalLayer/AfterPractice/Panel/ContinueButton").Wait(1);
+			string tree = play.Tree();
+			Assert.DoesNotContain(Round, tree);
+			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Wait(1).Tree());
+			Assert.True(manager.IsTournamentStarted());
+			Assert.Equal(4, UnityEngine.PlayerPrefs.GetInt("ftue_step_main"));
 		}
 
 		[Fact]
 		public void TheQuitScreenContinuesTheRoundOrForfeitsIt()
 		{
 			Play play = Playing().Command("back").Wait(0.5f);
-			Assert.Contains(Quit + "/ContinueButton  [button]", play.Tree());
+			Assert.Contains(Quit + "/TournamentText", play.Tree());
 			string score = Regex.Match(play.Tree(), Round + "/Opponent/Score  \".*\"").Value;
 			play.Wait(10);
 			Assert.Contains(score, play.Tree());
@@ -140,16 +184,14 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void InTheTreeQuitEndsTheTournamentAndResetsTheStack()
 		{
-			Play play = ToRound();
-			EventBus.Instance.Publish(new NavigationChannel.Open(new MHNavigationChannel.QuitScreen(Manager.ScreenType.Modal), true));
-			List<string> opened = new List<string>();
-			EventBus.Instance.AddListener<NavigationChannel.AutoOpen>(this, e => opened.Add(e.screen.GetType().Name));
-			play.Wait(0.5f).Click(Quit + "/QuitButton").Wait(1);
-			string tree = play.Tree();
+			Play play = ToTree(1).Click("ModalLayer/TournamentTree/QuitButton").Wait(0.5f);
+			Assert.Contains(Quit + "/TournamentText", play.Tree());
+			play.Click(Quit + "/QuitButton").Wait(1);
 			Assert.False(manager.IsTournamentStarted());
+			string tree = play.Wait(3).Tree();
 			Assert.DoesNotContain("QuitScreenModal", tree);
-			Assert.DoesNotContain(Round, tree);
-			Assert.Contains("SplashScreenLoaderScreen", opened);
+			Assert.DoesNotContain("TournamentTree", tree);
+			Assert.Contains(Menu + "/Panel/play", tree);
 		}
 	}
 }
