@@ -8,6 +8,7 @@ namespace AlraVex
         protected ResultType result;
         protected int userScore;
         protected int opponentScore;
+        public int localUserCardsSent;
 
         public EndGameResult(ResultType result)
         {
@@ -53,7 +54,15 @@ namespace AlraVex
         /// </summary>
         public virtual int GetLocalUserScore()
         {
-            return 0;
+            return userScore;
+        }
+
+        /// <summary>
+        /// The cards the user sent to the foundations in the round; 0 when not told.
+        /// </summary>
+        public int GetLocalUserCardsSent()
+        {
+            return localUserCardsSent;
         }
     }
 }

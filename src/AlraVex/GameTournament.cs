@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Jalbelio.Base;
 using Jalbelio.Events;
 using Jalbelio.Navigation;
@@ -182,7 +183,7 @@ namespace AlraVex
                 PlayerAILevelHelper.UpdatePlayerRealLevelAtWon(user);
             else if (result == ResultType.Lost || result == ResultType.Lost4K)
                 PlayerAILevelHelper.UpdatePlayerRealLevelAtLose(user);
-            GetComponent<Game>().EndGame(new EndGameResult(result, board.score, opponentScore));
+            GetComponent<Game>().EndGame(new EndGameResult(result, board.score, opponentScore) { localUserCardsSent = board.foundations.Sum(f => f.cards.Count) });
         }
     }
 }

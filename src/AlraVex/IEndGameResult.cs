@@ -12,5 +12,7 @@ namespace AlraVex
         bool IsAnyLose();
 
         int GetLocalUserScore();
+
+        int GetLocalUserCardsSent();
     }
 }

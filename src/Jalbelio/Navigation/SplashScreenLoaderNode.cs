@@ -11,8 +11,11 @@ namespace Jalbelio.Navigation
 	/// </summary>
 	public class SplashScreenLoaderNode : Node
 	{
+		private float attachTime;
+
 		public override void Attach(MHScreen screen, object args)
 		{
+			attachTime = UnityEngine.Time.realtimeSinceStartup;
 			AttachModalWithCallback(GetResourceSlug("SplashScreenLoaderPrefab"), screen);
 		}
 
@@ -24,7 +27,7 @@ namespace Jalbelio.Navigation
 		private IEnumerator FinishWhenLoaded(ModalViewModel modalView)
 		{
 			yield return null;
-			eventBus.Publish(new SplashScreenLoaderChannel.SplashScreenLoaderFinished((long)(UnityEngine.Time.realtimeSinceStartup * 1000)));
+			eventBus.Publish(new SplashScreenLoaderChannel.SplashScreenLoaderFinished((long)((UnityEngine.Time.realtimeSinceStartup - attachTime) * 1000)));
 			modalView.Finish();
 		}
 

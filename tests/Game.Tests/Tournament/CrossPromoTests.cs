@@ -114,7 +114,7 @@ namespace Game.Tests.Tournament
 			Assert.Contains(Modal + "/XPromoBannerButton/Label  \"Buy for $5.00\"", tree);
 
 			play.Click(Modal + "/XPromoBannerButton").Wait(2);
-			Assert.Equal(new[] { "end canceled", "start $5.00" }, purchases);
+			Assert.Equal(new[] { "start $5.00", "end canceled" }, purchases);
 			Assert.Contains(Modal, play.Tree());
 
 			play.Click(Modal + "/XPromoBannerButton").Wait(2);
