@@ -22,7 +22,8 @@ namespace AlraVex {
 		}
 		void AttachVolumePrefab()
 		{
-			EventBus.Instance.Publish(new SlotChannel.ForceAttachGameObject("slot_toggle_volume", Manager.ScreenType.Popup, "VolumeButton", "VolumeToggleParent", null));
+			EventBus.Instance.Publish(new SlotChannel.ForceAttachGameObject("slot_toggle_volume", Manager.ScreenType.Popup, "VolumeButton", "VolumeToggleParent", go =>
+				go.GetComponentInChildren<Jalbelio.UI.DraggableToggle>().onValueChanged.AddListener(on => EventBus.Instance.Publish(new VolumeEventChannel.SoundButtonPressed(on ? Jalbelio.Interactables.MHButtonEvent.On : Jalbelio.Interactables.MHButtonEvent.Off)))));
 		}
 	}
 }
