@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using AlraVex;
 
 /// <summary>
-/// The record of the tournament being played, for tracking: one entry a round started, holding
-/// whether magic and undo were used and how the round ended.
+/// The record of the tournament being played, for tracking: one entry a round, opened with the
+/// tournament and at the start of each next round, holding whether magic and undo were used and
+/// how the round ended.
 /// </summary>
 public class TournamentTracking
 {
@@ -20,6 +21,11 @@ public class TournamentTracking
 		public void SetEndGameResult(EndGameResult endGameResult)
 		{
 			this.endGameResult = endGameResult;
+		}
+
+		public bool HasEnded()
+		{
+			return endGameResult != null;
 		}
 
 		public bool HasResult(ResultType result)
@@ -40,13 +46,27 @@ public class TournamentTracking
 
 	private readonly List<RoundTracking> rounds = new List<RoundTracking>();
 
-	public void RoundStarted()
+	/// <summary>
+	/// The first round's record opens with the tournament.
+	/// </summary>
+	public TournamentTracking()
 	{
 		rounds.Add(new RoundTracking());
 	}
 
 	/// <summary>
-	/// The round started last; null before any.
+	/// Opens the next round's record, unless the last one is still waiting for its result.
+	/// </summary>
+	public void RoundStarted()
+	{
+		if (GetLastRound() == null || GetLastRound().HasEnded())
+		{
+			rounds.Add(new RoundTracking());
+		}
+	}
+
+	/// <summary>
+	/// The round started last; null once reset.
 	/// </summary>
 	public RoundTracking GetLastRound()
 	{
