@@ -6,8 +6,8 @@ using Jalbelio.Framework.Modules;
 
 /// <summary>
 /// Tracking: the analytics category of each shop type. At start it registers the analytics table
-/// with the game's database and stores every TrackingChannel.LogEvent in it as a row waiting to be
-/// sent.
+/// with the game's database, stores every TrackingChannel.LogEvent in it as a row waiting to be
+/// sent, and creates the TrackingManager, which logs its events.
 /// </summary>
 [System.Serializable]
 public class TrackingManagerMHModule : MHModule
@@ -25,6 +25,7 @@ public class TrackingManagerMHModule : MHModule
 		dbHelper.Register<MHAnalyticsSchema>(table);
 		IMHAnalyticsStorage storage = table;
 		EventBus.Instance.AddListener<TrackingChannel.LogEvent>(this, e => storage.InsertAll(new List<MHAnalyticsSchema> { new MHAnalyticsSchema { Data = e.GetData() } }));
+		new TrackingManager() { enabledLogging = true };
 	}
 
 	/// <summary>

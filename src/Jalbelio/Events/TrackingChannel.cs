@@ -18,6 +18,7 @@ namespace Jalbelio.Events
 			public int magic_balance;
 			public int ai_level;
 			public long timestamp;
+			public Dictionary<TrackingManager.Extras, string> extras;
 
 			public string GetGAEventToString()
 			{
@@ -33,6 +34,11 @@ namespace Jalbelio.Events
 					{ "category", category }, { "action", action }, { "label", label }, { "value", value },
 					{ "magic_balance", magic_balance }, { "ai_level", ai_level }, { "timestamp", timestamp }
 				};
+				if (extras != null) {
+					foreach (KeyValuePair<TrackingManager.Extras, string> extra in extras) {
+						data[extra.Key.Name] = extra.Value;
+					}
+				}
 				return JsonSerializer.Serialize(data);
 			}
 		}
