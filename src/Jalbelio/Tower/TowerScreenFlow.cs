@@ -33,6 +33,8 @@ namespace Jalbelio.Tower
             bus.Publish(new StickyChannel.RegisterNode(typeof(TowerNavigationChannel.TowerGameMetaScreen).Name));
             bus.Publish(new StickyChannel.RegisterNode(typeof(TowerNavigationChannel.GameScreen).Name, new TowerGameNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.RateUsScreen).Name, new RateUsAfterWinNode()));
+            // TowerLeaderboardManager opens it when a daily first place moves the user to the hall of fame.
+            bus.Publish(new StickyChannel.RegisterNode(typeof(MHNavigationChannel.NewLeaderboardMenuScreen).Name, new NewLeaderboardMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(TowerNavigationChannel.ProfileMenuScreen).Name, new SettingsMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(SinglePlayerNavigationChannel.StatisticsScreen).Name, new StatisticsMenuNode()));
             bus.Publish(new StickyChannel.RegisterNode(typeof(SinglePlayerNavigationChannel.ScoreRulesScreen).Name, new ScoreRulesMenuNode()));

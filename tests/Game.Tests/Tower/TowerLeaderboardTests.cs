@@ -81,7 +81,8 @@ namespace Game.Tests.Tower
 				daily = store["games"]["tower"]["boards"]["tower_daily"];
 				daily["started"] = daily["started"].GetValue<long>() - 2 * 86400;
 				File.WriteAllText(GameServer.Leaderboards.FilePath, store.ToJsonString());
-				new Play("tower", dataDir: Environment.GetEnvironmentVariable("GAME_DATA_DIR")).Wait(1);
+				Play next = new Play("tower", dataDir: Environment.GetEnvironmentVariable("GAME_DATA_DIR")).Wait(1);
+				Assert.Contains("ModalLayer/NewLeaderboardMenu/Panel/Close  [button]", next.Tree());
 				Assert.Equal(1, PlayerPrefs.GetInt("tower_hall_of_fame"));
 				Assert.Equal(0, PlayerPrefs.GetInt("tower_score_current"));
 				JsonNode tower = Server();
