@@ -1,5 +1,4 @@
 using AlraVex;
-using Jalbelio.Base;
 using Jalbelio.Events;
 using Jalbelio.Modals;
 using Jalbelio.Navigation;
@@ -12,7 +11,7 @@ namespace Jalbelio.VersusSolitaire
 	/// tournament and goes back to the start of the app. isStartGame picks the text: leaving before
 	/// the round (startText) or leaving a paused round (pauseText).
 	/// </summary>
-	public class VersusQuitScreenModal : MHBehaviour, IModalEventListener
+	public class VersusQuitScreenModal : ContinueModal
 	{
 		[HideInInspector]
 		public bool isStartGame;
@@ -20,39 +19,11 @@ namespace Jalbelio.VersusSolitaire
 		public GameObject startText;
 		public GameObject pauseText;
 
-		private ModalViewModel myModalView;
-
-		public void AtModalAttach(ModalChannel.AtModalAttach e)
+		public override void AtModalAttach(ModalChannel.AtModalAttach e)
 		{
-			myModalView = e.modalViewModel;
+			base.AtModalAttach(e);
 			startText.SetActive(isStartGame);
 			pauseText.SetActive(!isStartGame);
-		}
-
-		public void AtModalShow(ModalChannel.AtModalShow e) {}
-
-		public void AtModalClickOverlay(ModalChannel.AtModalClickOverlay e) {}
-
-		public void AtModalClickClose(ModalChannel.AtModalTouchClose e)
-		{
-			Continue();
-		}
-
-		public void AtModalHide(ModalChannel.AtModalHide e) {}
-
-		public void AtModalDetach(ModalChannel.AtModalDetach e) {}
-
-		public void AtModalEnter(ModalChannel.AtModalEnter e) {}
-
-		public void AtModalExit(ModalChannel.AtModalExit e) {}
-
-		public void AtModalInAnimationFinished(ModalChannel.AtModalInAnimationFinished e) {}
-
-		public void AtModalOutAnimationFinished(ModalChannel.AtModalOutAnimationFinished e) {}
-
-		public void Continue()
-		{
-			myModalView.Finish();
 		}
 
 		public void Quit()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AlraVex;
-using Jalbelio.Base;
 using Jalbelio.Events;
 using Jalbelio.Modals;
 using UnityEngine.UI;
@@ -11,15 +10,13 @@ namespace Jalbelio.VersusSolitaire
 	/// The win screen after a versus final: it names the winner of the final; Continue (or close)
 	/// closes it.
 	/// </summary>
-	public class WinLocalTournamentModal : MHBehaviour, IModalEventListener
+	public class WinLocalTournamentModal : ContinueModal
 	{
 		public Text winnerText;
 
-		private ModalViewModel myModalView;
-
-		public void AtModalAttach(ModalChannel.AtModalAttach e)
+		public override void AtModalAttach(ModalChannel.AtModalAttach e)
 		{
-			myModalView = e.modalViewModel;
+			base.AtModalAttach(e);
 			Player winner = null;
 			eventBus.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, ev =>
 			{
@@ -27,32 +24,6 @@ namespace Jalbelio.VersusSolitaire
 			});
 			eventBus.RemoveAllListeners(this);
 			winnerText.text = Language.Get("WIN_LOCAL_TOURNAMENT", new Dictionary<string, string>() { { "player_name", winner.GetFirstName() } });
-		}
-
-		public void AtModalShow(ModalChannel.AtModalShow e) {}
-
-		public void AtModalClickOverlay(ModalChannel.AtModalClickOverlay e) {}
-
-		public void AtModalClickClose(ModalChannel.AtModalTouchClose e)
-		{
-			Continue();
-		}
-
-		public void AtModalHide(ModalChannel.AtModalHide e) {}
-
-		public void AtModalDetach(ModalChannel.AtModalDetach e) {}
-
-		public void AtModalEnter(ModalChannel.AtModalEnter e) {}
-
-		public void AtModalExit(ModalChannel.AtModalExit e) {}
-
-		public void AtModalInAnimationFinished(ModalChannel.AtModalInAnimationFinished e) {}
-
-		public void AtModalOutAnimationFinished(ModalChannel.AtModalOutAnimationFinished e) {}
-
-		public void Continue()
-		{
-			myModalView.Finish();
 		}
 	}
 }
