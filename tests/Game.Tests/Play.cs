@@ -38,6 +38,27 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>
+		/// Runs the test with the program's game server at a server stand-in of its own.
+		/// </summary>
+		public static void WithServer(string program, Action run)
+		{
+			ConfigUrls urls = UnityEngine.Resources.Load<ConfigUrls>("Programs/" + program + "/ConfigUrls");
+			string before = urls.Mhapi_base;
+			using (GameServer.LocalServer server = new GameServer.LocalServer())
+			{
+				urls.Mhapi_base = server.BaseUrl;
+				try
+				{
+					run();
+				}
+				finally
+				{
+					urls.Mhapi_base = before;
+				}
+			}
+		}
+
 		public bool Ended { get { return host.Ended; } }
 
 		public string Tree()

@@ -20,26 +20,6 @@ namespace Game.Tests.Tournament
 			return quantity;
 		}
 
-		/// <summary>
-		/// Runs the test with the tournament's game server at a server stand-in of its own.
-		/// </summary>
-		static void WithServer(Action run)
-		{
-			ConfigUrls urls = Resources.Load<ConfigUrls>("Programs/tournament/ConfigUrls");
-			string before = urls.Mhapi_base;
-			using (GameServer.LocalServer server = new GameServer.LocalServer())
-			{
-				urls.Mhapi_base = server.BaseUrl;
-				try
-				{
-					run();
-				}
-				finally
-				{
-					urls.Mhapi_base = before;
-				}
-			}
-		}
 
 		/// <summary>
 		/// A first run puts the user on the weekly board; then the week ends on the server with the
@@ -63,7 +43,7 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void LastWeeksRewardOpensBeforeTheMenuAndGetAddsItsMagicOnceThenTheModalClosesForGood()
 		{
-			WithServer(() =>
+			Play.WithServer("tournament", () =>
 			{
 				Play play = StartAfterAWeekWonOnTheBoard();
 				string tree = play.Tree();
@@ -89,7 +69,7 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void TheBackKeyOnTheRewardGivesItAsGetDoes()
 		{
-			WithServer(() =>
+			Play.WithServer("tournament", () =>
 			{
 				Play play = StartAfterAWeekWonOnTheBoard();
 				int before = Magic();
@@ -102,7 +82,7 @@ namespace Game.Tests.Tournament
 		[Fact]
 		public void AWonTournamentAddsAPointOnTheWeeklyBoardKeptUntilTheServerTakesIt()
 		{
-			WithServer(() =>
+			Play.WithServer("tournament", () =>
 			{
 				Play play = new Play("tournament").Wait(1);
 				Func<int> points = () => JsonNode.Parse(File.ReadAllText(GameServer.Leaderboards.FilePath))["games"]["tournament"]["boards"]["global_weekly"]["points"].AsObject().Single().Value.GetValue<int>();

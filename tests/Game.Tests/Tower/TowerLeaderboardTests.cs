@@ -14,23 +14,6 @@ namespace Game.Tests.Tower
 		const string Board = "ScreenLayer/TowerGameModal/Board/user";
 		const string RateUs = "ModalLayer/RateUsModal";
 
-		static void WithServer(Action run)
-		{
-			ConfigUrls urls = Resources.Load<ConfigUrls>("Programs/tower/ConfigUrls");
-			string before = urls.Mhapi_base;
-			using (GameServer.LocalServer server = new GameServer.LocalServer())
-			{
-				urls.Mhapi_base = server.BaseUrl;
-				try
-				{
-					run();
-				}
-				finally
-				{
-					urls.Mhapi_base = before;
-				}
-			}
-		}
 
 		/// <summary>
 		/// Plays a round from the menu bar and wins it by auto-win (the tableau moved to the stock).
@@ -56,7 +39,7 @@ namespace Game.Tests.Tower
 		[Fact]
 		public void AWonRoundSendsTheScoreAndADailyFirstPlaceIsMovedToTheHallOfFameWhenTheDayEnds()
 		{
-			WithServer(() =>
+			Play.WithServer("tower", () =>
 			{
 				Play play = WinARound(new Play("tower").Wait(1));
 				int score = PlayerPrefs.GetInt("tower_score_current");
