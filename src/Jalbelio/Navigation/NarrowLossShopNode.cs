@@ -1,14 +1,12 @@
-using System.Collections.Generic;
 using AlraVex;
 using Jalbelio.Events;
-using Jalbelio.MHResources;
 
 namespace Jalbelio.Navigation
 {
 	/// <summary>
 	/// The shop offered after a narrow loss: valid when the last game was lost by 1 to 5 points.
 	/// </summary>
-	public class NarrowLossShopNode : Node
+	public class NarrowLossShopNode : MagicShopNode
 	{
 		public const int narrowLossPoints = 5;
 
@@ -24,18 +22,6 @@ namespace Jalbelio.Navigation
 			EndGameResult result = tm == null ? null : tm.GetGameResult() as EndGameResult;
 			int difference = result == null ? 0 : result.GetLossPointDifference();
 			return difference > 0 && difference <= narrowLossPoints;
-		}
-
-		public override void Attach( MHScreen screen, object args )
-		{
-			AttachModalWithCallback( GetResourceSlug( "ShopModal" ), screen );
-		}
-
-		public override NodeResources GetResourcePaths()
-		{
-			return new NodeResources( new List<ResourceOptions>() {
-				new ResourceOptions( GetResourceSlug( "ShopModal" ), ResourceType.Required, 1 )
-			} );
 		}
 
 		public override string GetFeatureSlug()
