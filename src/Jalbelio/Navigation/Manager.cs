@@ -238,8 +238,9 @@ namespace Jalbelio.Navigation
 		}
 
 		/// <summary>
-		/// Closes a screen: its modal's listeners hear Exit, OutAnimationFinished, Hide and Detach, the
-		/// node detaches and the modal goes; then what waits for it opens. When nothing is left open,
+		/// Closes a screen: its modal's listeners hear Exit, OutAnimationFinished, Hide and Detach (after
+		/// the node's AfterExitAnimationFinished where it waits for that), the node detaches and the
+		/// modal goes; then what waits for it opens. When nothing is left open,
 		/// the root screen opens again.
 		/// </summary>
 		internal void FinishModal(Modal modal)
@@ -256,6 +257,22 @@ namespace Jalbelio.Navigation
 				{
 					listener.AtModalExit(new ModalChannel.AtModalExit());
 				}
+				if (modal.node.FinishesAfterExitAnimation)
+				{
+					return;
+				}
+			}
+			EndModal(modal);
+		}
+
+		/// <summary>
+		/// The rest of FinishModal, after the modal's exit.
+		/// </summary>
+		internal void EndModal(Modal modal)
+		{
+			ModalViewModel view = modal.view;
+			if (view != null)
+			{
 				foreach (IModalEventListener listener in view.Listeners())
 				{
 					listener.AtModalOutAnimationFinished(new ModalChannel.AtModalOutAnimationFinished());

@@ -19,6 +19,10 @@ namespace Jalbelio.Navigation
 		protected bool ignoreEnterTransition = false;
 		protected bool ignoreExitTransition = false;
 		protected bool destroyModalImmediatelyAtDetach = false;
+		/// <summary>
+		/// The modal reports the end of its exit (AfterExitAnimationFinished), and only then finishes.
+		/// </summary>
+		protected bool finishAfterExitAnimation = false;
 
 		/// <summary>
 		/// The node's modal while it is on the scene.
@@ -38,6 +42,11 @@ namespace Jalbelio.Navigation
 		internal bool DestroysModalImmediately
 		{
 			get { return destroyModalImmediatelyAtDetach; }
+		}
+
+		internal bool FinishesAfterExitAnimation
+		{
+			get { return finishAfterExitAnimation; }
 		}
 
 		internal bool IgnoresEnterTransition
@@ -120,6 +129,10 @@ namespace Jalbelio.Navigation
 		public void AfterExitAnimationFinished()
 		{
 			Log("exit animation finished for " + GetType().Name);
+			if (finishAfterExitAnimation && modalView != null)
+			{
+				Manager.Instance.EndModal(modalView.modal);
+			}
 		}
 	}
 }

@@ -132,7 +132,7 @@ namespace Game.Tests.Tournament
 			TapTheLastKingHome(play).Click("ModalLayer/FourKingsAnimation/Panel/ContinueButton").Wait(0.5f);
 			play.Click(Results + "/ContinueButton").Wait(1);
 			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Tree());
-			Assert.Contains("ModalLayer/LeaderboardWin/Panel/Title", play.Wait(5).Tree());
+			Assert.Contains("ModalLayer/LeaderboardWin/Panel/Title", play.Wait(6).Tree());
 			Assert.False(manager.IsTournamentStarted());
 		}
 

@@ -111,6 +111,9 @@ namespace Game.Tests.Tournament
 			play.Wait(1.5f);
 			Assert.Equal(Vector3.one, GameObject.Find("Congrats").transform.localScale);
 			play.Wait(1.5f);
+			Assert.Equal(Vector3.zero, GameObject.Find("Cup").transform.localScale);
+			Assert.DoesNotContain("LeaderboardWin", play.Tree());
+			play.Wait(1);
 			string tree = play.Tree();
 			Assert.DoesNotContain("TournamentWinTransition", tree);
 			Assert.Contains("ModalLayer/LeaderboardWin/Panel/Title", tree);
