@@ -23,8 +23,6 @@ namespace CrossPromo
 
         public void AtModalShow(ModalChannel.AtModalShow e)
         {
-            base.AtModalShow(e);
-
             EventBus.Instance.AddListener<DRADAFEN.IAPChannel.PurchaseEnd>(this, AtPurchaseEnd);
 
 
@@ -45,8 +43,9 @@ namespace CrossPromo
                                this.salePackage = this.model.GetPackages()[0];
                            }
 
-                           // Text filling and XPromoSaleOpened run in the status callback, so the
-                           // shown price comes after the package status request.
+                           // Text filling, XPromoSaleOpened and then the view's log event run in the
+                           // status callback, so the shown price comes after the package status
+                           // request and the view is logged under the sale's shop.
                            EventBus.Instance.Publish<DRADAFEN.IAPChannel.PackagesStatus>(new DRADAFEN.IAPChannel.PackagesStatus(this, () =>
                            {
 
@@ -54,6 +53,7 @@ namespace CrossPromo
                                UpdateTextComponents();
 
                                EventBus.Instance.Publish<XPromoChannel.XPromoSaleOpened>(new XPromoChannel.XPromoSaleOpened(model));
+                               base.AtModalShow(e);
                            }));
 
                        }));

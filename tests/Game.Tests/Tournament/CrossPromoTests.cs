@@ -112,6 +112,7 @@ namespace Game.Tests.Tournament
 			string tree = play.Tree();
 			Assert.Contains(Modal + "/Zone2  \"20 magic on sale\"", tree);
 			Assert.Contains(Modal + "/Zone1/Label  \"Buy for $5.00\"", tree);
+			Assert.Contains(TrackingTests.Rows(), r => r.StartsWith("Sale main|Open|"));
 
 			play.Click(Modal + "/Zone1").Wait(2);
 			Assert.Equal(new[] { "start $5.00", "end canceled" }, purchases);

@@ -20,7 +20,7 @@ namespace Game.Tests.Tournament
 		/// <summary>
 		/// Every stored row as category|action|label, in order.
 		/// </summary>
-		static List<string> Rows()
+		internal static List<string> Rows()
 		{
 			return MHDBManager.GetHelper().Query<MHAnalyticsSchema>("SELECT * FROM MHAnalyticsSchema ORDER BY Id").Select(r =>
 				Data(r).GetProperty("category").GetString() + "|" + Data(r).GetProperty("action").GetString() + "|" + Data(r).GetProperty("label").GetString()).ToList();
