@@ -4,7 +4,8 @@ using Jalbelio.Modals;
 namespace AlraVex
 {
     /// <summary>
-    /// The congratulations after practice: opening it and going on to the tournament are told.
+    /// The congratulations after practice: opening it and going on to the tournament, with that
+    /// origin, are told.
     /// </summary>
     public class AfterPracticeViewModel : ContinueModal
     {
@@ -16,6 +17,7 @@ namespace AlraVex
 
         public override void Continue()
         {
+            eventBus.Publish(new TournamentChannel.TournamentOriginChanged(TournamentStartOrigin.AfterPractice));
             eventBus.Publish(new TournamentChannel.AfterPracticeStartTournament());
             base.Continue();
         }

@@ -156,6 +156,7 @@ namespace Game.Tests.Tournament
 			Assert.Contains("ModalLayer/TournamentTree/Bracket", play.Wait(1).Tree());
 			Assert.True(manager.IsTournamentStarted());
 			Assert.Equal(4, UnityEngine.PlayerPrefs.GetInt("ftue_step_main"));
+			Assert.Contains(TrackingTests.Rows(), r => r.StartsWith("Tournament start|Practice|"));
 		}
 
 		[Fact]
