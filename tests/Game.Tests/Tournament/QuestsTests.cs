@@ -80,6 +80,7 @@ namespace Game.Tests.Tournament
 
 			play.Click(Row + "/Open/Button").Wait(2);
 			Assert.Contains("\"quest_win_rounds\":{\"state\":\"Accepted\"", ServiceState());
+			Assert.Contains("Quest|win_rounds|Accepted", TrackingTests.Rows());
 			Assert.Contains(Row + "/Accepted/Button/Label  \"Play\"", play.Tree());
 
 			play.Click(Modal + "/Close").Wait(3);
