@@ -26,6 +26,23 @@ namespace Game.Tests.Versus
 		}
 
 		[Fact]
+		public void TheShopsDailyFreeCoinsAreTakenOnceAndTheRibbonGoesUntilTheCooldownEnds()
+		{
+			const string Free = "ModalLayer/ShopModal/Packages/50_coins_0_dailyfree";
+			Play play = new Play("versus").Wait(3).Click("ModalLayer/XPromoInterstitial/Close").Wait(1);
+			Assert.Contains(Menu + "/Extras/ExtrasBtn/FreeCoinsRibbon  \"Free coins\"", play.Tree());
+			play.Click(Menu + "/Extras/ExtrasBtn").Wait(1);
+			Assert.Contains(Free + "/Price  \"Free\"", play.Tree());
+
+			string tree = play.Click(Free + "/Buy").Wait(1).Click("ModalLayer/ShopModal/Close").Wait(1).Tree();
+			Assert.Contains(Menu + "/Balance/CoinBalance/Amount  \"150\"", tree);
+			Assert.DoesNotContain("FreeCoinsRibbon", tree);
+			play = new Play("versus", 1, System.Environment.GetEnvironmentVariable("GAME_DATA_DIR")).Wait(3).Click("ModalLayer/XPromoInterstitial/Close").Wait(1);
+			Assert.DoesNotContain("FreeCoinsRibbon", play.Click(Menu + "/Extras/ExtrasBtn").Wait(1).Tree());
+			Assert.DoesNotContain(Free, play.Tree());
+		}
+
+		[Fact]
 		public void WithCrossPromoDisabledTheMenuFollowsTheSplash()
 		{
 			XPromoSettings settings = Resources.Load<XPromoSettings>("Programs/versus/CrossPromo");
