@@ -37,7 +37,7 @@ namespace Game.Tests.Versus
 			string tree = play.Click(Free + "/Buy").Wait(1).Click("ModalLayer/ShopModal/Close").Wait(1).Tree();
 			Assert.Contains(Menu + "/Balance/CoinBalance/Amount  \"150\"", tree);
 			Assert.DoesNotContain("FreeCoinsRibbon", tree);
-			play = new Play("versus", 1, System.Environment.GetEnvironmentVariable("GAME_DATA_DIR")).Wait(3).Click("ModalLayer/XPromoInterstitial/Close").Wait(1);
+			play = new Play("versus", dataDir: System.Environment.GetEnvironmentVariable("GAME_DATA_DIR")).Wait(3).Click("ModalLayer/XPromoInterstitial/Close").Wait(1);
 			Assert.DoesNotContain("FreeCoinsRibbon", play.Click(Menu + "/Extras/ExtrasBtn").Wait(1).Tree());
 			Assert.DoesNotContain(Free, play.Tree());
 		}
