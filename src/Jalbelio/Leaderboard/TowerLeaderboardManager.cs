@@ -433,6 +433,7 @@ namespace Jalbelio.Leaderboard
                 string fakeLdbId = "cil_id_fake_" + i + "_" + Environment.UserName;
                 string fakeSessionID = "session_fake_" + i + "_" + fakeWins + "_" + Environment.UserName;
                 string fakeName = "user_fake_" + i + "__" + fakeWins + Environment.UserName;
+                string fakeFbId = "fb_id_fake_111111111_" + i;
 
                 {
                     WebRequest request = new WebRequest();
@@ -440,7 +441,7 @@ namespace Jalbelio.Leaderboard
                         paramList, new WebRequest.WebRequestCallback((WebRequest.Result result) =>
                         {
                             paramList["name"] = fakeName;
-                            paramList["fbid"] = "fb_id_fake_111111111_" + i;
+                            paramList["fbid"] = fakeFbId;
                             request = new WebRequest();
                             request.Execute(GetLeaderboardApiUrl(GetLeaderboardApiVersion(), "UserData"),
                             paramList, new WebRequest.WebRequestCallback((WebRequest.Result result2) =>
@@ -453,12 +454,12 @@ namespace Jalbelio.Leaderboard
                                     Logger.Warn("LeaderboardMakeFakeUsers RanksUpdate with success");
                                 }, (WebRequest.Result result3) =>
                                 {
-                                    Logger.Warn("LeaderboardMakeFakeUsers RanksUpdate failed" + result.response + result.statusCode);
+                                    Logger.Warn("LeaderboardMakeFakeUsers RanksUpdate failed" + result3.response + result3.statusCode);
                                 }), new Dictionary<string, string>() { { "client_session", fakeSessionID }, { "ldb_id", fakeLdbId } }, true);
 
                             }, (WebRequest.Result result2) =>
                             {
-                                Logger.Warn("LeaderboardMakeFakeUsers UserDataUpdate failed" + result.response + result.statusCode);
+                                Logger.Warn("LeaderboardMakeFakeUsers UserDataUpdate failed" + result2.response + result2.statusCode);
                             }), new Dictionary<string, string>() { { "client_session", fakeSessionID }, { "ldb_id", fakeLdbId } }, true);
                         }, (WebRequest.Result result) =>
                         {

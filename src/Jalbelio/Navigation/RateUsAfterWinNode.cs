@@ -34,6 +34,7 @@ namespace Jalbelio.Navigation
                     result = result && gr.IsAnyWin();
                 // Strictly greater: with show_after_round 2, the prompt can appear from round 3.
                 result = result && e.instance.GetCurrentTournamentModel().GetRoundNumber() > config.show_after_round.AsInt;
+                EventBus.Instance.RemoveAllListeners(this);
             });
             // Never valid once the rate modal has been shown.
             result = result && !RateHelper.WasRateModalShown();
