@@ -102,6 +102,7 @@ namespace Jalbelio.VersusSolitaire
             AttachScoreManagerToPlayers ();
 
             playersInitialized = true;
+            CheckIfCanStart ();
         }
 
         protected void AtBoardGeneratedCards(BoardChannel.BoardGeneratedCards ev)

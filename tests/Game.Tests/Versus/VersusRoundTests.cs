@@ -89,6 +89,16 @@ namespace Game.Tests.Versus
 		}
 
 		[Fact]
+		public void PlayersReadyBeforeTheBoardsAreSetUpStillStartTheGame()
+		{
+			Play play = ToMenu().Click(Menu + "/Play");
+			Object.FindObjectOfType<GameVersus>().PlayersAreReady();
+			play.Wait(2);
+			Assert.True(Object.FindObjectOfType<GameVersus>().gameIsRunning);
+			Assert.Equal(90, Coins());
+		}
+
+		[Fact]
 		public void TheRibbonsQuitButtonOpensTheVersusQuitScreen()
 		{
 			string tree = ToReadyRibbons().Click(Ready + "/QuitButton/QuitButton").Wait(1).Tree();
