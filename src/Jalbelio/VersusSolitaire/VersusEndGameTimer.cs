@@ -91,9 +91,9 @@ namespace Jalbelio.VersusSolitaire
 
 		private void UpdateLastSecondsAnimation()
 		{
-			// The animation should run whenever the game is running and a countdown exists. The
-			// flag stops it from being restarted or killed twice.
-			bool active = gameIsRunning && countdown != null && true;
+			// The animation should run while the game is running and the countdown is in its last
+			// animationLastSeconds. The flag stops it from being restarted or killed twice.
+			bool active = gameIsRunning && countdown != null && countdown.GetCurrentStep() <= animationLastSeconds;
 			if (active) {
 				if (animationLastSecondsIsRunning == false) {
 					animationLastSecondsIsRunning = true;

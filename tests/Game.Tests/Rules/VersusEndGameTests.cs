@@ -11,6 +11,29 @@ namespace Game.Tests.Rules
 {
 	public class VersusEndGameTests
 	{
+		class LastSecondsProbe : VersusEndGameTimer
+		{
+			public bool Animating { get { return animationLastSecondsIsRunning; } }
+		}
+
+		[Fact]
+		public void TheTimersLastSecondsAnimationWaitsForItsLastSeconds()
+		{
+			Fresh.Start();
+			IEventBus bus = EventBus.BusFactory();
+			LastSecondsProbe view = new GameObject("Timer").AddComponent<LastSecondsProbe>();
+			view.endGameTimerText = view.gameObject.AddComponent<UnityEngine.UI.Text>();
+			view.AttachToBoard(bus, null);
+			SmarterTimer timer = new SmarterTimer("EndGameTimer") { countToSeconds = 60 };
+			bus.Publish(new BoardChannel.StartEndGameTimer(timer));
+			timer.StartCount();
+			Fresh.Run(2);
+			Assert.Equal("0:58", view.endGameTimerText.text);
+			Assert.False(view.Animating);
+			Fresh.Run(45);
+			Assert.True(view.Animating);
+		}
+
 		[Fact]
 		public void ABoardWithAllCardsHomeStartsTheOthersCountdownAndALowerScoreLoses()
 		{
