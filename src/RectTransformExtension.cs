@@ -11,9 +11,9 @@ public static class RectTransformExtension
 		self.GetLocalCorners(corners);
 		if (corners != null && corners.Length == 4)
 		{
-			// Local corners run bottom-left, top-left, top-right, bottom-right, so corner 1 minus
-			// corner 2 gives the negative width.
-			return corners[1].x - corners[2].x;
+			// Local corners run bottom-left, top-left, top-right, bottom-right, so corner 2 minus
+			// corner 1 gives the width.
+			return corners[2].x - corners[1].x;
 		}
 		return 0.0f;
 	}

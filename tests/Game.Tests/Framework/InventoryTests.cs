@@ -47,6 +47,14 @@ namespace Game.Tests.Framework
 		}
 
 		[Fact]
+		public void TheWidthFromLocalCornersIsTheRectsWidth()
+		{
+			RectTransform rect = new GameObject("Rect").GetComponent<RectTransform>();
+			rect.sizeDelta = new Vector2(120, 40);
+			Assert.Equal(120f, rect.GetWidthFromLocalCorners());
+		}
+
+		[Fact]
 		public void IconSetKeepsOneIconPerKnownSize()
 		{
 			IconSet set = ScriptableObject.CreateInstance<IconSet>();
