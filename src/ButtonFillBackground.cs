@@ -27,7 +27,7 @@ public class ButtonFillBackground : MHBehaviour, IEventSystemHandler, IButtonHan
 		myButton = GetComponent<Button>();
 
 		canAnimate = true;
-		if (targetGraphic.type != Image.Type.Filled &&
+		if (targetGraphic.type != Image.Type.Filled ||
 			targetGraphic.fillMethod != Image.FillMethod.Radial360 )
 		{
 			Logger.Warn("Can't fill background for " + name + " because it;s not radial filled" );
