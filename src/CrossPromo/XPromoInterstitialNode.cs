@@ -124,9 +124,8 @@ namespace CrossPromo
                 }
             }
 
-            // Outside a flow, only the enabled flag decides; the initialization and slot results
-            // above do not block it.
-            return xPromoEnabled;
+            // Outside a flow, the enabled, initialization and slot results above decide.
+            return isValid;
         }
 
         public override void Attach(MHScreen screen, object args)

@@ -34,7 +34,7 @@ namespace Game.Tests.Rules
 			Assert.True(node.IsValid(Args(Zone.INTERSTITIAL_START_APP, true)));
 			Assert.False(node.IsValid(Args(Zone.INTERSTITIAL_START_APP, true)));
 			Assert.False(new XPromoInterstitialNode().IsValid(Args(Zone.INTERSTITIAL_AFTER_TOURNEY_WIN_CLOSED, true)));
-			Assert.True(new XPromoInterstitialNode().IsValid(Args(Zone.INTERSTITIAL_MORE_GAMES_BUTTON, false, MHxPromo.Type.BANNER)));
+			Assert.True(new XPromoInterstitialNode().IsValid(Args(Zone.INTERSTITIAL_START_APP, false, MHxPromo.Type.BANNER)));
 		}
 
 		[Fact]
