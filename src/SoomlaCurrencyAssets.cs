@@ -183,7 +183,7 @@ public class SoomlaCurrencyAssets : MHModel, IProductProvider, IStoreAssets
 	/// Updates version of block
 	/// </summary>
 	public static void UpdateVersion() {
-		MHPlayerPrefs.GetPref (PrefType.INT, VERSION_CACHED_PACKAGES_KEY, DateTimeUtil.GetUnixTimestamp());
+		MHPlayerPrefs.SetPref (PrefType.INT, VERSION_CACHED_PACKAGES_KEY, DateTimeUtil.GetUnixTimestamp());
 	}
 
 
