@@ -16,8 +16,10 @@ public class AdMobInterstitial : Banner
 
         bool isValid = condition.IsValid();
         // The listener can only narrow isValid to false, never raise it to true, because it
-        // combines the value with &&.
+        // combines the value with &&. The sticky manager answers during AddListener, so the
+        // listener is removed at once rather than kept for every call.
         EventBus.Instance.AddListener<ProviderRequestAsync<AdMobManager>>(this, e => isValid = isValid && e.instance.HasInterstitial());
+        EventBus.Instance.RemoveAllListeners(this);
         return isValid;
     }
 }
