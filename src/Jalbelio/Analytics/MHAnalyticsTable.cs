@@ -43,9 +43,11 @@ namespace Jalbelio.Analytics
 
             } catch (Exception err) {
                 Debug.LogError ("Failed to get events! " + err.Message);
+                // Rows read but not marked are not handed out, so the next call reads them again.
+                events = null;
             }
 
-            // Null when the query throws; empty list when nothing is waiting.
+            // Null when the select or the marking throws; empty list when nothing is waiting.
             return events;
         }
 
