@@ -124,9 +124,11 @@ namespace AlraVex
 			{
 				string key = item["n"].Value.ToLower().Trim();
 				int quant = item["v"].AsInt;
-				// Keys are lowercased and trimmed. For duplicate keys the last entry wins, for
-				// example a converted tournament entry and a diamond entry both under "diamond".
-				ret[key] = quant;
+				// Keys are lowercased and trimmed. Diamond entries add up, as a converted tournament
+				// entry and a diamond entry both come under "diamond"; for other duplicate keys the
+				// last entry wins.
+				int had;
+				ret[key] = key == REWARD_DIAMOND && ret.TryGetValue(key, out had) ? had + quant : quant;
 
 			}
 			return ret;
@@ -162,11 +164,20 @@ namespace AlraVex
 				string key = item["n"].Value.ToLower().Trim();
 				string sVal = item["v"].Value;
 				// Prefix match returning the first entry, so "magic" also matches a key such as
-				// "magic2".
+				// "magic2". Diamonds add up over every entry, as a tournament entry converted to
+				// diamonds is one more.
 				if (key.IndexOf(wantedCurrency) == 0)
 				{
+					int had;
+					if (wantedCurrency == REWARD_DIAMOND && int.TryParse(ret, out had))
+					{
+						sVal = (had + item["v"].AsInt).ToString();
+					}
 					ret = sVal;
-					break;
+					if (wantedCurrency != REWARD_DIAMOND)
+					{
+						break;
+					}
 				}
 			}
 			return ret;

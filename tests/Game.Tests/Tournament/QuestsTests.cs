@@ -134,6 +134,15 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void WithConversionOnATournamentRewardAddsToADiamondReward()
+		{
+			Play play = OpenQuests("{ \"quests\": [ " + Quest("done", "Completed", "{ \"n\": \"tournament\", \"v\": 3 }, { \"n\": \"diamond\", \"v\": 5 }") + " ] }",
+				m => m.Replace("\"convertTWNCD\": \"false\"", "\"convertTWNCD\": \"true\"").Replace("\"TWNCDToDiamondsConversionRate\": \"1\"", "\"TWNCDToDiamondsConversionRate\": \"10\""));
+			play.Click(Row + "/Completed/Button").Wait(2);
+			Assert.Contains(Balance + "/Diamonds  \"35\"", play.Tree());
+		}
+
+		[Fact]
 		public void NoQuestsOrAFetchThatTimesOutShowTheNotice()
 		{
 			Play empty = OpenQuests("{ \"quests\": [] }");
