@@ -67,7 +67,9 @@ namespace AlraVex
                 return;
             }
 
-            if (tournamentModel != null && tournamentModel is TournamentModel)
+            // An ended tournament's model stays for its screens, so a later practice match is
+            // told apart by whether a tournament runs.
+            if (tournamentStarted && tournamentModel is TournamentModel)
             {
                 // calculate result
                 lastPlayedMatch = ((TournamentModel)tournamentModel).GetCurrentUserMatch();
@@ -306,9 +308,9 @@ namespace AlraVex
             progression = new TreeProgression(players);
 
             var ftueModule = Jalbelio.Base.MHModel.GetMHModule<Jalbelio.Framework.FTUE.FtueMHModule>();
-            // When FTUE v2 is on, the first game uses the configured fixed shuffle instead of a
-            // random one.
-            if (ftueModule != null && ftueModule.ftue_v2_enabled.AsBool)
+            // When FTUE v2 is on, the first game (no practice model yet) uses the configured fixed
+            // shuffle instead of a random one.
+            if (ftueModule != null && ftueModule.ftue_v2_enabled.AsBool && practiceModel == null)
             {
                 var shuffleModel = new ShuffleModel(ftueModule.first_game_fixed_shuffle_id.AsInt, true);
                 practiceModel = new PracticeGameModel(players, shuffleModel);

@@ -14,6 +14,7 @@ namespace Game.Tests.Rules
 		readonly List<bool> ended = new List<bool>();
 		TournamentManager manager;
 		TournamentModel model;
+		MHModuleManagerMockup modules;
 
 		/// <summary>
 		/// The manager as its module makes it at app start (7 opponents, 600 s cooldown), started.
@@ -21,7 +22,8 @@ namespace Game.Tests.Rules
 		void StartTournament()
 		{
 			Fresh.Start();
-			new MHModuleManagerMockup().AddFakeModule<TournamentManagerMHModule>(new TournamentManagerMHModule());
+			modules = new MHModuleManagerMockup();
+			modules.AddFakeModule<TournamentManagerMHModule>(new TournamentManagerMHModule());
 			EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, e => manager = (TournamentManager)e.instance);
 			EventBus.Instance.AddListener<NavigationChannelTournament.TournamentRoundEnd>(this, e => roundEnds.Add(e));
 			EventBus.Instance.AddListener<TournamentChannel.TournamentEnded>(this, e => ended.Add(e.userWon));
@@ -100,6 +102,32 @@ namespace Game.Tests.Rules
 			Assert.True(manager.IsTournamentStarted());
 			Assert.Empty(ended);
 			Assert.Equal(ResultType.Draw, roundEnds.Single().gameResult.GetResult());
+		}
+
+		[Fact]
+		public void APracticeMatchAfterAnEndedTournamentIsReportedAsPracticeAndStartsNoCooldown()
+		{
+			StartTournament();
+			Finish(ResultType.Lost);
+			manager.ResetCooldown();
+			manager.StartPracticeMatch();
+			Finish(ResultType.Lost);
+			Assert.Same(manager.GetPracticeGameModel(), roundEnds.Last().tournament);
+			Assert.Equal(0, manager.GetCooldownSecondsRemained());
+			Assert.Single(ended);
+		}
+
+		[Fact]
+		public void WithFtueV2OnlyTheFirstPracticeMatchDealsTheFixedShuffle()
+		{
+			StartTournament();
+			Jalbelio.Framework.FTUE.FtueMHModule ftue = new Jalbelio.Framework.FTUE.FtueMHModule();
+			ftue.ftue_v2_enabled.value = "true";
+			modules.AddFakeModule<Jalbelio.Framework.FTUE.FtueMHModule>(ftue);
+			manager.StartPracticeMatch();
+			Assert.Equal(ShuffleModel.ShuffleType.Fixed, manager.GetPracticeGameModel().GetShuffleModel().GetShuffleType());
+			manager.StartPracticeMatch();
+			Assert.Equal(ShuffleModel.ShuffleType.Random, manager.GetPracticeGameModel().GetShuffleModel().GetShuffleType());
 		}
 	}
 }
