@@ -17,8 +17,8 @@ namespace Jalbelio.Navigation
 
         public override bool IsValid(System.Object args)
         {
-            // Offered only while no tournament is running.
-            return !tm.IsTournamentStarted();
+            // Offered only once the tournament manager is there and while no tournament is running.
+            return tm != null && !tm.IsTournamentStarted();
         }
 
         public override void Attach(MHScreen screen, System.Object args)

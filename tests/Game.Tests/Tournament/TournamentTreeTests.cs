@@ -83,6 +83,13 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void TheStartScreenIsNotValidBeforeTheTournamentManagerIsThere()
+		{
+			Game.Tests.Rules.Fresh.Start();
+			Assert.False(new Jalbelio.Navigation.TournamentStartScreenNode().IsValid(null));
+		}
+
+		[Fact]
 		public void BackInTheTreeOpensTheQuitScreenForTheTreeAndTheTreeWaitsUnderIt()
 		{
 			Play play = StartTournament().Wait(0.5f).Command("back").Wait(3);
