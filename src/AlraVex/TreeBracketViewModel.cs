@@ -76,9 +76,9 @@ namespace AlraVex
                     highlight.sprite = highlightImage;
                 }
 
-                // The image type follows whether highlightVerticalImage has borders: Sliced if it
-                // does, Simple if not.
-                if (highlightVerticalImage.border != Vector4.zero)
+                // The image type follows whether the sprite shown has borders: Sliced if it does,
+                // Simple if not or if there is none.
+                if (highlight.sprite != null && highlight.sprite.border != Vector4.zero)
                     highlight.type = Image.Type.Sliced;
                 else
                     highlight.type = Image.Type.Simple;
