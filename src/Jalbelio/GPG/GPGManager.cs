@@ -102,7 +102,12 @@ namespace Jalbelio.GPG
 
 		public void SignIn()
 		{
-			// Init must have run first, because localUser is read here outside the try.
+			// Before Init has stored localUser, Init activates the platform and then signs in.
+			if (!this.inited)
+			{
+				this.Init(true);
+				return;
+			}
 			if (this.localUser.authenticated)
 			{
 				this.Log("GPG ", "signIn aborted, already authenticated");
