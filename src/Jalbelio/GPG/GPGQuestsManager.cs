@@ -352,13 +352,21 @@ namespace Jalbelio.GPG
 					Debug.LogError("FetchMatchingState failed " + rs);
 					// allQuests stays null. Queued callbacks still run in the next Update and
 					// receive null, and a retry is scheduled 4 seconds later.
-					Invoke("FetchAllQuests", 4f);
+					Invoke("RetryFetchAllQuests", 4f);
 					this.Log("GPG Quests", "FetchAllQuests retry ");
 				}
 
 				// Clearing the flag lets Update deliver the queued callbacks.
 				fetchQuestsRunning = false;
 			});
+		}
+
+		/// <summary>
+		/// The retry of a failed fetch, by name for Invoke, which calls only methods without parameters.
+		/// </summary>
+		private void RetryFetchAllQuests()
+		{
+			this.FetchAllQuests(null, false);
 		}
 		#endregion
 

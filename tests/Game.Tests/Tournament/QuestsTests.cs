@@ -183,5 +183,19 @@ namespace Game.Tests.Tournament
 			Start(null, m => m.Replace("\"FtueMHModule\": {\n    \"enabled\": \"false\"", "\"FtueMHModule\": {\n    \"enabled\": \"true\""));
 			Assert.Contains("\"id\":2,\"title\":\"Solitaire Tournament\",\"text\":\"Come back to Solitaire Tournament", DataFile("notifications.json"));
 		}
+
+		[Fact]
+		public void AFailedQuestFetchIsRetriedUntilTheServiceAnswers()
+		{
+			string quests = "\"quests\": [ " + Quest("open", "Open", "{ \"n\": \"magic\", \"v\": 1 }") + " ] }";
+			Play play = Start("{ \"offline\": true, " + quests);
+			Assert.DoesNotContain(Button + "/Notification", play.Tree());
+			GameObject online = new GameObject("Online");
+			online.SetActive(false);
+			online.AddComponent<PlayGamesStandInSettings>().data = new TextAsset("{ " + quests);
+			online.SetActive(true);
+			play.Wait(5);
+			Assert.Contains(Button + "/Notification/Quantity  \"1\"", play.Tree());
+		}
 	}
 }
