@@ -105,6 +105,11 @@ namespace Jalbelio.GPG
 				// Logging only: it re-reads the counter from the network after the increment.
 				PlayGamesPlatform.Instance.Events.FetchEvent(DataSource.ReadNetworkOnly, text, delegate (ResponseStatus rs, IEvent ev)
 				{
+					// A failed fetch brings no event to log.
+					if (rs != ResponseStatus.Success && rs != ResponseStatus.SuccessWithStale)
+					{
+						return;
+					}
 					Debug.Log(string.Concat(new object[]
 					{
 						"GPG Events + IncrementEvent (after)",
