@@ -50,10 +50,13 @@ namespace Jalbelio.Quests {
 																						{QuestState.Upcoming, 4},
 																						{QuestState.Expired, 5}};
 			quests.Sort((x, y)  => {
-				// Completed quests with a claimed milestone sink to the end.
-				if ((x.State == QuestState.Completed) && (x.Milestone.State == MilestoneState.Claimed)) {
+				// Completed quests with a claimed milestone sink to the end; two of them sort as one
+				// state below.
+				bool xClaimed = (x.State == QuestState.Completed) && (x.Milestone.State == MilestoneState.Claimed);
+				bool yClaimed = (y.State == QuestState.Completed) && (y.Milestone.State == MilestoneState.Claimed);
+				if (xClaimed && !yClaimed) {
 					return 1;
-				} else if ((y.State == QuestState.Completed) && (y.Milestone.State == MilestoneState.Claimed)) {
+				} else if (yClaimed && !xClaimed) {
 					return -1;
 				} else if (x.State == y.State) {
 					// Within one state, Upcoming sorts by earliest start. The rest sort by magic,
@@ -86,7 +89,7 @@ namespace Jalbelio.Quests {
 						return 1;
 					}
 					if ((xMagicAmount == 0) && (yMagicAmount == 0) && (xTournamentsAmount == 0) && (yTournamentsAmount == 0)) {
-						return -1;
+						return string.Compare(x.Name, y.Name);
 					}
 				} else {
 					return sortingOrder[x.State].CompareTo(sortingOrder[y.State]);

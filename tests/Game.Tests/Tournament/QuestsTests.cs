@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using AlraVex;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.Quests;
 using Jalbelio.Events;
 using Jalbelio.Framework.Modules;
 using Jalbelio.GPG;
+using Jalbelio.Quests;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +29,14 @@ namespace Game.Tests.Tournament
 		{
 			return "{ \"id\": \"" + id + "\", \"name\": \"" + id + "\", \"iconUrl\": \"https://icons.invalid/" + id + ".png\", \"state\": \"" + state + "\", \"startsInHours\": -100, \"expiresInHours\": " + expiresInHours + ","
 				+ " \"milestone\": { \"id\": \"m_" + id + "\", \"eventId\": \"event_round_won\", \"target\": 2, \"reward\": [ " + reward + " ] } }";
+		}
+
+		/// <summary>
+		/// A quest made in the test, with its icon at the fixed address of DummyQuest.
+		/// </summary>
+		static IQuest Dummy(string name, QuestState state, MilestoneState milestone, string reward)
+		{
+			return new DummyQuest(name, name, "", state, DateTime.UtcNow, DateTime.UtcNow, DateTime.UtcNow.AddHours(5), new DummyMilestone("m_" + name, "e", name, 0, 2, milestone, "[ " + reward + " ]"));
 		}
 
 		/// <summary>
@@ -101,6 +112,21 @@ namespace Game.Tests.Tournament
 			Assert.DoesNotContain("\"old\"", tree);
 			int completed = tree.IndexOf(Row + "/Completed/QuestName"), failed = tree.IndexOf(Row + "/Failed/QuestName"), none = tree.IndexOf(Row + "/NoQuest/NoQuest  \"No quest\"");
 			Assert.True(0 < completed && completed < failed && failed < none, tree);
+		}
+
+		[Fact]
+		public void TwoClaimedQuestsSortByRewardAndTwoWithoutMagicOrTournamentsByName()
+		{
+			Start();
+			string magic = "{ \"n\": \"magic\", \"v\": ";
+			List<IQuest> claimed = new List<IQuest> { Dummy("one", QuestState.Completed, MilestoneState.Claimed, magic + "1 }"), Dummy("two", QuestState.Completed, MilestoneState.Claimed, magic + "2 }") };
+			QuestSorter.SortQuests(claimed);
+			Assert.Equal("one", claimed[0].Name);
+
+			string diamond = "{ \"n\": \"diamond\", \"v\": 1 }";
+			List<IQuest> plain = new List<IQuest> { Dummy("b", QuestState.Open, MilestoneState.NotStarted, diamond), Dummy("a", QuestState.Open, MilestoneState.NotStarted, diamond) };
+			QuestSorter.SortQuests(plain);
+			Assert.Equal("a", plain[0].Name);
 		}
 
 		[Fact]
