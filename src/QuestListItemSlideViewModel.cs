@@ -182,21 +182,26 @@ public class QuestListItemSlideViewModel : MHBehaviour
 			backgroundImage.color = backgroundColor;
 		}
 
+		// The placeholder UpdateUI hides the quest parts, so each is shown again here.
 		if (this.questName != null) 
 		{
+			this.questName.gameObject.SetActive(true);
 			this.questName.text = questName;
 		}
 		if (this.questDescription != null) 
 		{
+			this.questDescription.gameObject.SetActive(true);
 			this.questDescription.text = questDescription;
 		}
 		if (this.questIcon != null) 
 		{
+			this.questIcon.gameObject.SetActive(true);
 			this.questIcon.sprite = questIcon;
 		}
 
 		if (button != null)
 		{
+			this.button.gameObject.SetActive(true);
 			this.buttonText.gameObject.SetActive(true);
 			if (this.buttonLoader != null)
 				this.buttonLoader.gameObject.SetActive(false);
@@ -212,11 +217,14 @@ public class QuestListItemSlideViewModel : MHBehaviour
 		}
 		if (progressBar != null)
 		{
+			this.progressBar.gameObject.SetActive(true);
 			this.progressBar.value = progressBarValue;
 		}
 		if (this.timeRemaining != null)
 		{
-			
+			this.timeRemaining.gameObject.SetActive(true);
+			// The previous quest's countdown would keep writing its own time into the text.
+			StopTimer();
 			string cooldownText = string.Empty;
 			if(questTime != null)
 			{
@@ -243,6 +251,7 @@ public class QuestListItemSlideViewModel : MHBehaviour
 		}
 		if (this.rewardCount != null)
 		{
+			this.rewardCount.gameObject.SetActive(true);
 			this.rewardCount.text = rewardCount;
 		}
 		if (rewardImage != null)

@@ -139,8 +139,8 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 		questViewModel = transform.GetComponentInParent<Jalbelio.Quests.QuestsViewModel>();
 		questModal = transform.GetComponentInParent<Jalbelio.Quests.QuestsViewModal>();
 
-		// The flag is cleared only at the end of ActivateCorrectSlide and in Reset. While it is
-		// set, a new attach is logged and dropped.
+		// The flag is cleared once the attach shows its slide (for a quest, at the end of
+		// ActivateCorrectSlide) and in Reset. While it is set, a new attach is logged and dropped.
 		if (!attachRunning) {
 			attachRunning = true;
 			AttachQuestCoroutine(q, order, loading);
@@ -166,6 +166,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			loadingSlide.gameObject.SetActive(true);
 			loadingSlide.UpdateUI(color, true);
 			currentSlide = loadingSlide;
+			attachRunning = false;
 			return;
 		}
 
@@ -175,6 +176,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			noQuestSlide.gameObject.SetActive(true);
 			noQuestSlide.UpdateUI(color, false);
 			currentSlide = noQuestSlide;
+			attachRunning = false;
 			return;
 		}
 
@@ -186,6 +188,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			LeanLoader.load(quest.IconUrl, new LLOptions().setUseCache(true).setOnLoad(ShowQuestWithImage).setOnError(ShowQuestWithoutImage));
 		} else {
 			loadingSlide.gameObject.SetActive(false);
+			ActivateCorrectSlide();
 		}
 	}
 

@@ -243,8 +243,8 @@ namespace Jalbelio.Quests
 					this.Log ("Showing quest unavilable because no quests returned!");
 					failed = true;
 				} else {
-					// Counts loaded icons. The wait below needs one per shown quest, e.g. 5 quests
-					// means waiting for 3 loads.
+					// Counts loaded icons, and shown quests that have none to load. The wait below
+					// needs one per shown quest, e.g. 5 quests means waiting for 3.
 					int callSuccess = 0;
 					for (int i = 0; i < Mathf.Min(allQuests.Count, 3); i++) {
 						if (failed) {
@@ -266,6 +266,7 @@ namespace Jalbelio.Quests
 							}));
 						} else {
 							Logger.Warn ("Quest " + allQuests [i].Name + " has no image!");
+							callSuccess++;
 						}
 						yield return true;
 					}

@@ -9,6 +9,7 @@ using Jalbelio.Events;
 using Jalbelio.Framework.Modules;
 using Jalbelio.GPG;
 using Jalbelio.Quests;
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -127,6 +128,35 @@ namespace Game.Tests.Tournament
 			List<IQuest> plain = new List<IQuest> { Dummy("b", QuestState.Open, MilestoneState.NotStarted, diamond), Dummy("a", QuestState.Open, MilestoneState.NotStarted, diamond) };
 			QuestSorter.SortQuests(plain);
 			Assert.Equal("a", plain[0].Name);
+		}
+
+		[Fact]
+		public void AQuestWithoutAnIconShowsAndEmptyRowsKeepTheirNoticeAfterARefresh()
+		{
+			Play play = OpenQuests("{ \"quests\": [ " + Quest("plain", "Open", "{ \"n\": \"magic\", \"v\": 1 }").Replace("https://icons.invalid/plain.png", "") + " ] }");
+			Assert.Contains(Row + "/Open/QuestName  \"plain\"", play.Tree());
+
+			string tree = play.Click(Row + "/Open/Button").Wait(2).Tree();
+			Assert.Contains(Row + "/Accepted/QuestName  \"plain\"", tree);
+			Assert.Equal(2, tree.Split(Row + "/NoQuest/NoQuest  \"No quest\"").Length - 1);
+		}
+
+		[Fact]
+		public void ARowShowsTheQuestAttachedAfterItsSpinnerAndASlideOnlyItsLatestQuest()
+		{
+			Play play = OpenQuests();
+			QuestListItemViewModel row = PlayerHost.Find(Row).GetComponent<QuestListItemViewModel>();
+			row.AttachQuest(null, null, 0, true);
+			row.AttachQuest(null, Dummy("later", QuestState.Open, MilestoneState.NotStarted, "{ \"n\": \"magic\", \"v\": 1 }"), 0, false);
+			Assert.Contains(Row + "/Open/QuestName  \"later\"", play.Wait(1).Tree());
+
+			QuestListItemSlideViewModel slide = PlayerHost.Find(Row + "/Open").GetComponent<QuestListItemSlideViewModel>();
+			slide.UpdateUI(Color.white, true);
+			slide.UpdateUI(Color.white, "first", "", null, "Accept", () => { }, 0.5f, "Ends in", DateTime.UtcNow.AddDays(3), "", null);
+			slide.UpdateUI(Color.white, "next", "", null, "Accept", () => { }, 0.5f, "Ends in", DateTime.UtcNow.AddHours(5), "", null);
+			string tree = play.Wait(3).Tree();
+			Assert.Contains(Row + "/Open/QuestName  \"next\"", tree);
+			Assert.Contains(Row + "/Open/TimeRemaining  \"Ends in 4 hours\"", tree);
 		}
 
 		[Fact]
