@@ -199,6 +199,10 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 	private void ShowQuestWithoutImage(string error) {
 		Logger.Warn("Could not download quest icon " + error);
 		eventBus.Publish(new GPGChannel.QuestsShowDefaultIcon());
+		// As in ShowQuestWithImage, a row that went back to the pool shows nothing.
+		if (quest == null) {
+			return;
+		}
 		loadingSlide.gameObject.SetActive(false);
 		ActivateCorrectSlide();
 	}
@@ -212,6 +216,14 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 		
 		loadingSlide.gameObject.SetActive(false);
 
+		// The previous sprite was made here, so it goes. A row with no sprite yet may still hold
+		// the blank texture of InitComponents, which goes too; a downloaded texture is the
+		// loader's cached one and stays.
+		if (questIconSprite != null) {
+			Destroy(questIconSprite);
+		} else if (questIconTexture != null) {
+			Destroy(questIconTexture);
+		}
 		questIconTexture = tex;
 		// The sprite covers the whole downloaded texture and uses a centred pivot.
 		questIconSprite = UnityEngine.Sprite.Create(questIconTexture, new Rect(0, 0, questIconTexture.width, questIconTexture.height), new Vector2(0.5f, 0.5f));
@@ -424,7 +436,10 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 		quest = null;
 		currentSlide = null;
 		questViewModel = null;
-		questIconTexture = new Texture2D(4, 4, TextureFormat.ARGB32, false);
+		questIconTexture = null;
+		if (questIconSprite != null) {
+			Destroy(questIconSprite);
+		}
 		questIconSprite = null;
 		
 		foreach (QuestListItemSlideViewModel slide in allSlides) {
