@@ -139,8 +139,8 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 		questViewModel = transform.GetComponentInParent<Jalbelio.Quests.QuestsViewModel>();
 		questModal = transform.GetComponentInParent<Jalbelio.Quests.QuestsViewModal>();
 
-		// The flag is cleared only at the end of ActivateCorrectSlide and in Reset. While it is
-		// set, a new attach is logged and dropped.
+		// The flag is cleared once the attach shows its slide (for a quest, at the end of
+		// ActivateCorrectSlide) and in Reset. While it is set, a new attach is logged and dropped.
 		if (!attachRunning) {
 			attachRunning = true;
 			AttachQuestCoroutine(q, order, loading);
@@ -166,6 +166,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			loadingSlide.gameObject.SetActive(true);
 			loadingSlide.UpdateUI(color, true);
 			currentSlide = loadingSlide;
+			attachRunning = false;
 			return;
 		}
 
@@ -175,6 +176,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			noQuestSlide.gameObject.SetActive(true);
 			noQuestSlide.UpdateUI(color, false);
 			currentSlide = noQuestSlide;
+			attachRunning = false;
 			return;
 		}
 
@@ -186,6 +188,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			LeanLoader.load(quest.IconUrl, new LLOptions().setUseCache(true).setOnLoad(ShowQuestWithImage).setOnError(ShowQuestWithoutImage));
 		} else {
 			loadingSlide.gameObject.SetActive(false);
+			ActivateCorrectSlide();
 		}
 	}
 
@@ -196,6 +199,10 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 	private void ShowQuestWithoutImage(string error) {
 		Logger.Warn("Could not download quest icon " + error);
 		eventBus.Publish(new GPGChannel.QuestsShowDefaultIcon());
+		// As in ShowQuestWithImage, a row that went back to the pool shows nothing.
+		if (quest == null) {
+			return;
+		}
 		loadingSlide.gameObject.SetActive(false);
 		ActivateCorrectSlide();
 	}
@@ -209,6 +216,14 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 		
 		loadingSlide.gameObject.SetActive(false);
 
+		// The previous sprite was made here, so it goes. A row with no sprite yet may still hold
+		// the blank texture of InitComponents, which goes too; a downloaded texture is the
+		// loader's cached one and stays.
+		if (questIconSprite != null) {
+			Destroy(questIconSprite);
+		} else if (questIconTexture != null) {
+			Destroy(questIconTexture);
+		}
 		questIconTexture = tex;
 		// The sprite covers the whole downloaded texture and uses a centred pivot.
 		questIconSprite = UnityEngine.Sprite.Create(questIconTexture, new Rect(0, 0, questIconTexture.width, questIconTexture.height), new Vector2(0.5f, 0.5f));
@@ -421,7 +436,10 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 		quest = null;
 		currentSlide = null;
 		questViewModel = null;
-		questIconTexture = new Texture2D(4, 4, TextureFormat.ARGB32, false);
+		questIconTexture = null;
+		if (questIconSprite != null) {
+			Destroy(questIconSprite);
+		}
 		questIconSprite = null;
 		
 		foreach (QuestListItemSlideViewModel slide in allSlides) {

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using AlraVex;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.Quests;
 using Jalbelio.Events;
 using Jalbelio.Framework.Modules;
 using Jalbelio.GPG;
+using Jalbelio.Quests;
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +30,14 @@ namespace Game.Tests.Tournament
 		{
 			return "{ \"id\": \"" + id + "\", \"name\": \"" + id + "\", \"iconUrl\": \"https://icons.invalid/" + id + ".png\", \"state\": \"" + state + "\", \"startsInHours\": -100, \"expiresInHours\": " + expiresInHours + ","
 				+ " \"milestone\": { \"id\": \"m_" + id + "\", \"eventId\": \"event_round_won\", \"target\": 2, \"reward\": [ " + reward + " ] } }";
+		}
+
+		/// <summary>
+		/// A quest made in the test, with its icon at the fixed address of DummyQuest.
+		/// </summary>
+		static IQuest Dummy(string name, QuestState state, MilestoneState milestone, string reward)
+		{
+			return new DummyQuest(name, name, "", state, DateTime.UtcNow, DateTime.UtcNow, DateTime.UtcNow.AddHours(5), new DummyMilestone("m_" + name, "e", name, 0, 2, milestone, "[ " + reward + " ]"));
 		}
 
 		/// <summary>
@@ -101,6 +113,50 @@ namespace Game.Tests.Tournament
 			Assert.DoesNotContain("\"old\"", tree);
 			int completed = tree.IndexOf(Row + "/Completed/QuestName"), failed = tree.IndexOf(Row + "/Failed/QuestName"), none = tree.IndexOf(Row + "/NoQuest/NoQuest  \"No quest\"");
 			Assert.True(0 < completed && completed < failed && failed < none, tree);
+		}
+
+		[Fact]
+		public void TwoClaimedQuestsSortByRewardAndTwoWithoutMagicOrTournamentsByName()
+		{
+			Start();
+			string magic = "{ \"n\": \"magic\", \"v\": ";
+			List<IQuest> claimed = new List<IQuest> { Dummy("one", QuestState.Completed, MilestoneState.Claimed, magic + "1 }"), Dummy("two", QuestState.Completed, MilestoneState.Claimed, magic + "2 }") };
+			QuestSorter.SortQuests(claimed);
+			Assert.Equal("one", claimed[0].Name);
+
+			string diamond = "{ \"n\": \"diamond\", \"v\": 1 }";
+			List<IQuest> plain = new List<IQuest> { Dummy("b", QuestState.Open, MilestoneState.NotStarted, diamond), Dummy("a", QuestState.Open, MilestoneState.NotStarted, diamond) };
+			QuestSorter.SortQuests(plain);
+			Assert.Equal("a", plain[0].Name);
+		}
+
+		[Fact]
+		public void AQuestWithoutAnIconShowsAndEmptyRowsKeepTheirNoticeAfterARefresh()
+		{
+			Play play = OpenQuests("{ \"quests\": [ " + Quest("plain", "Open", "{ \"n\": \"magic\", \"v\": 1 }").Replace("https://icons.invalid/plain.png", "") + " ] }");
+			Assert.Contains(Row + "/Open/QuestName  \"plain\"", play.Tree());
+
+			string tree = play.Click(Row + "/Open/Button").Wait(2).Tree();
+			Assert.Contains(Row + "/Accepted/QuestName  \"plain\"", tree);
+			Assert.Equal(2, tree.Split(Row + "/NoQuest/NoQuest  \"No quest\"").Length - 1);
+		}
+
+		[Fact]
+		public void ARowShowsTheQuestAttachedAfterItsSpinnerAndASlideOnlyItsLatestQuest()
+		{
+			Play play = OpenQuests();
+			QuestListItemViewModel row = PlayerHost.Find(Row).GetComponent<QuestListItemViewModel>();
+			row.AttachQuest(null, null, 0, true);
+			row.AttachQuest(null, Dummy("later", QuestState.Open, MilestoneState.NotStarted, "{ \"n\": \"magic\", \"v\": 1 }"), 0, false);
+			Assert.Contains(Row + "/Open/QuestName  \"later\"", play.Wait(1).Tree());
+
+			QuestListItemSlideViewModel slide = PlayerHost.Find(Row + "/Open").GetComponent<QuestListItemSlideViewModel>();
+			slide.UpdateUI(Color.white, true);
+			slide.UpdateUI(Color.white, "first", "", null, "Accept", () => { }, 0.5f, "Ends in", DateTime.UtcNow.AddDays(3), "", null);
+			slide.UpdateUI(Color.white, "next", "", null, "Accept", () => { }, 0.5f, "Ends in", DateTime.UtcNow.AddHours(5), "", null);
+			string tree = play.Wait(3).Tree();
+			Assert.Contains(Row + "/Open/QuestName  \"next\"", tree);
+			Assert.Contains(Row + "/Open/TimeRemaining  \"Ends in 4 hours\"", tree);
 		}
 
 		[Fact]
