@@ -180,22 +180,13 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
-		public void WithConversionOnATournamentRewardArrivesAsDiamonds()
-		{
-			Play play = OpenQuests("{ \"quests\": [ " + Quest("done", "Completed", "{ \"n\": \"tournament\", \"v\": 3 }") + " ] }",
-				m => m.Replace("\"convertTWNCD\": \"false\"", "\"convertTWNCD\": \"true\"").Replace("\"TWNCDToDiamondsConversionRate\": \"1\"", "\"TWNCDToDiamondsConversionRate\": \"10\""));
-			play.Click(Row + "/Completed/Button").Wait(2);
-			Assert.Contains(Balance + "/Diamonds  \"30\"", play.Tree());
-			Assert.Contains(Balance + "/TournamentWithoutCooldown  \"0\"", play.Tree());
-		}
-
-		[Fact]
-		public void WithConversionOnATournamentRewardAddsToADiamondReward()
+		public void WithConversionOnATournamentRewardArrivesAsDiamondsBesideADiamondReward()
 		{
 			Play play = OpenQuests("{ \"quests\": [ " + Quest("done", "Completed", "{ \"n\": \"tournament\", \"v\": 3 }, { \"n\": \"diamond\", \"v\": 5 }") + " ] }",
 				m => m.Replace("\"convertTWNCD\": \"false\"", "\"convertTWNCD\": \"true\"").Replace("\"TWNCDToDiamondsConversionRate\": \"1\"", "\"TWNCDToDiamondsConversionRate\": \"10\""));
 			play.Click(Row + "/Completed/Button").Wait(2);
 			Assert.Contains(Balance + "/Diamonds  \"35\"", play.Tree());
+			Assert.Contains(Balance + "/TournamentWithoutCooldown  \"0\"", play.Tree());
 		}
 
 		[Fact]
