@@ -241,6 +241,15 @@ namespace Game.Tests.Tournament
 		}
 
 		[Fact]
+		public void WithoutTheGamesServiceInitAtStartTheMenuSignsInAndPlayStartsTheTournament()
+		{
+			Play play = Start(null, m => m.Replace("\"app_start_init\": \"true\"", "\"app_start_init\": \"false\""));
+			Assert.Contains(Button + "/Notification/Quantity  \"3\"", play.Tree());
+			play.Click("ScreenLayer/MainMenu/Panel/play").Wait(0.5f);
+			Assert.Contains("ModalLayer/TournamentTree/QuitButton  [button]", play.Tree());
+		}
+
+		[Fact]
 		public void AFailedQuestFetchIsRetriedUntilTheServiceAnswers()
 		{
 			string quests = "\"quests\": [ " + Quest("open", "Open", "{ \"n\": \"magic\", \"v\": 1 }") + " ] }";

@@ -1,6 +1,5 @@
 using System;
 using Jalbelio.Events;
-using Jalbelio.Framework.Modules;
 using UnityEngine;
 using Xunit;
 
@@ -48,25 +47,6 @@ namespace Game.Tests.Tournament
 			string tree = play.Tree();
 			Assert.DoesNotContain(Menu, tree);
 			Assert.Contains("ModalLayer/TournamentTree/QuitButton  [button]", tree);
-		}
-
-		[Fact]
-		public void WithoutTheGamesServiceInitAtStartTheMenuSignsInAndPlayStartsTheTournament()
-		{
-			MHModuleManager modules = Resources.Load<GameObject>("Programs/tournament/Root").GetComponent<MHModuleManager>();
-			TextAsset values = modules.moduleValues;
-			modules.moduleValues = new TextAsset(values.text.Replace("\"app_start_init\": \"true\"", "\"app_start_init\": \"false\""));
-			try
-			{
-				Play play = new Play("tournament").Wait(3);
-				Assert.Contains(Menu + "/Quests/QuestsBtn/Notification/Quantity  \"3\"", play.Tree());
-				play.Click(Menu + "/Panel/play").Wait(0.5f);
-				Assert.Contains("ModalLayer/TournamentTree/QuitButton  [button]", play.Tree());
-			}
-			finally
-			{
-				modules.moduleValues = values;
-			}
 		}
 
 		[Fact]
