@@ -51,7 +51,7 @@ public class OpponentsLoadFromJson : MHBehaviour
 		Logger.Info(LOG_LOCATION+"json objects in file "+ jsonOpponents.list.Count.ToString());
 		for (int i = 0; i < jsonOpponents.list.Count; ++i) {
 
-			JSONObject currentJson = (JSONObject) jsonOpponents.list [i];
+			JSONObject currentJson = jsonOpponents.list [i];
 
 			Player opponent = new Player ();
 			opponent.SetFirstName(currentJson["name"].str);

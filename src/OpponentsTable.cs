@@ -93,7 +93,7 @@ public class OpponentsTable : DBTableBase
 		this.Log ("OpponentsTable",LOG_LOCATION+"json objects in file "+ json.list.Count.ToString());
 		for (int i = 0; i < json.list.Count; ++i) {
 
-			JSONObject currentJson = (JSONObject) json.list [i];
+			JSONObject currentJson = json.list [i];
 
 			jsonOpponents.Add(new OpponentsSchema()
 			{

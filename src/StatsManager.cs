@@ -42,8 +42,8 @@ public abstract class StatsManager : MHBehaviour
 
 	protected virtual void LoadData()
 	{
-		tournamentWins = (int)MHPlayerPrefs.GetPref(PrefType.INT, tournamentWinsKey, (object)0);
-		numPlayedTournaments = (int)MHPlayerPrefs.GetPref(PrefType.INT, numPlayedTournamentsKey, (object)0);
+		tournamentWins = (int)MHPlayerPrefs.GetPref(PrefType.INT, tournamentWinsKey, 0);
+		numPlayedTournaments = (int)MHPlayerPrefs.GetPref(PrefType.INT, numPlayedTournamentsKey, 0);
 	}
 
 	protected abstract void ResetData();
@@ -52,12 +52,12 @@ public abstract class StatsManager : MHBehaviour
 
 	protected void SaveTournamentsPlayed()
 	{
-		MHPlayerPrefs.SetPref(PrefType.INT, numPlayedTournamentsKey, (object)numPlayedTournaments);
+		MHPlayerPrefs.SetPref(PrefType.INT, numPlayedTournamentsKey, numPlayedTournaments);
 	}
 
 	protected void SaveTournamentWins()
 	{
-		MHPlayerPrefs.SetPref(PrefType.INT, tournamentWinsKey, (object)tournamentWins);
+		MHPlayerPrefs.SetPref(PrefType.INT, tournamentWinsKey, tournamentWins);
 	}
 
 	public abstract List<StatValueWithLabel> GetDataDictionary();

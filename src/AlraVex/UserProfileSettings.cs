@@ -9,8 +9,8 @@ namespace AlraVex
 
         public static bool AutoWinSetting
         {
-            get { return (bool)MHPlayerPrefs.GetPref(PrefType.BOOL, autoWinKey, (object)false); }
-            set { MHPlayerPrefs.SetPref(PrefType.BOOL, autoWinKey, (object)value); }
+            get { return (bool)MHPlayerPrefs.GetPref(PrefType.BOOL, autoWinKey, false); }
+            set { MHPlayerPrefs.SetPref(PrefType.BOOL, autoWinKey, value); }
         }
     }
 }

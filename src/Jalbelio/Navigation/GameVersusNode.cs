@@ -22,7 +22,7 @@ namespace Jalbelio.Navigation
 			// must arrive before the game finishes.
 			Jalbelio.Events.EventBus.Instance.AddListener<Jalbelio.Events.StickyChannel.ProviderRequestAsync<BaseTournamentManager>>(this, ev =>
 			{
-				tm = (VersusTournamentManager)(object)ev.instance;
+				tm = (VersusTournamentManager)ev.instance;
 			});
 		}
 

@@ -112,8 +112,8 @@ namespace Jalbelio.SinglePlayer
             {
                 // Defaults are 0 and int.MaxValue when nothing is saved. If reading throws, the
                 // exception is logged and the fields keep their previous values.
-                this._bestScore = (int)MHPlayerPrefs.GetPref(PrefType.INT, sessId + bestScoreKeySuffix, (object)0);
-                this._bestTime = (int)MHPlayerPrefs.GetPref(PrefType.INT, sessId + bestTimeKeySuffix, (object)int.MaxValue);
+                this._bestScore = (int)MHPlayerPrefs.GetPref(PrefType.INT, sessId + bestScoreKeySuffix, 0);
+                this._bestTime = (int)MHPlayerPrefs.GetPref(PrefType.INT, sessId + bestTimeKeySuffix, int.MaxValue);
             }
             catch (System.Exception e)
             {
@@ -223,7 +223,7 @@ namespace Jalbelio.SinglePlayer
             // The key is the session id plus the suffix, for example the session id followed by
             // "_ppKeyBestScore".
             string sessId = MHSessionID.Get();
-            MHPlayerPrefs.SetPref(PrefType.INT, sessId + keySuffix, (object)value);
+            MHPlayerPrefs.SetPref(PrefType.INT, sessId + keySuffix, value);
         }
         #endregion // value manipulation
 

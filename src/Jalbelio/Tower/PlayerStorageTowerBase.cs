@@ -19,20 +19,20 @@ namespace Jalbelio.Tower
 
         public int CurrentFloor
         {
-            get { return (int)MHPlayerPrefs.GetPref(PrefType.INT, floorKey, (object)1); }
-            set { MHPlayerPrefs.SetPref(PrefType.INT, floorKey, (object)value); }
+            get { return (int)MHPlayerPrefs.GetPref(PrefType.INT, floorKey, 1); }
+            set { MHPlayerPrefs.SetPref(PrefType.INT, floorKey, value); }
         }
 
         public int ScoreCurrentMemory
         {
-            get { return (int)MHPlayerPrefs.GetPref(PrefType.INT, scoreKey, (object)0); }
-            set { MHPlayerPrefs.SetPref(PrefType.INT, scoreKey, (object)value); }
+            get { return (int)MHPlayerPrefs.GetPref(PrefType.INT, scoreKey, 0); }
+            set { MHPlayerPrefs.SetPref(PrefType.INT, scoreKey, value); }
         }
 
         public bool HallOfFameTournament
         {
-            get { return (bool)MHPlayerPrefs.GetPref(PrefType.BOOL, hallOfFameKey, (object)false); }
-            set { MHPlayerPrefs.SetPref(PrefType.BOOL, hallOfFameKey, (object)value); }
+            get { return (bool)MHPlayerPrefs.GetPref(PrefType.BOOL, hallOfFameKey, false); }
+            set { MHPlayerPrefs.SetPref(PrefType.BOOL, hallOfFameKey, value); }
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Jalbelio.VersusSolitaire
 		{
 			Jalbelio.Events.EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<GameVersus>>(this, ev =>
 				{
-				game = ev.instance as GameVersus;
+				game = ev.instance;
 				});
 			Jalbelio.Events.EventBus.Instance.AddListener<GameVersusChannel.StartGame>(this, AtStartGame);
 			Jalbelio.Events.EventBus.Instance.AddListener<GameChannel.PauseGame>(this,AtPauseGame);
