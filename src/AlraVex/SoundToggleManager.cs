@@ -10,7 +10,7 @@ namespace AlraVex {
 	/// Schedules attaching the volume toggle to pop-up screens half a second after construction,
 	/// via a DOTween sequence started in the constructor.
 	/// </summary>
-	public class SoundToggleManager : BelriLin {
+	public class SoundToggleManager : MHModel {
 		public SoundToggleManager() {
 			Sequence actionSequence = DOTween.Sequence();
 		    actionSequence.AppendInterval(0.5f);
