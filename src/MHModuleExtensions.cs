@@ -50,14 +50,14 @@ public static class MHModuleExtensions
             return null;
         }
 
-        bool[] intArray = new bool[originalArray.Length];
+        bool[] boolArray = new bool[originalArray.Length];
         
         for (int i = 0; i < originalArray.Length; ++i)
         {
-            intArray[i] = originalArray[i].AsBool;
+            boolArray[i] = originalArray[i].AsBool;
         }
 
-        return intArray;
+        return boolArray;
     }
 
 
@@ -68,14 +68,14 @@ public static class MHModuleExtensions
             return null;
         }
 
-        float[] intArray = new float[originalArray.Length];
+        float[] floatArray = new float[originalArray.Length];
         
         for (int i = 0; i < originalArray.Length; ++i)
         {
-            intArray[i] = originalArray[i].AsFloat;
+            floatArray[i] = originalArray[i].AsFloat;
         }
 
-        return intArray;
+        return floatArray;
     }
 
     /// <summary>
@@ -88,14 +88,14 @@ public static class MHModuleExtensions
             return null;
         }
 
-        double[] intArray = new double[originalArray.Length];
+        double[] doubleArray = new double[originalArray.Length];
 
         for (int i = 0; i < originalArray.Length; ++i)
         {
-            intArray[i] = originalArray[i].AsDouble;
+            doubleArray[i] = originalArray[i].AsDouble;
         }
 
-        return intArray;
+        return doubleArray;
     }
 
 

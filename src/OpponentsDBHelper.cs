@@ -85,9 +85,8 @@ public class OpponentsDBHelper : MHModel
 
 	private IEnumerable<Opponents> GetDefaultQuery(int maxOpponents)
 	{
-		IEnumerable<Opponents> results =  _dbConnection
+		return _dbConnection
 			 .Query<Opponents>("select * from Opponents order by random() limit ?", maxOpponents);
-		return results ;
 	}
 	/// <summary>
 	/// Every row whose Name matches exactly is renamed, not only the first.

@@ -189,8 +189,7 @@ public class OpponentsTable : DBTableBase
 		// Only rows with HasAvatar = 1 are candidates, and fewer rows come back when fewer
 		// qualify.
 		string query = "select * from "+TableName+" where HasAvatar = 1 order by random() limit " +maxOpponents;
-		IEnumerable<Opponents> results = dbHelper.Query<Opponents>(query);
-		return results ;
+		return dbHelper.Query<Opponents>(query);
 	}
 
 	public void ResetUseCountForAll(){

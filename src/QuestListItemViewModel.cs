@@ -20,7 +20,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 	private string acceptLocalizationKey = "ACCEPT_BUTTON";
 	private string timeRemainingLocalizationKey = "TIME_REMAINING";
 	private string timeHasRunOutLocalizationKey = "TIME_HAS_RUN_OUT";
-	private string opensInKeyLocalizationKey = "OPENS_IN";
+	private string opensInLocalizationKey = "OPENS_IN";
 	private string rewardLocalizationKey = "QUEST_REWARD";
 
 	/// <summary>
@@ -346,7 +346,7 @@ public class QuestListItemViewModel : Jalbelio.Base.MHBehaviour, IPoolRelease {
 			                         		string.Empty, 
 			                         		null, 
 			                        		progress, 
-			                         		Language.Get(opensInKeyLocalizationKey), 
+			                         		Language.Get(opensInLocalizationKey), 
 			                         		quest.StartTime, 
 											rewardText,
 											reward);

@@ -77,12 +77,12 @@ public class QuitScreenViewModel : MHBehaviour {
 
 		myModal = GetComponent<QuitScreenModal> ();
 		
-		Transform tmp = transform.FindChild ("RibbonBackground");
+		Transform ribbonBackground = transform.FindChild ("RibbonBackground");
 		
-		tournamentText = tmp.FindChild ("TournamentText").gameObject;
-		roundText = tmp.FindChild ("RoundText").gameObject;
-		continueButton = tmp.FindChild ("ContinueButton").GetComponent<Button> ();
-		quitButton = tmp.FindChild ("QuitButton").GetComponent<Button> ();
+		tournamentText = ribbonBackground.FindChild ("TournamentText").gameObject;
+		roundText = ribbonBackground.FindChild ("RoundText").gameObject;
+		continueButton = ribbonBackground.FindChild ("ContinueButton").GetComponent<Button> ();
+		quitButton = ribbonBackground.FindChild ("QuitButton").GetComponent<Button> ();
 	}
 	
 	private void SetText ()

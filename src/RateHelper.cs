@@ -24,8 +24,7 @@ public class RateHelper : MonoBehaviour
     public static bool WasRateModalShown()
     {
         // Reads false when the flag was never stored.
-        bool be = (bool)MHPlayerPrefs.GetPref(PrefType.BOOL, alreadyShownRateModalPrefsKey, false);
-        return be;
+        return (bool)MHPlayerPrefs.GetPref(PrefType.BOOL, alreadyShownRateModalPrefsKey, false);
     }
 
     public static void SetRateModalShown(bool wasShown)

@@ -115,55 +115,55 @@ public class SoomlaCurrencyAssets : MHModel, IProductProvider, IStoreAssets
 		virtualCurrencyPackArray = new VirtualCurrencyPack[ packages.Count ];
 
 		int index = 0;
-		foreach (var i in packages) {
+		foreach (var package in packages) {
 
 
 			// Each pack uses the package sku as both its item id and its market sku, and the
 			// currency id as its target. GetPackage can therefore resolve a purchased item id back
 			// to its package.
-			if (i is MagicPackage) {
+			if (package is MagicPackage) {
 				virtualCurrencyPackArray [index++] = new VirtualCurrencyPack(
 					"magic",
 					"no description",
-					i.GetSku(),
-					i.GetProduct<MagicProduct> ().GetQuantity (),
+					package.GetSku(),
+					package.GetProduct<MagicProduct> ().GetQuantity (),
 					"magic",
-					new PurchaseWithMarket( i.GetSku() , (double)i.GetPriceSku() )
+					new PurchaseWithMarket( package.GetSku() , (double)package.GetPriceSku() )
 				);
 			}
 
-			if (i is CoinPackage) {
+			if (package is CoinPackage) {
 				virtualCurrencyPackArray [index++] = new VirtualCurrencyPack(
 					"coins",
 					"no description",
-					i.GetSku(),
-					i.GetProduct<CoinProduct> ().GetQuantity (),
+					package.GetSku(),
+					package.GetProduct<CoinProduct> ().GetQuantity (),
 					"coins",
-					new PurchaseWithMarket( i.GetSku() , (double)i.GetPriceSku() )
+					new PurchaseWithMarket( package.GetSku() , (double)package.GetPriceSku() )
 				);
 			}
 
 
 
-			if (i is DiamondPackage) {
+			if (package is DiamondPackage) {
 				virtualCurrencyPackArray [index++] = new VirtualCurrencyPack(
 					"diamonds",
 					"no description",
-					i.GetSku(),
-					i.GetProduct<DiamondProduct> ().GetQuantity (),
+					package.GetSku(),
+					package.GetProduct<DiamondProduct> ().GetQuantity (),
 					"diamonds",
-					new PurchaseWithMarket( i.GetSku() , (double)i.GetPriceSku() )
+					new PurchaseWithMarket( package.GetSku() , (double)package.GetPriceSku() )
 				);
 			}
 
-			if (i is PiggyBankPackage) {
+			if (package is PiggyBankPackage) {
 				virtualCurrencyPackArray [index++] = new VirtualCurrencyPack(
 					"piggybank",
 					"no description",
-					i.GetSku(),
-					i.GetProduct<PiggyBankProduct> ().GetQuantity (),
+					package.GetSku(),
+					package.GetProduct<PiggyBankProduct> ().GetQuantity (),
 					"piggybank",
-					new PurchaseWithMarket( i.GetSku() , (double)i.GetPriceSku() )
+					new PurchaseWithMarket( package.GetSku() , (double)package.GetPriceSku() )
 				);
 			}
 		}		
@@ -243,15 +243,15 @@ public class SoomlaCurrencyAssets : MHModel, IProductProvider, IStoreAssets
 	/// provider knows the sku.
 	/// </summary>
 	public CurrencyPackage GetPackage( string sku ) {
-		CurrencyPackage abc = null;
+		CurrencyPackage package = null;
 		foreach (var p in productProviders) {
-			abc = p.GetPackage (sku);
-			if (abc != null) {
+			package = p.GetPackage (sku);
+			if (package != null) {
 				break;
 			}
 		}
 
-		return abc;
+		return package;
 	}
 
 }
