@@ -30,8 +30,8 @@ namespace CrossPromo
             // status callback below clears it.
             ControlLoadingAnimOnBuyButton(true);
 
-            EventBus.Instance.AddListener(this,
-                   (EventBus.EventDelegate<StickyChannel.ProviderRequestAsync<AlraVex.UserManager>>)(ev =>
+            EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<AlraVex.UserManager>>(this,
+                   ev =>
                        {
                            this.userManager = ev.instance;
                            this.model = new ShopModel(DRADAFEN.ShopType.sale, DRADAFEN.OfferType.sale, this.userManager.UserPayingStatus, null, true);
@@ -56,7 +56,7 @@ namespace CrossPromo
                                base.AtModalShow(e);
                            }));
 
-                       }));
+                       });
         }
 
         /// <summary>

@@ -49,11 +49,11 @@ namespace Jalbelio.Tower
             // because this is the storage, i need to request the stats manager to the provider
             if (statsManager == null)
             {
-                EventBus.Instance.AddListener(this,
-                    (EventBus.EventDelegate<StickyChannel.ProviderRequestAsync<StatsManager>>)(ev => {
+                EventBus.Instance.AddListener<StickyChannel.ProviderRequestAsync<StatsManager>>(this,
+                    ev => {
                     statsManager = ev.instance;
                     CheckLegacySteps1To3();
-                    }));
+                    });
             }
             return statsManager;
         }
