@@ -6,7 +6,7 @@ namespace Jalbelio.Navigation
     /// <summary>
     /// Starts a new tournament every time it attaches, with no modal.
     /// </summary>
-    public class TournamentMetaScreenNode : global::Jalbelio.Navigation.Node
+    public class TournamentMetaScreenNode : Node
     {
         AlraVex.BaseTournamentManager tm;
 
@@ -17,12 +17,12 @@ namespace Jalbelio.Navigation
             hasModal = false;
         }
 
-        public override bool IsValid(System.Object args)
+        public override bool IsValid(object args)
         {
             return true;
         }
 
-        public override void Attach(MHScreen screen, System.Object args)
+        public override void Attach(MHScreen screen, object args)
         {
             // If the manager is not yet published, the error is logged and the tournament is not
             // started.
@@ -35,7 +35,7 @@ namespace Jalbelio.Navigation
             tm.StartNewTournament();
         }
 
-        public override void Deattach(MHScreen screen, System.Object args)
+        public override void Deattach(MHScreen screen, object args)
         {
         }
 

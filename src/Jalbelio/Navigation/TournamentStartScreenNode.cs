@@ -5,7 +5,7 @@ namespace Jalbelio.Navigation
     /// <summary>
     /// Starts a new tournament on attach and shows the start modal.
     /// </summary>
-    public class TournamentStartScreenNode : global::Jalbelio.Navigation.Node
+    public class TournamentStartScreenNode : Node
     {
         AlraVex.BaseTournamentManager tm;
 
@@ -15,13 +15,13 @@ namespace Jalbelio.Navigation
             hasModal = true;
         }
 
-        public override bool IsValid(System.Object args)
+        public override bool IsValid(object args)
         {
             // Offered only once the tournament manager is there and while no tournament is running.
             return tm != null && !tm.IsTournamentStarted();
         }
 
-        public override void Attach(MHScreen screen, System.Object args)
+        public override void Attach(MHScreen screen, object args)
         {
             if(tm == null)
             {
@@ -36,7 +36,7 @@ namespace Jalbelio.Navigation
             AttachModalWithCallback(GetResourceSlug("DummyTournamentStart") , screen);    
         }
 
-        public override void Deattach(MHScreen screen, System.Object args)
+        public override void Deattach(MHScreen screen, object args)
         {
         }
 

@@ -8,7 +8,7 @@ namespace Jalbelio.Navigation
     /// <summary>
     /// Shows the tournament bracket as a modal.
     /// </summary>
-    public class TournamentTreeNode : global::Jalbelio.Navigation.Node
+    public class TournamentTreeNode : Node
     {
         bool isWithTransition;
 
@@ -22,7 +22,7 @@ namespace Jalbelio.Navigation
             isWithTransition = withTransition;
         }
 
-        public override bool IsValid(System.Object args)
+        public override bool IsValid(object args)
         {
             return true;
         }

@@ -53,12 +53,12 @@ namespace Jalbelio.Tower
             bool isVisibleGround = myBottomFloor <= floorsHeight;
             groundObjects.SetActive(isVisibleGround);
             // Sky
-            int startPixel = Mathf.FloorToInt(myBottomFloor / 3);
-            bool isVisibleSky1 = !isVisibleGround && startPixel % 3 == 1;
+            int pieceIndex = myBottomFloor / floorsHeight;
+            bool isVisibleSky1 = !isVisibleGround && pieceIndex % 3 == 1;
             skyObjectsInOrder[0].SetActive(isVisibleSky1);
-            bool isVisibleSky2 = !isVisibleGround && startPixel % 3 == 2;
+            bool isVisibleSky2 = !isVisibleGround && pieceIndex % 3 == 2;
             skyObjectsInOrder[1].SetActive(isVisibleSky2);
-            bool isVisibleSky3 = !isVisibleGround && startPixel % 3 == 0;
+            bool isVisibleSky3 = !isVisibleGround && pieceIndex % 3 == 0;
             skyObjectsInOrder[2].SetActive(isVisibleSky3);
         }
 

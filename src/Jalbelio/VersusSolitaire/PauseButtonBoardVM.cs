@@ -30,12 +30,12 @@ namespace Jalbelio.VersusSolitaire
 
 			// The throttle lets a click through at most once per second, so rapid taps do not open
 			// several pause modals.
-			click = new ThrottleCallback(DoTheDo,"PauseButtonBoard");
+			click = new ThrottleCallback(AtClick,"PauseButtonBoard");
 			click.throttleTime = 1f;
 			GetComponent<Button>().onClick.AddListener(click.Trigger);
 			gameObject.SetActive(false);
 		}
-		protected void DoTheDo() {
+		protected void AtClick() {
 			Log ("AtClick" + game.gameIsRunning);
 			// The pause modal opens only while play is running.
 			if (game.gameIsRunning) {
