@@ -201,9 +201,9 @@ namespace Jalbelio.Currencies
 		public class RewardWasClaimed<T> : CurrenciesChannel where T : IFreeCurrencyReward
 		{
 
-			public RewardWasClaimed( T what, CurrencyPackage package )
+			public RewardWasClaimed( T reward, CurrencyPackage package )
 			{
-				this.daily = what;
+				this.daily = reward;
 				this.package = package;
 			}
 

@@ -51,14 +51,14 @@ namespace Jalbelio.GPG
 			// Keys can be "category|action", "category|label" or "category|action|label". Only the
 			// first matching key in dictionary enumeration order is counted, so a tracking event
 			// increments at most one service event.
-			foreach (string eventId in this.actionToEventID.Keys)
+			foreach (string trackingKey in this.actionToEventID.Keys)
 			{
-				string gagEventId = this.actionToEventID[eventId];
-				if (eventId == e.category + "|" + e.action || eventId == e.category + "|" + e.label || eventId == e.category + "|" + e.action + "|" + e.label)
+				string localEventId = this.actionToEventID[trackingKey];
+				if (trackingKey == e.category + "|" + e.action || trackingKey == e.category + "|" + e.label || trackingKey == e.category + "|" + e.action + "|" + e.label)
 				{
 					// A value of 0 or below still counts once. For example, value 0 increments by
 					// 1 and value 3 increments by 3.
-					this.IncrementEvent(gagEventId, (int)Mathf.Max(1f, (float)e.value));
+					this.IncrementEvent(localEventId, (int)Mathf.Max(1f, (float)e.value));
 					break;
 				}
 			}
@@ -70,12 +70,12 @@ namespace Jalbelio.GPG
 		/// </summary>
 		public void IncrementEventLiveID(string liveID, int quantity)
 		{
-			foreach (string text in this.localToGAGID.Keys)
+			foreach (string localID in this.localToGAGID.Keys)
 			{
-				string y = this.localToGAGID[text];
-				if (y == liveID)
+				string mappedLiveID = this.localToGAGID[localID];
+				if (mappedLiveID == liveID)
 				{
-					this.IncrementEvent(text, quantity);
+					this.IncrementEvent(localID, quantity);
 					return;
 				}
 			}
@@ -90,33 +90,27 @@ namespace Jalbelio.GPG
 			{
 				return;
 			}
-			string text;
-			// If the ID is absent, TryGetValue leaves text null, so the increment is skipped with
+			string liveID;
+			// If the ID is absent, TryGetValue leaves liveID null, so the increment is skipped with
 			// a warning.
-			this.localToGAGID.TryGetValue(localID, out text);
-			if (text == null || text.Length == 0)
+			this.localToGAGID.TryGetValue(localID, out liveID);
+			if (liveID == null || liveID.Length == 0)
 			{
 				Logger.Warn("Skipping GPGS event increment because no liveId in config " + localID);
 				return;
 			}
-			PlayGamesPlatform.Instance.Events.IncrementEvent(text, (uint)quantity);
+			PlayGamesPlatform.Instance.Events.IncrementEvent(liveID, (uint)quantity);
 			if (this.enabledLogging)
 			{
 				// Logging only: it re-reads the counter from the network after the increment.
-				PlayGamesPlatform.Instance.Events.FetchEvent(DataSource.ReadNetworkOnly, text, delegate (ResponseStatus rs, IEvent ev)
+				PlayGamesPlatform.Instance.Events.FetchEvent(DataSource.ReadNetworkOnly, liveID, delegate (ResponseStatus rs, IEvent ev)
 				{
 					// A failed fetch brings no event to log.
 					if (rs != ResponseStatus.Success && rs != ResponseStatus.SuccessWithStale)
 					{
 						return;
 					}
-					Debug.Log(string.Concat(new object[]
-					{
-						"GPG Events + IncrementEvent (after)",
-						localID,
-						"=",
-						ev.CurrentCount
-					}));
+					Debug.Log("GPG Events + IncrementEvent (after)" + localID + "=" + ev.CurrentCount);
 				});
 			}
 		}

@@ -40,15 +40,10 @@ namespace Jalbelio.GPG
 		private void Start()
 		{
 			base.Start();
-			bool enabled = true;
 			this.module = GPGManager.GetMHModule<GPGSMHModule>();
 			// A missing or disabled module deactivates the whole object. Nothing then publishes
 			// the provider event, so dependent components never initialise.
 			if (this.module == null || this.module.enabled.AsBool == false)
-			{
-				enabled = false;
-			}
-			if (!enabled)
 			{
 				base.gameObject.SetActive(false);
 				return;
@@ -94,9 +89,9 @@ namespace Jalbelio.GPG
 					this.SignIn();
 				}
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				Debug.LogException(arg);
+				Debug.LogException(ex);
 			}
 		}
 
@@ -127,9 +122,9 @@ namespace Jalbelio.GPG
 					localUser.Authenticate(this.AfterSignIn);
 				}
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				Debug.LogException(arg);
+				Debug.LogException(ex);
 			}
 			this.Log("GPG ", "signIn");
 		}
@@ -146,9 +141,9 @@ namespace Jalbelio.GPG
 					Jalbelio.Events.EventBus.Instance.Publish(new GPGChannel.Login(this.localUser));
 				}
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				Debug.LogException(arg);
+				Debug.LogException(ex);
 			}
 			this.Log("GPG ", "Social.localUser Authenticate" + success + " vs " + this.localUser.authenticated);
 		}

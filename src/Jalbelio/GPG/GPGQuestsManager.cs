@@ -235,14 +235,14 @@ namespace Jalbelio.GPG
 				{
 					if (callback != null)
 						callback.Invoke(true);
-					var ret = Jalbelio.Events.EventBus.Instance.PublishWithFeedback(new GPGChannel.ClaimReward(quest, milestone));
+					var listenerCount = Jalbelio.Events.EventBus.Instance.PublishWithFeedback(new GPGChannel.ClaimReward(quest, milestone));
 					// Zero feedback means no listener granted the reward. The throw surfaces the
 					// lost reward, and the refetch below is then skipped. The callback has already
 					// been told true.
-					if (ret == 0)
+					if (listenerCount == 0)
 					{
-						string qn = (quest == null) ? "null" : quest.Name;
-						throw new UnityException("Claim reward but noone listened, reward lost." + qn);
+						string questName = (quest == null) ? "null" : quest.Name;
+						throw new UnityException("Claim reward but noone listened, reward lost." + questName);
 					}
 					this.FetchAllQuests(null, false);
 				}
@@ -301,14 +301,10 @@ namespace Jalbelio.GPG
 						// For example, 2 open plus 1 completed-not-claimed gives 3.
 						if (quest.State == QuestState.Open || quest.Milestone.State == MilestoneState.CompletedNotClaimed)
 						{
-							if (this.countQuestsOpenAndToClaim != null)
-							{
-								this.countQuestsOpenAndToClaim = this.countQuestsOpenAndToClaim + 1;
-							}
+							this.countQuestsOpenAndToClaim++;
 						}
 						if (UnityEngine.Debug.isDebugBuild)
 						{
-							IQuest qinner = quest;
 							// Debug "complete" entries exist only for milestones with a target
 							// above 20. Each entry increments the milestone event by its full
 							// target count.
@@ -316,33 +312,24 @@ namespace Jalbelio.GPG
 							{
 								eventBus.Publish(new Jalbelio.Events.DebugChannel.AddDebugFunction()
 								{
-									name = "GPG/GPG[CO] " + qinner.Name,
+									name = "GPG/GPG[CO] " + quest.Name,
 									function = () =>
 									{
 										Jalbelio.Events.EventBus.Instance.AddListener<Jalbelio.Events.StickyChannel.ProviderRequestAsync<GPGEventsProvider>>(this, (Jalbelio.Events.StickyChannel.ProviderRequestAsync<GPGEventsProvider> ev) =>
 										{
 											// Uses the live event ID, which must appear in the
 											// events ID config or IncrementEventLiveID throws.
-											ev.instance.IncrementEventLiveID(qinner.Milestone.EventId, (int)qinner.Milestone.TargetCount);
+											ev.instance.IncrementEventLiveID(quest.Milestone.EventId, (int)quest.Milestone.TargetCount);
 										});
 									}
 								});
 							}
-							this.Log("GPG", string.Concat(new object[]
-							{
-								"Found quest: ",
-								quest.Name,
-								" Ends: ",
-								quest.ExpirationTime,
-								" State ",
-								quest.State.ToString(),
-								" Magic:",
-								RewardManager.GetQuantityFromGAGPayload(quest.Milestone, "magic"),
-                                " TouNCD:",
-								RewardManager.GetQuantityFromGAGPayload(quest.Milestone, "tournament"),
-								" MHID:",
-								RewardManager.GetValueFromGAGPayload(quest.Milestone, "mhid"),
-							}));
+							this.Log("GPG", "Found quest: " + quest.Name +
+								" Ends: " + quest.ExpirationTime +
+								" State " + quest.State.ToString() +
+								" Magic:" + RewardManager.GetQuantityFromGAGPayload(quest.Milestone, "magic") +
+								" TouNCD:" + RewardManager.GetQuantityFromGAGPayload(quest.Milestone, "tournament") +
+								" MHID:" + RewardManager.GetValueFromGAGPayload(quest.Milestone, "mhid"));
 						}
 					}
 					Jalbelio.Events.EventBus.Instance.Publish(new GPGChannel.FetchQuests(allQuests, this));

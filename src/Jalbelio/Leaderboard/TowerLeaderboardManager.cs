@@ -357,8 +357,7 @@ namespace Jalbelio.Leaderboard
         {
             // Only resends the profile before the first successful connection. Later CIL updates
             // do not resend it.
-            bool res = !connectionEstablied;
-            if (res)
+            if (!connectionEstablied)
             {
                 SendUserDataToServer();
             }

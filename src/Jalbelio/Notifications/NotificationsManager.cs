@@ -34,8 +34,7 @@ namespace Jalbelio.Notifications
 
             // When disabled, the GameObject is already deactivated here, and no delays, counter or
             // listeners are set up.
-            bool enabled = CheckIfEnabled();
-            if(enabled)
+            if(CheckIfEnabled())
             {
                 notificationTitle = ConfigManager.ConfigMain.App_name;
                 COOLDOWN_NOTIFICATION_DELAY = GetMHModule<LocalNotificationsMHModule>().after_cooldown_minutes.AsInt * 60;
@@ -242,8 +241,7 @@ namespace Jalbelio.Notifications
         int GetAppStartCounter()
         {
             // Reads 0 when nothing has been stored yet.
-            int appStartCounter = (int)MHPlayerPrefs.GetPref(PrefType.INT, APP_START_COUNTER_KEY, 0);
-            return appStartCounter;
+            return (int)MHPlayerPrefs.GetPref(PrefType.INT, APP_START_COUNTER_KEY, 0);
         }
     }
 }

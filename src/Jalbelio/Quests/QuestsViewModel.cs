@@ -246,7 +246,7 @@ namespace Jalbelio.Quests
 					// Counts loaded icons, and shown quests that have none to load. The wait below
 					// needs one per shown quest, e.g. 5 quests means waiting for 3.
 					int callSuccess = 0;
-					for (int i = 0; i < Mathf.Min(allQuests.Count, 3); i++) {
+					for (int i = 0; i < Mathf.Min(allQuests.Count, maxQuestsToShow); i++) {
 						if (failed) {
 							break;
 						}
@@ -273,7 +273,7 @@ namespace Jalbelio.Quests
 
 					// Polls every 0.2 s until all icons have loaded, the timeout has fired or a
 					// load has failed.
-					while (callSuccess < Mathf.Min(allQuests.Count, 3)) {
+					while (callSuccess < Mathf.Min(allQuests.Count, maxQuestsToShow)) {
 						if (timedOut) {
 							break;
 						}
