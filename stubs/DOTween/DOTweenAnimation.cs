@@ -84,11 +84,11 @@ namespace DG.Tweening
 			{
 				case DOTweenAnimationType.Move:
 					Transform tr = Find<Transform>();
-					t = ShortcutExtensions.V3(() => tr.position, x => tr.position = x, endValueV3, duration);
+					t = ShortcutExtensions.ToVector3(() => tr.position, x => tr.position = x, endValueV3, duration);
 					break;
 				case DOTweenAnimationType.LocalMove:
 					Transform lm = Find<Transform>();
-					t = ShortcutExtensions.V3(() => lm.localPosition, x => lm.localPosition = x, endValueV3, duration);
+					t = ShortcutExtensions.ToVector3(() => lm.localPosition, x => lm.localPosition = x, endValueV3, duration);
 					break;
 				case DOTweenAnimationType.Rotate:
 					Transform ro = Find<Transform>();
@@ -100,24 +100,24 @@ namespace DG.Tweening
 					break;
 				case DOTweenAnimationType.Scale:
 					Transform sc = Find<Transform>();
-					t = ShortcutExtensions.V3(() => sc.localScale, x => sc.localScale = x, optionalBool0 ? new Vector3(endValueFloat, endValueFloat, endValueFloat) : endValueV3, duration);
+					t = ShortcutExtensions.ToVector3(() => sc.localScale, x => sc.localScale = x, optionalBool0 ? new Vector3(endValueFloat, endValueFloat, endValueFloat) : endValueV3, duration);
 					break;
 				case DOTweenAnimationType.Color:
 					Graphic co = Find<Graphic>();
-					t = ShortcutExtensions.C(() => co.color, x => co.color = x, endValueColor, duration);
+					t = ShortcutExtensions.ToColor(() => co.color, x => co.color = x, endValueColor, duration);
 					break;
 				case DOTweenAnimationType.Fade:
 					CanvasGroup cg = Find<CanvasGroup>();
-					if (cg != null) t = ShortcutExtensions.F(() => cg.alpha, x => cg.alpha = x, endValueFloat, duration);
+					if (cg != null) t = ShortcutExtensions.ToFloat(() => cg.alpha, x => cg.alpha = x, endValueFloat, duration);
 					else
 					{
 						Graphic fa = Find<Graphic>();
-						t = ShortcutExtensions.F(() => fa.color.a, x => { Color c = fa.color; c.a = x; fa.color = c; }, endValueFloat, duration);
+						t = ShortcutExtensions.ToFloat(() => fa.color.a, x => { Color c = fa.color; c.a = x; fa.color = c; }, endValueFloat, duration);
 					}
 					break;
 				case DOTweenAnimationType.UIWidthHeight:
 					RectTransform wh = Find<RectTransform>();
-					t = ShortcutExtensions.V2(() => wh.sizeDelta, x => wh.sizeDelta = x, optionalBool0 ? new Vector2(endValueFloat, endValueFloat) : endValueV2, duration);
+					t = ShortcutExtensions.ToVector2(() => wh.sizeDelta, x => wh.sizeDelta = x, optionalBool0 ? new Vector2(endValueFloat, endValueFloat) : endValueV2, duration);
 					break;
 			}
 			if (t == null) return;

@@ -76,8 +76,6 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public enum PointerEventDataButton { Left, Right, Middle }
-
 	public class BaseEventData
 	{
 		protected readonly EventSystem m_EventSystem;

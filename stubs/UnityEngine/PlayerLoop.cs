@@ -190,7 +190,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>OnDisable for an object about to leave the active hierarchy; its coroutines stop.</summary>
-		internal static void Deactivate(GameObject go, bool alreadyMoved = false)
+		internal static void Deactivate(GameObject go)
 		{
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObject.activeSelf) Deactivate(child.gameObject);

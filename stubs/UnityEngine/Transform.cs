@@ -42,7 +42,7 @@ namespace UnityEngine
 			else if (go.inScene) PlayerLoop.AddRoot(go);
 			if (p != null && p.gameObject.inScene != go.inScene) PlayerLoop.SetInScene(go, p.gameObject.inScene);
 			bool now = go.activeInHierarchy;
-			if (was && !now) { PlayerLoop.Deactivate(go, true); }
+			if (was && !now) { PlayerLoop.Deactivate(go); }
 			else if (!was && now) PlayerLoop.Activate(go);
 		}
 
