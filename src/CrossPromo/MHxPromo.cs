@@ -62,7 +62,7 @@ namespace CrossPromo
         }
 
         /// <summary>
-        /// Parameters sent with XPromoChannel.UpdateParam; the game sends none yet.
+        /// Parameters sent with XPromoChannel.UpdateParam; the game sends none.
         /// </summary>
         public enum Param
         {

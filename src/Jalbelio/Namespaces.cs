@@ -1,4 +1,4 @@
-// Namespaces the game's files import while using nothing from them yet.
+// Namespaces the game's files import while using nothing from them.
 namespace Jalbelio.Diamonds
 {
 }

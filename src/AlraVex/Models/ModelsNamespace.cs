@@ -1,7 +1,7 @@
 namespace AlraVex.Models
 {
 	/// <summary>
-	/// Holds the AlraVex.Models namespace that MenuNavNode imports; no model of the game lives here yet.
+	/// Holds the AlraVex.Models namespace that MenuNavNode imports; no model of the game lives here.
 	/// </summary>
 	static class ModelsNamespace
 	{
