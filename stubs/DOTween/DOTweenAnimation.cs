@@ -108,11 +108,11 @@ namespace DG.Tweening
 					break;
 				case DOTweenAnimationType.Fade:
 					CanvasGroup cg = Find<CanvasGroup>();
-					if (cg != null) t = ShortcutExtensions.ToFloat(() => cg.alpha, x => cg.alpha = x, endValueFloat, duration);
+					if (cg != null) t = DOTween.To(() => cg.alpha, x => cg.alpha = x, endValueFloat, duration);
 					else
 					{
 						Graphic fa = Find<Graphic>();
-						t = ShortcutExtensions.ToFloat(() => fa.color.a, x => { Color c = fa.color; c.a = x; fa.color = c; }, endValueFloat, duration);
+						t = DOTween.To(() => fa.color.a, x => { Color c = fa.color; c.a = x; fa.color = c; }, endValueFloat, duration);
 					}
 					break;
 				case DOTweenAnimationType.UIWidthHeight:

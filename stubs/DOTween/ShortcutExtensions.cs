@@ -36,11 +36,6 @@ namespace DG.Tweening
 				(a, b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a));
 		}
 
-		internal static TweenerCore<float> ToFloat(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-		{
-			return (TweenerCore<float>)DOTween.To(getter, setter, endValue, duration);
-		}
-
 		/// <summary>Euler angles tween; RotateMode.Fast takes the shortest way on each axis, as DOTween's DORotate.</summary>
 		internal static TweenerCore<Vector3> Rotation(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, RotateMode mode)
 		{
